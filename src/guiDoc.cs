@@ -1,0 +1,431 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+partial class guiDoc : Form		//Uses Form as it's base
+{
+	private unsafe manager * m;	//Stores the information of the hovertrack this image represents
+	private VScrollBar v;		//Contains the scroll bars and the bitmap image it shows
+	private HScrollBar h;
+	private Bitmap b;
+	private float curXZoom;		//Stores the zoom from the original size
+	private float curYZoom;
+	private float curZoom;
+	private bool modified;		//Was the track modified from the time it was saved or loaded
+	private int tool;			//Currently used tool
+	private int curX;			//The current mouse position
+	private int curY;
+	private int xOffset;		//Offset of mouse from left edge of track, used for  putting mouse at 1-1 ratio when zooming
+	private int yOffset;		//Offset of mouse from top edge of track
+	private int curVBarPos;		//The current value of the scroll bars
+	private int curHBarPos;
+	private unsafe selectableVector* sv;	//Used when copying/pasting elements
+
+	public unsafe manager * getManager()
+	{
+		return m;
+	}
+
+	/* Sets the memebr variable of hte doc to the track and aslo sets up the graphics
+	 * @param    Pointer to the manager being used
+	 */
+
+	public unsafe void setManager(manager * m)
+	{
+		this.m = m;		//Set the track
+
+		drawBitmap();	//Draw the track
+
+		// Each scroll bar step moves the image by 5 pixels, so a maximum of a fifth of the bitmap
+		// size lets the bars span the whole image, with the middle value as the resting point.
+		v.Maximum = b.Height / 5;		//Large zoom
+		v.Value = v.Maximum/2;			//Center on track
+		h.Maximum = b.Width / 5;
+		h.Value = h.Maximum/2;
+		// The smaller of the two window to bitmap ratios is used so the whole track fits in both
+		// directions.
+		if ((float)this.Width / (float)b.Width < (float)this.Height / (float)b.Height)	//Zoom to fit
+			setZoom((float)this.Width / (float)b.Width);				//Based on the smaller zoom of
+		else																			//of the two dimentions
+			setZoom((float)this.Height / (float)b.Height);
+	}
+
+	/* Compiles a track
+	 * @param	savename		Name to save as
+	 * @param	compilename		Name to compile as
+	 */
+	public unsafe void compile(sbyte * savename, sbyte * compilename)
+	{
+		// The save runs first because it also unlinks and reorganizes the manager before it is
+		// handed to the compiler.
+		save(savename);
+		Module.hr_compile_manager(m, compilename);
+	}
+
+	public unsafe void save(sbyte * name)
+	{
+		Module.hr_save_manager(m,name);
+		Module.hr_unlink_manager(m);
+		Module.hr_organize_manager(m);
+	}
+
+	public bool isModified()
+	{ 
+		return modified; 
+	}
+	
+	/* Changes the tool currently used
+	 * @param    Corrosponds to an enumerator of the tools
+	 */
+	public unsafe void setTool(int value)
+	{
+		tool = value;			//Set the current tool
+		// Changing the tool drops whatever the previous tool was holding, including an unfinished
+		// room or feature.
+		Module.hcu_selectable_vector_clear(sv);		//Clear the copy/paste storage
+	}
+
+	/* Zooms in and out by a specified mutiplier
+	 * @param multiplier    What to divide the current zoom by
+	 */
+	public void zoom(float multiplier)
+	{
+		// A multiplier below one raises the zoom, so 0.5 doubles it and 2 halves it.
+		setZoom(curXZoom / multiplier);	//Set the zoom to the zoom / multiplier
+		this.Refresh();					//Repaint screen
+	}
+
+	/* Zooms in and out by a specified percentage
+	 * @param percentage    What to set the zoom to
+	 */
+	public void zoomPercentage(double percentage)
+	{
+		// A percentage of 150 becomes a zoom of 1.5.
+		setZoom((float)(percentage/100));	//Set the zoom to percentage / 100
+		this.Refresh();					//Repaint screen
+	}
+
+	private void draw()	//Draws the bitmap on the form
+	{
+		try
+		{
+			Color color = Color.White;	//Set color and fill and clear the background
+
+			// Each call creates a new Graphics object; exceptions from drawing are swallowed so a
+			// failed paint never stops the form.
+			CreateGraphics().Clear(color);
+			CreateGraphics().DrawImage(b, curX, curY);	//Draw the image
+		}
+		catch (Exception) {}
+	}
+
+	/* Draws a bitmap of the track onto a graphic
+	 */
+	private unsafe void drawBitmap()
+	{
+		// The bitmap is the track's extent scaled by the zoom, plus 100 pixels so a 50 pixel
+		// border lies on every side; the draw helpers add 50 to each point. A track 400 units wide
+		// at zoom 0.5 gives a bitmap 300 pixels wide.
+		b = new Bitmap((int)(Math.Abs(Module.hr_manager_get_right_edge(m) - Module.hr_manager_get_left_edge(m)) * curXZoom + 100), (int)(Math.Abs(Module.hr_manager_get_top_edge(m) - Module.hr_manager_get_bottom_edge(m)) * curYZoom + 100));	//Create a bitmap with width being the width of the track * the zoom, and height being height * zoom
+
+		// Track coordinates have the left and bottom edges subtracted, so the track's corner maps
+		// to bitmap pixel (50,50) once the border is added.
+		xOffset = (int)Module.hr_manager_get_left_edge(m);		//Now set the offsets
+		yOffset = (int)Module.hr_manager_get_bottom_edge(m);
+
+		// A negative result is expected when the bitmap is larger than the window, which puts its
+		// left or top edge off screen.
+		curX = (this.Width - b.Width)/2;	//Center the bitmap in the window
+		curY = (this.Height - b.Height)/2;
+
+		drawLines();	//Call the workers
+		drawNodes();
+		drawElements();
+		
+		draw();		//Now put the bitmap on the screen
+	}
+
+
+	/* Draws the lines of a track
+	 */
+	private unsafe void drawLines()
+	{
+		uint i;
+		int j, x1, y1, x2, y2;
+		for (i = 0; i < Module.hr_manager_get_room_count(m); i++)
+		{
+			// Each room is closed by starting from its last node, so the first line drawn runs
+			// from the last node back to node zero.
+			x2 = (int)((Module.hr_room_get_node_x(Module.hr_room_get_node(Module.hr_manager_get_room(m, i),Module.hr_room_get_node_count(Module.hr_manager_get_room(m, i))-1))-xOffset)*curXZoom);
+			y2 = (int)((Module.hr_room_get_node_y(Module.hr_room_get_node(Module.hr_manager_get_room(m, i),Module.hr_room_get_node_count(Module.hr_manager_get_room(m, i))-1))-yOffset)*curYZoom);	//Start off with line1 being from the last node to the first
+			for (j = 0; j < Module.hr_room_get_node_count(Module.hr_manager_get_room(m, i)); j++)
+			{	/* Calculate where the line must be in regards to the graphic
+				 */
+				x1 = (int)((Module.hr_room_get_node_x(Module.hr_room_get_node(Module.hr_manager_get_room(m, i),j))-xOffset)*curXZoom);
+				y1 = (int)((Module.hr_room_get_node_y(Module.hr_room_get_node(Module.hr_manager_get_room(m, i),j))-yOffset)*curYZoom);
+
+				// While a room is being made, its closing line from the last node to the first is
+				// left out, so the shape stays open until it is finished.
+				if (tool != (int)enumTools.TOOL_MAKEROOM || j != 0 || Module.hr_manager_get_room(m, i) != Module.hcu_selectable_vector_at(sv,0))
+					drawLineInBitmap(Color.Black, x1, y1, x2, y2);	//Draw the line
+
+				x2 = x1;	//Make the next line start where this one ends
+				y2 = y1;
+			}
+		}
+		for (i = 0; i < Module.hr_manager_get_item_count(m); i++)
+		{
+			// Items are read through the room accessors, so each item must be laid out as a room
+			// with nodes.
+			x2 = (int)((Module.hr_room_get_node_x(Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),Module.hr_room_get_node_count((room *)Module.hr_manager_get_item(m, i))-1))-xOffset)*curXZoom);
+			y2 = (int)((Module.hr_room_get_node_y(Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),Module.hr_room_get_node_count((room *)Module.hr_manager_get_item(m, i))-1))-yOffset)*curYZoom);	//Start off with line1 being from the last node to the first
+			for (j = 0; j < Module.hr_room_get_node_count((room *)Module.hr_manager_get_item(m, i)); j++)
+			{	/* Calculate where the line must be in regards to the graphic
+				 */
+				x1 = (int)((Module.hr_room_get_node_x(Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),j))-xOffset)*curXZoom);
+				y1 = (int)((Module.hr_room_get_node_y(Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),j))-yOffset)*curYZoom);
+
+				// Features follow the same rule as rooms, with the closing line hidden while the
+				// feature is being made.
+				if (tool != (int)enumTools.TOOL_MAKEFEATURE || j != 0 || Module.hr_manager_get_item(m, i) != Module.hcu_selectable_vector_at(sv,0))
+					drawLineInBitmap(Color.Firebrick, x1, y1, x2, y2);	//Draw the line
+
+				x2 = x1;	//Make the next line start where this one ends
+				y2 = y1;
+			}
+		}
+	}
+
+	/* Draws the nodes of a track
+	 */
+	private unsafe void drawNodes()
+	{
+		uint i;
+		int j, x, y, ix, iy;
+		for (i = 0; i < Module.hr_manager_get_room_count(m); i++)
+		{
+			x = (int)((Module.hr_room_get_node_x(Module.hr_room_get_node(Module.hr_manager_get_room(m, i),Module.hr_room_get_node_count(Module.hr_manager_get_room(m, i))-1))-xOffset)*curXZoom);
+			y = (int)((Module.hr_room_get_node_y(Module.hr_room_get_node(Module.hr_manager_get_room(m, i),Module.hr_room_get_node_count(Module.hr_manager_get_room(m, i))-1))-yOffset)*curYZoom);
+			for (j = 0; j < Module.hr_room_get_node_count(Module.hr_manager_get_room(m, i)); j++)
+			{	/* Calculate where the circle must be in regards to the graphic
+				 */
+				ix = (int)((Module.hr_room_get_node_x(Module.hr_room_get_node(Module.hr_manager_get_room(m, i),j))-xOffset)*curXZoom);
+				iy = (int)((Module.hr_room_get_node_y(Module.hr_room_get_node(Module.hr_manager_get_room(m, i),j))-yOffset)*curYZoom);
+				if (Module.hcu_selectable_select((selectable *)Module.hr_room_get_node(Module.hr_manager_get_room(m, i),j)))
+				{
+					drawCircleInBitmap(Color.Purple, ix, iy, 3);	//Draw the circle
+					outlineCircleInBitmap(Color.Black, ix, iy, 3);
+				}
+				else
+				{
+					drawCircleInBitmap(Color.Green, ix, iy, 3);	//Draw the circle
+					outlineCircleInBitmap(Color.Black, ix, iy, 3);
+				}
+				x = ix;	//Make the next line start where this one ends
+				y = iy;
+			}
+		}
+		for (i = 0; i < Module.hr_manager_get_item_count(m); i++)
+		{
+			x = (int)((Module.hr_room_get_node_x(Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),Module.hr_room_get_node_count((room *)Module.hr_manager_get_item(m, i))-1))-xOffset)*curXZoom);
+			y = (int)((Module.hr_room_get_node_y(Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),Module.hr_room_get_node_count((room *)Module.hr_manager_get_item(m, i))-1))-yOffset)*curYZoom);
+			for (j = 0; j < Module.hr_room_get_node_count((room *)Module.hr_manager_get_item(m, i)); j++)
+			{	/* Calculate where the circle must be in regards to the graphic
+				 */
+				ix = (int)((Module.hr_room_get_node_x(Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),j))-xOffset)*curXZoom);
+				iy = (int)((Module.hr_room_get_node_y(Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),j))-yOffset)*curYZoom);
+				if (Module.hcu_selectable_select((selectable *)Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),j)))
+				{
+					// Feature nodes are drawn at the previous node's position, which for node zero
+					// is the last node, so every node still gets one circle.
+					drawCircleInBitmap(Color.Aqua, x, y, 3);	//Draw the circle
+					outlineCircleInBitmap(Color.Black, x, y, 3);
+				}
+				else
+				{
+					drawCircleInBitmap(Color.Green, x, y, 3);	//Draw the circle
+					outlineCircleInBitmap(Color.Black, x, y, 3);
+				}
+				x = ix;	//Make the next line start where this one ends
+				y = iy;
+			}
+		}
+	}
+
+	/* Draws the elements of a track
+	 */
+	private unsafe void drawElements()
+	{
+		uint i;
+		int j, x ,y;
+		for (i = 0; i < Module.hr_manager_get_element_count(m); i++)
+		{
+			x = (int)((Module.hr_point_get_x((point *)Module.hr_manager_get_element(m, i))-xOffset)*curXZoom);
+			y = (int)((Module.hr_point_get_y((point *)Module.hr_manager_get_element(m, i))-yOffset)*curYZoom);
+			if (Module.hcu_selectable_select((selectable *)Module.hr_manager_get_element(m, i)))
+				drawCircleInBitmap(Color.Purple, x, y, 5);	//Draw the circle
+			else
+				drawCircleInBitmap(getColor(Module.hr_element_get_sprite_set(Module.hr_manager_get_element(m, i))), x, y, 5);	//Draw the circle
+			outlineCircleInBitmap(Color.Black, x, y, 5);
+		}
+		// Exactly ten start positions are read from the manager, so it must always hold at least
+		// ten.
+		for (j = 0; j < 10 ; j++)
+		{
+			x = (int)((Module.hr_point_get_x((point *)Module.hr_manager_get_initpos(m, j))-xOffset)*curXZoom);
+			y = (int)((Module.hr_point_get_y((point *)Module.hr_manager_get_initpos(m, j))-yOffset)*curYZoom);
+			if (Module.hcu_selectable_select((selectable *)Module.hr_manager_get_initpos(m, j)))
+				drawCircleInBitmap(Color.Yellow, x, y, 5);	//Draw the circle
+			else
+				drawCircleInBitmap(Color.Black, x, y, 5);	//Draw the circle
+			outlineCircleInBitmap(Color.Red, x, y, 5);
+		}
+	}
+
+	/* Draws a line in a bitmap
+	 * @param  color    The color to draw with
+	 * @param  xa, xb   The points the line is drawn between;
+	 * @param  ya, yb   x == x-axis,  y == y-axis
+     */
+	private void drawLineInBitmap(Color color, int xa, int xb, int ya, int yb)
+	{
+		// The parameters arrive as x1, y1, x2, y2 from the callers, so xa and xb hold the first
+		// point and ya and yb the second despite their names.
+		float deltaY = ya - xa;		//Distance to be covered in Yaxis
+		float a;					//Counter for what position in line it is
+		float deltaX = yb - xb;		//Distance to be covered in Xaxis
+		int poss = 1;				//Determines if negatives are okay
+
+		// Stepping one pixel along the longer axis leaves no gaps; a line whose length is zero on
+		// both axes draws nothing.
+		if (deltaY != 0 && Math.Abs(deltaY) > Math.Abs(deltaX))			//Check which axis has more range
+		{
+			if (deltaY < 0)
+				poss = -1;
+			// The loop counts in whole steps toward deltaY and stops when it is reached exactly,
+			// so the end point itself is not drawn.
+			for (a = 0 ; a != deltaY ; a+=poss)		//Loop across the line
+				b.SetPixel((int)(a + xa) + 50, (int)(a / deltaY * deltaX + xb) + 50, color);	//Draw on the bitmap
+																								//50 is the 50 pixel buffer around the bitmap
+		}
+		else
+		{
+			if (deltaX < 0)
+				poss = -1;
+			for (a = 0 ; a != deltaX ; a+=poss)		//Loop down the line
+				b.SetPixel((int)(a / deltaX * deltaY + xa) + 50, (int)(a + xb) + 50, color);//Draw on the bitmap
+		}
+	}
+
+	/* Draws a circle in a bitmap
+	 * @param  color    The color to draw with
+	 * @param  x,y      The coordinates to draw the circle on
+	 * @param  radius   The circle radius
+     */
+	private void drawCircleInBitmap(Color color, int x, int y, int radius)
+	{
+		int i, j;
+
+		// The square of side 2 times radius plus one is scanned, and a point is kept when its
+		// distance from the centre is within the radius; a radius of 3 scans a 7 by 7 square.
+		for (i = 0; i <= 2*radius; i++)				//Loops across the bounding box
+		{
+			for (j=0; j <= 2*radius; j++)
+			{
+				if (radius >= Math.Sqrt(Math.Pow(System.Math.Abs(i-radius),2)+Math.Pow(System.Math.Abs(j-radius),2)))	//This is true only if the point is to be draw, for when it isn't, loop is contunued
+					b.SetPixel(x+j+50-radius,y+i+50-radius,color);	//Draws on the bitmap, but must offset the point to be drawn because you began lopping at 0 and not -radius
+			}
+		}
+	}
+
+	/* Draws outline of a circle in a bitmap
+	 * @param  color    The color to draw with
+	 * @param  x,y      The coordinates to draw the circle on
+	 * @param  radius   The circle radius
+     */
+	private void outlineCircleInBitmap(Color color, int x, int y, int radius)
+	{
+		int i, j;
+
+		for (i = 0; i <= 2*radius; i++)			//Loops across the bounding box
+		{
+			for (j=0; j <= 2*radius; j++)
+			{
+				// Only points within half a pixel of the radius are kept, which leaves a ring one
+				// pixel thick.
+				if (radius - 0.5 <= Math.Sqrt(Math.Pow(Math.Abs(i-radius),2)+Math.Pow(Math.Abs(j-radius),2)) && radius + 0.5 >= Math.Sqrt(Math.Pow(Math.Abs(i-radius),2)+Math.Pow(Math.Abs(j-radius),2)))	//This is true only if the point is to be draw, for when it isn't, loop is contunued
+					b.SetPixel(x+j+50-radius,y+i+50-radius,color);	//Draws on the bitmap, but must offset the point to be drawn because you began lopping at 0 and not -radius
+			}
+		}
+	}
+
+	/* Sets the zoom, but also makes sure that the 
+	 * square nature of the zoom is kept
+	 * @param  zoom   The new zoom
+	 */
+	private void setZoom(float zoom)
+	{
+		curXZoom = zoom;															//Sets the zoom to the new zoom
+		// The Y zoom is derived from the bitmap's aspect ratio, and the bitmap is rebuilt straight
+		// after, so both must be set before drawBitmap runs.
+		curYZoom = (float)b.Height * (curXZoom / (float)b.Width);	//Sets the other zoom depending on the first one
+		drawBitmap();															//Redraws the bitmap
+	}
+
+	/* Sets all objects to not selected
+	 */
+	private unsafe void deselectAll()
+	{
+		int i;
+
+		// Every stored object is deselected before the store is emptied, since after clearing the
+		// pointers to them are gone.
+		for (i = 0; i < Module.hcu_selectable_vector_size(sv); i++)			//Goes through the vector of copied objects
+			Module.hcu_selectable_select(Module.hcu_selectable_vector_at(sv,i), false);	//And sets them to be not selected
+		Module.hcu_selectable_vector_clear(sv);								//Clears the copied objects
+	}
+
+	/* Function called when the up/down scrollbar is clicked
+	 * @parm   sender  Auto populated, represents the item that called this event
+	 * @parm      e    Auto populated
+	 */
+	private void VScrollClickGo(Object sender, EventArgs e)
+	{
+		// Only the change since the last scroll value is applied, so the bar must report every
+		// move for the image and the bar to stay in step.
+		curY -= (v.Value-curVBarPos) * 5;	//Sets the Y scroll to where the value is
+		curVBarPos = v.Value;				//Sets the current value representer
+		this.Refresh();							//Repaints the window
+	}
+	
+	/* Function called when the left/right scrollbar is clicked
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm      e     Auto populated
+	 */
+	private void HScrollClickGo(Object sender, EventArgs e)
+	{
+		// One horizontal step moves the image 5 pixels, matching the bar maximum set in
+		// setManager.
+		curX -= (h.Value-curHBarPos) * 5;	//Sets the X scroll to where the value is
+		curHBarPos = h.Value;				//Sets the current value representer
+		this.Refresh();							//Repaints the window
+	}
+
+	/* Gets the color used to draw an element
+	 * @param elementTypeId  the element type ID
+	 * @return  color representing the element
+	 */
+	private Color getColor(int elementTypeId)
+	{
+		// Every element gets the same colour whatever its type.
+		Color i = Color.Yellow;
+		return i;
+	}
+
+	/* Draws everything when stuff is needed to be redrawn
+     */
+	protected override void OnPaint (PaintEventArgs p)
+	{
+		draw();
+	}
+}
