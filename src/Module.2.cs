@@ -13,17 +13,17 @@ internal unsafe partial class Module
         return self;
     }
 
-    public static void aoh(selectableVector* self)
+    public static void hcu_selectable_vector_clear(selectableVector* self)
         => aoq((std.ds*)self);
 
     /// <summary>
     /// Returns null for an out-of-range index, including negative ones, because the cast to uint
     /// makes them very large.
     /// </summary>
-    public static selectable* aoj(selectableVector* self, int index)
+    public static selectable* hcu_selectable_vector_at(selectableVector* self, int index)
         => (uint)index < aon((std.ds*)self) ? *(selectable**)aoo((std.ds*)self, (uint)index) : null;
 
-    public static int aok(selectableVector* self)
+    public static int hcu_selectable_vector_size(selectableVector* self)
         => (int)aon((std.ds*)self);
 
     public static void aom(std.ds* self) => aow(self);
@@ -230,5 +230,29 @@ internal unsafe partial class Module
     {
         uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
         return (selectable**)((nint)memmove(_Dest, _First, count * 4u) + (int)(count * 4u));
+    }
+
+    public static void aol(std.ds* self) => aov(self, 0u);
+
+    public static selectable** aoo(std.ds* self, uint _Pos)
+        => (selectable**)(*(int*)((nint)self + 4) + (int)_Pos * 4);
+
+    public static void apf(std.ds* self) => throw new OutOfMemoryException("vector<selectable*> too long");
+
+    /// <summary>
+    /// Adds a pointer after the last; full storage is copied to storage half as large again.
+    /// </summary>
+    public static void hcu_selectable_vector_add(selectableVector* self, selectable* s)
+    {
+        std.ds* v = (std.ds*)self;
+        if (aon(v) == aor(v))
+        {
+            uint capacity = aor(v) + aor(v) / 2u + 1u;
+            selectable** storage = aph((std.dr*)v, capacity);
+            selectable** last = apr(v, *(selectable***)((nint)v + 4), *(selectable***)((nint)v + 8), storage);
+            aow(v);
+            *(int*)((nint)v + 4) = (int)storage; *(int*)((nint)v + 8) = (int)last; *(int*)((nint)v + 12) = (int)storage + (int)capacity * 4;
+        }
+        *(int*)((nint)v + 8) = (int)aox(v, *(selectable***)((nint)v + 8), 1u, &s);
     }
 }

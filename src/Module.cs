@@ -664,9 +664,9 @@ internal partial class Module
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static unsafe bool tv(selectable* self) => *(byte*)((nint)self + 4) != 0;
+    public static unsafe bool hcu_selectable_select(selectable* self) => *(byte*)((nint)self + 4) != 0;
 
-    public static unsafe void tw(selectable* self, [MarshalAs(UnmanagedType.U1)] bool select)
+    public static unsafe void hcu_selectable_select(selectable* self, [MarshalAs(UnmanagedType.U1)] bool select)
         => *(bool*)((nint)self + 4) = select;
 
     /// <summary>
@@ -681,11 +681,11 @@ internal partial class Module
     /// </summary>
     public static unsafe int ty(point* self) => -1;
 
-    public static unsafe float tz(point* self) => *(float*)((nint)self + 8);
+    public static unsafe float hr_point_get_x(point* self) => *(float*)((nint)self + 8);
 
     public static unsafe void ua(point* self, float xp) => *(float*)((nint)self + 8) = xp;
 
-    public static unsafe float ub(point* self) => *(float*)((nint)self + 12);
+    public static unsafe float hr_point_get_y(point* self) => *(float*)((nint)self + 12);
 
     public static unsafe void uc(point* self, float yp) => *(float*)((nint)self + 12) = yp;
 
@@ -756,7 +756,7 @@ internal partial class Module
 
     public static unsafe void uq(element* self, int type) => *(int*)((nint)self + 36) = type;
 
-    public static unsafe int ur(element* self) => *(int*)((nint)self + 36);
+    public static unsafe int hr_element_get_sprite_set(element* self) => *(int*)((nint)self + 36);
 
     /// <summary>
     /// Start position: the point layout with the player number at 32, type 202. The player number
@@ -798,11 +798,11 @@ internal partial class Module
         return self;
     }
 
-    public static unsafe float ux(wall* self) => *(float*)((nint)self + 8);
+    public static unsafe float hr_room_get_node_x(wall* self) => *(float*)((nint)self + 8);
 
     public static unsafe void uy(wall* self, float xs) => *(float*)((nint)self + 8) = xs;
 
-    public static unsafe float uz(wall* self) => *(float*)((nint)self + 12);
+    public static unsafe float hr_room_get_node_y(wall* self) => *(float*)((nint)self + 12);
 
     public static unsafe void va(wall* self, float ys) => *(float*)((nint)self + 12) = ys;
 
@@ -815,10 +815,10 @@ internal partial class Module
     public static unsafe void ve(wall* self, int tex) => *(int*)((nint)self + 20) = tex;
 
     // ===== Room =====
-    public static unsafe wall* vh(room* self, int place)
+    public static unsafe wall* hr_room_get_node(room* self, int place)
         => aav((std.aq*)((nint)self + 8), (uint)place);
 
-    public static unsafe int vj(room* self)
+    public static unsafe int hr_room_get_node_count(room* self)
         => (int)aau((std.aq*)((nint)self + 8));
 
     /// <summary>
@@ -918,13 +918,13 @@ internal partial class Module
     /// </summary>
     public static unsafe void xc(manager* self) => wp((hcuWriter*)self);
 
-    public static unsafe room* xi(manager* self, uint id)
+    public static unsafe room* hr_manager_get_room(manager* self, uint id)
         => abd((std.bs*)((nint)self + 4), id);
 
-    public static unsafe feature* xj(manager* self, uint id)
+    public static unsafe feature* hr_manager_get_item(manager* self, uint id)
         => abk((std.bt*)((nint)self + 20), id);
 
-    public static unsafe element* xk(manager* self, uint id)
+    public static unsafe element* hr_manager_get_element(manager* self, uint id)
         => abr((std.bu*)((nint)self + 36), id);
 
     /// <summary>
@@ -939,7 +939,7 @@ internal partial class Module
     /// expected to be 0..9. Example: player 3 is at 52 + 108 = 160. The last slot ends at 52 + 360
     /// = 412, where the connection vector begins.
     /// </summary>
-    public static unsafe initpos* xm(manager* self, int player)
+    public static unsafe initpos* hr_manager_get_initpos(manager* self, int player)
         => (initpos*)((nint)self + 52 + player * 36);
 
     /// <summary>
@@ -953,11 +953,11 @@ internal partial class Module
 
     public static unsafe void xw(manager* self, sbyte* desc) => zl((std.d*)((nint)self + 448), desc);
 
-    public static unsafe uint xx(manager* self) => abc((std.bs*)((nint)self + 4));
+    public static unsafe uint hr_manager_get_room_count(manager* self) => abc((std.bs*)((nint)self + 4));
 
-    public static unsafe uint xy(manager* self) => abj((std.bt*)((nint)self + 20));
+    public static unsafe uint hr_manager_get_item_count(manager* self) => abj((std.bt*)((nint)self + 20));
 
-    public static unsafe uint xz(manager* self) => abq((std.bu*)((nint)self + 36));
+    public static unsafe uint hr_manager_get_element_count(manager* self) => abq((std.bu*)((nint)self + 36));
 
     /// <summary>
     /// Removes the object that s points at by comparing addresses, not values, so s must point into
@@ -982,12 +982,12 @@ internal partial class Module
         // A wall can belong to a room or to a feature, so both are searched.
         case 2:  // wall
             for (uint r = 0u; r < abc(rooms); r++)
-                for (int w = 0; w < vj(abd(rooms, r)); w++)
-                    if ((nint)vh(abd(rooms, r), w) == (nint)s)
+                for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
+                    if ((nint)hr_room_get_node(abd(rooms, r), w) == (nint)s)
                         vi(abd(rooms, r), w);
             for (uint f = 0u; f < abj(features); f++)
-                for (int w = 0; w < vj((room*)abk(features, f)); w++)
-                    if ((nint)vh((room*)abk(features, f), w) == (nint)s)
+                for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
+                    if ((nint)hr_room_get_node((room*)abk(features, f), w) == (nint)s)
                         vi((room*)abk(features, f), w);
             break;
         case 3:  // room
@@ -1024,12 +1024,12 @@ internal partial class Module
             break;
         case 2:
             for (uint r = 0u; r < abc(rooms); r++)
-                for (int w = 0; w < vj(abd(rooms, r)); w++)
-                    if ((nint)vh(abd(rooms, r), w) == (nint)s)
+                for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
+                    if ((nint)hr_room_get_node(abd(rooms, r), w) == (nint)s)
                         return (uint)w;
             for (uint f = 0u; f < abj(features); f++)
-                for (int w = 0; w < vj((room*)abk(features, f)); w++)
-                    if ((nint)vh((room*)abk(features, f), w) == (nint)s)
+                for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
+                    if ((nint)hr_room_get_node((room*)abk(features, f), w) == (nint)s)
                         return (uint)w;
             break;
         case 3:
@@ -1062,88 +1062,88 @@ internal partial class Module
     /// Largest x over walls, elements and start positions. The search starts at 0, so the result is
     /// never below 0, and an empty level gives 0. Example: walls at x -5 and 3 give 3.
     /// </summary>
-    public static unsafe float ym(manager* self)
+    public static unsafe float hr_manager_get_right_edge(manager* self)
     {
         std.bs* rooms = (std.bs*)((nint)self + 4);
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
         for (uint r = 0u; r < abc(rooms); r++)
-            for (int w = 0; w < vj(abd(rooms, r)); w++)
-                if (ux(vh(abd(rooms, r), w)) > extreme) extreme = ux(vh(abd(rooms, r), w));
+            for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
+                if (hr_room_get_node_x(hr_room_get_node(abd(rooms, r), w)) > extreme) extreme = hr_room_get_node_x(hr_room_get_node(abd(rooms, r), w));
         for (uint f = 0u; f < abj(features); f++)
-            for (int w = 0; w < vj((room*)abk(features, f)); w++)
-                if (ux(vh((room*)abk(features, f), w)) > extreme) extreme = ux(vh((room*)abk(features, f), w));
+            for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
+                if (hr_room_get_node_x(hr_room_get_node((room*)abk(features, f), w)) > extreme) extreme = hr_room_get_node_x(hr_room_get_node((room*)abk(features, f), w));
         for (uint e = 0u; e < abq(elements); e++)
-            if (tz((point*)abr(elements, e)) > extreme) extreme = tz((point*)abr(elements, e));
+            if (hr_point_get_x((point*)abr(elements, e)) > extreme) extreme = hr_point_get_x((point*)abr(elements, e));
         for (int p = 0; p < 10; p++)
-            if (tz((point*)((nint)self + 52 + p * 36)) > extreme) extreme = tz((point*)((nint)self + 52 + p * 36));
+            if (hr_point_get_x((point*)((nint)self + 52 + p * 36)) > extreme) extreme = hr_point_get_x((point*)((nint)self + 52 + p * 36));
         return extreme;
     }
 
     /// <summary>
     /// Smallest x, found the same way; the result is never above 0.
     /// </summary>
-    public static unsafe float yn(manager* self)
+    public static unsafe float hr_manager_get_left_edge(manager* self)
     {
         std.bs* rooms = (std.bs*)((nint)self + 4);
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
         for (uint r = 0u; r < abc(rooms); r++)
-            for (int w = 0; w < vj(abd(rooms, r)); w++)
-                if (ux(vh(abd(rooms, r), w)) < extreme) extreme = ux(vh(abd(rooms, r), w));
+            for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
+                if (hr_room_get_node_x(hr_room_get_node(abd(rooms, r), w)) < extreme) extreme = hr_room_get_node_x(hr_room_get_node(abd(rooms, r), w));
         for (uint f = 0u; f < abj(features); f++)
-            for (int w = 0; w < vj((room*)abk(features, f)); w++)
-                if (ux(vh((room*)abk(features, f), w)) < extreme) extreme = ux(vh((room*)abk(features, f), w));
+            for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
+                if (hr_room_get_node_x(hr_room_get_node((room*)abk(features, f), w)) < extreme) extreme = hr_room_get_node_x(hr_room_get_node((room*)abk(features, f), w));
         for (uint e = 0u; e < abq(elements); e++)
-            if (tz((point*)abr(elements, e)) < extreme) extreme = tz((point*)abr(elements, e));
+            if (hr_point_get_x((point*)abr(elements, e)) < extreme) extreme = hr_point_get_x((point*)abr(elements, e));
         for (int p = 0; p < 10; p++)
-            if (tz((point*)((nint)self + 52 + p * 36)) < extreme) extreme = tz((point*)((nint)self + 52 + p * 36));
+            if (hr_point_get_x((point*)((nint)self + 52 + p * 36)) < extreme) extreme = hr_point_get_x((point*)((nint)self + 52 + p * 36));
         return extreme;
     }
 
     /// <summary>
     /// Largest y: wall y, and the point y of elements and start positions.
     /// </summary>
-    public static unsafe float yo(manager* self)
+    public static unsafe float hr_manager_get_top_edge(manager* self)
     {
         std.bs* rooms = (std.bs*)((nint)self + 4);
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
         for (uint r = 0u; r < abc(rooms); r++)
-            for (int w = 0; w < vj(abd(rooms, r)); w++)
-                if (uz(vh(abd(rooms, r), w)) > extreme) extreme = uz(vh(abd(rooms, r), w));
+            for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
+                if (hr_room_get_node_y(hr_room_get_node(abd(rooms, r), w)) > extreme) extreme = hr_room_get_node_y(hr_room_get_node(abd(rooms, r), w));
         for (uint f = 0u; f < abj(features); f++)
-            for (int w = 0; w < vj((room*)abk(features, f)); w++)
-                if (uz(vh((room*)abk(features, f), w)) > extreme) extreme = uz(vh((room*)abk(features, f), w));
+            for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
+                if (hr_room_get_node_y(hr_room_get_node((room*)abk(features, f), w)) > extreme) extreme = hr_room_get_node_y(hr_room_get_node((room*)abk(features, f), w));
         for (uint e = 0u; e < abq(elements); e++)
-            if (ub((point*)abr(elements, e)) > extreme) extreme = ub((point*)abr(elements, e));
+            if (hr_point_get_y((point*)abr(elements, e)) > extreme) extreme = hr_point_get_y((point*)abr(elements, e));
         for (int p = 0; p < 10; p++)
-            if (ub((point*)((nint)self + 52 + p * 36)) > extreme) extreme = ub((point*)((nint)self + 52 + p * 36));
+            if (hr_point_get_y((point*)((nint)self + 52 + p * 36)) > extreme) extreme = hr_point_get_y((point*)((nint)self + 52 + p * 36));
         return extreme;
     }
 
     /// <summary>
     /// Smallest y, never above 0.
     /// </summary>
-    public static unsafe float yq(manager* self)
+    public static unsafe float hr_manager_get_bottom_edge(manager* self)
     {
         std.bs* rooms = (std.bs*)((nint)self + 4);
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
         for (uint r = 0u; r < abc(rooms); r++)
-            for (int w = 0; w < vj(abd(rooms, r)); w++)
-                if (uz(vh(abd(rooms, r), w)) < extreme) extreme = uz(vh(abd(rooms, r), w));
+            for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
+                if (hr_room_get_node_y(hr_room_get_node(abd(rooms, r), w)) < extreme) extreme = hr_room_get_node_y(hr_room_get_node(abd(rooms, r), w));
         for (uint f = 0u; f < abj(features); f++)
-            for (int w = 0; w < vj((room*)abk(features, f)); w++)
-                if (uz(vh((room*)abk(features, f), w)) < extreme) extreme = uz(vh((room*)abk(features, f), w));
+            for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
+                if (hr_room_get_node_y(hr_room_get_node((room*)abk(features, f), w)) < extreme) extreme = hr_room_get_node_y(hr_room_get_node((room*)abk(features, f), w));
         for (uint e = 0u; e < abq(elements); e++)
-            if (ub((point*)abr(elements, e)) < extreme) extreme = ub((point*)abr(elements, e));
+            if (hr_point_get_y((point*)abr(elements, e)) < extreme) extreme = hr_point_get_y((point*)abr(elements, e));
         for (int p = 0; p < 10; p++)
-            if (ub((point*)((nint)self + 52 + p * 36)) < extreme) extreme = ub((point*)((nint)self + 52 + p * 36));
+            if (hr_point_get_y((point*)((nint)self + 52 + p * 36)) < extreme) extreme = hr_point_get_y((point*)((nint)self + 52 + p * 36));
         return extreme;
     }
 
@@ -2395,4 +2395,727 @@ internal partial class Module
     }
 
     public static unsafe std.d* zm(std.d* self, sbyte _Ch) => adf(self, 1u, _Ch);
+
+    // ===== Constants =====
+    /// <summary>
+    /// npos of the two string types: the largest size, and "to the end" as a count.
+    /// </summary>
+    public static uint el = uint.MaxValue;
+    public static uint fj = uint.MaxValue;
+
+    /// <summary>
+    /// The initial conversion state of a file buffer and of a file position.
+    /// </summary>
+    public static int kq = 0;
+    public static int lq = 0;
+
+    public const int _BADOFF = -1;
+    public static long _Fpz = 0L;
+
+    // ===== Element access: first + index × stride =====
+    public static unsafe wall* aav(std.aq* self, uint _Pos) => (wall*)(*(int*)((nint)self + 4) + (int)_Pos * 24);
+
+    public static unsafe room* abd(std.bs* self, uint _Pos) => (room*)(*(int*)((nint)self + 4) + (int)_Pos * 52);
+
+    public static unsafe feature* abk(std.bt* self, uint _Pos) => (feature*)(*(int*)((nint)self + 4) + (int)_Pos * 56);
+
+    public static unsafe element* abr(std.bu* self, uint _Pos) => (element*)(*(int*)((nint)self + 4) + (int)_Pos * 40);
+
+    public static unsafe conn* aby(std.bn* self, uint _Pos) => (conn*)(*(int*)((nint)self + 4) + (int)_Pos * 24);
+
+    // ===== Erase: later items move down one place and the last is destroyed =====
+    public static unsafe void vi(room* self, int place)
+    {
+        std.aq* walls = (std.aq*)((nint)self + 8);
+        wall* end = ajy((wall*)((nint)hr_room_get_node(self, place) + 24), *(wall**)((nint)walls + 8), hr_room_get_node(self, place));
+        qx(walls, end, *(wall**)((nint)walls + 8));
+        *(int*)((nint)walls + 8) = (int)end;
+    }
+
+    public static unsafe void xn(manager* self, uint id)
+    {
+        std.bs* rooms = (std.bs*)((nint)self + 4);
+        room* end = alx((room*)((nint)abd(rooms, id) + 52), *(room**)((nint)rooms + 8), abd(rooms, id), new std._Nonscalar_ptr_iterator_tag());
+        aeo(rooms, end, *(room**)((nint)rooms + 8));
+        *(int*)((nint)rooms + 8) = (int)end;
+    }
+
+    public static unsafe void xo(manager* self, uint id)
+    {
+        std.bt* features = (std.bt*)((nint)self + 20);
+        feature* end = alz((feature*)((nint)abk(features, id) + 56), *(feature**)((nint)features + 8), abk(features, id), new std._Nonscalar_ptr_iterator_tag());
+        aex(features, end, *(feature**)((nint)features + 8));
+        *(int*)((nint)features + 8) = (int)end;
+    }
+
+    public static unsafe void xq(manager* self, uint id)
+    {
+        std.bu* elements = (std.bu*)((nint)self + 36);
+        element* first = abr(elements, id);
+        memmove(first, (void*)((nint)first + 40), (uint)(*(int*)((nint)elements + 8) - (int)first - 40));
+        *(int*)((nint)elements + 8) -= 40;
+        afg(elements, *(element**)((nint)elements + 8), (element*)(*(int*)((nint)elements + 8) + 40));
+    }
+
+    // ===== Copy and construct =====
+    /// <summary>
+    /// Room assignment: the header, the walls (through alo) and the fields from 24 to 52.
+    /// </summary>
+    public static unsafe room* all(room* self, room* _Right)
+    {
+        *(long*)self = *(long*)_Right;
+        alo((std.aq*)((nint)self + 8), (std.aq*)((nint)_Right + 8));
+        memmove((void*)((nint)self + 24), (void*)((nint)_Right + 24), 28u);
+        return self;
+    }
+
+    /// <summary>
+    /// Assigns the walls [_First, _Last) to the slots from _Dest on and returns the end; the ranges
+    /// may overlap.
+    /// </summary>
+    public static unsafe wall* ajy(wall* _First, wall* _Last, wall* _Dest)
+        => (wall*)((nint)memmove(_Dest, _First, (uint)((nint)_Last - (nint)_First)) + ((nint)_Last - (nint)_First));
+
+    public static unsafe void akj(wall* _First, uint _Count, wall* _Val, std.au* _Al)
+    { for (; 0u < _Count; --_Count, _First = (wall*)((nint)_First + 24)) amw(_Al, _First, _Val); }
+
+    public static unsafe void akl(room* _First, uint _Count, room* _Val, std.ci* _Al)
+    { for (; 0u < _Count; --_Count, _First = (room*)((nint)_First + 52)) amx(_Al, _First, _Val); }
+
+    public static unsafe void akn(feature* _First, uint _Count, feature* _Val, std.cj* _Al)
+    { for (; 0u < _Count; --_Count, _First = (feature*)((nint)_First + 56)) amz(_Al, _First, _Val); }
+
+    public static unsafe void akp(element* _First, uint _Count, element* _Val, std.ck* _Al)
+    { for (; 0u < _Count; --_Count, _First = (element*)((nint)_First + 40)) anb(_Al, _First, _Val); }
+
+    public static unsafe void akr(conn* _First, uint _Count, conn* _Val, std.cl* _Al)
+    { for (; 0u < _Count; --_Count, _First = (conn*)((nint)_First + 24)) ane(_Al, _First, _Val); }
+
+    public static unsafe wall* alu(std.aq.const_iterator _First, std.aq.const_iterator _Last, wall* _Dest, std.au* _Al)
+    {
+        for (; aob(&_First, &_Last); aoa(&_First), _Dest = (wall*)((nint)_Dest + 24)) amw(_Al, _Dest, aik(&_First));
+        return _Dest;
+    }
+
+    public static unsafe conn* amc(std.bn.const_iterator _First, std.bn.const_iterator _Last, conn* _Dest, std.cl* _Al)
+    {
+        for (; aod(&_First, &_Last); aoc(&_First), _Dest = (conn*)((nint)_Dest + 24)) ane(_Al, _Dest, aix(&_First));
+        return _Dest;
+    }
+
+    public static unsafe wall* amg(wall* _First, wall* _Last, wall* _Dest, std.au* _Al)
+    {
+        for (; (nint)_First != (nint)_Last; _First = (wall*)((nint)_First + 24), _Dest = (wall*)((nint)_Dest + 24)) amw(_Al, _Dest, _First);
+        return _Dest;
+    }
+
+    public static unsafe room* amn(room* _First, room* _Last, room* _Dest, std.ci* _Al)
+    {
+        for (; (nint)_First != (nint)_Last; _First = (room*)((nint)_First + 52), _Dest = (room*)((nint)_Dest + 52)) amx(_Al, _Dest, _First);
+        return _Dest;
+    }
+
+    public static unsafe feature* amp(feature* _First, feature* _Last, feature* _Dest, std.cj* _Al)
+    {
+        for (; (nint)_First != (nint)_Last; _First = (feature*)((nint)_First + 56), _Dest = (feature*)((nint)_Dest + 56)) amz(_Al, _Dest, _First);
+        return _Dest;
+    }
+
+    public static unsafe element* amr(element* _First, element* _Last, element* _Dest, std.ck* _Al)
+    {
+        for (; (nint)_First != (nint)_Last; _First = (element*)((nint)_First + 40), _Dest = (element*)((nint)_Dest + 40)) anb(_Al, _Dest, _First);
+        return _Dest;
+    }
+
+    public static unsafe conn* amt(conn* _First, conn* _Last, conn* _Dest, std.cl* _Al)
+    {
+        for (; (nint)_First != (nint)_Last; _First = (conn*)((nint)_First + 24), _Dest = (conn*)((nint)_Dest + 24)) ane(_Al, _Dest, _First);
+        return _Dest;
+    }
+
+    public static unsafe void anp(wall* _Ptr, wall* _Val) => memmove(_Ptr, _Val, 24u);
+
+    /// <summary>
+    /// A room's copy starts with an empty wall vector, so the assignment gives it its own walls.
+    /// </summary>
+    public static unsafe void anq(room* _Ptr, room* _Val)
+    { memset((void*)((nint)_Ptr + 8), 0, 16u); all(_Ptr, _Val); }
+
+    public static unsafe void ans(feature* _Ptr, feature* _Val)
+    { memset((void*)((nint)_Ptr + 8), 0, 16u); alm(_Ptr, _Val); }
+
+    public static unsafe void anu(element* _Ptr, element* _Val) => memmove(_Ptr, _Val, 40u);
+
+    public static unsafe void anw(conn* _Ptr, conn* _Val) => memmove(_Ptr, _Val, 24u);
+
+    public static unsafe void rh(wall* _First, wall* _Last, std.au* _Al) => rh(_First, _Last, _Al, rj(&_First, &_Last));
+
+    public static unsafe void akk(room* _First, room* _Last, std.ci* _Al) => akk(_First, _Last, _Al, alw(&_First, &_Last));
+
+    public static unsafe void akm(feature* _First, feature* _Last, std.cj* _Al) => akm(_First, _Last, _Al, aly(&_First, &_Last));
+
+    public static unsafe void ako(element* _First, element* _Last, std.ck* _Al) => ako(_First, _Last, _Al, ama(&_First, &_Last));
+
+    public static unsafe void akq(conn* _First, conn* _Last, std.cl* _Al) => akq(_First, _Last, _Al, amd(&_First, &_Last));
+
+    // ===== Strings =====
+    /// <summary>
+    /// Sets the size and writes the terminating 0 after the text.
+    /// </summary>
+    public static unsafe void qp(std.d* self, uint _Newsize)
+    { *(int*)((nint)self + 20) = (int)_Newsize; *(sbyte*)((nint)aqx(self) + (int)_Newsize) = 0; }
+
+    public static unsafe void qu(std.ak* self, uint _Newsize)
+    { *(int*)((nint)self + 20) = (int)_Newsize; *(sbyte*)((nint)aqy(self) + (int)_Newsize) = 0; }
+
+    /// <summary>
+    /// Moves the text to a heap block that holds at least _Newsize characters, keeping the first
+    /// _Oldlen of them.
+    /// </summary>
+    public static unsafe void ra(std.d* self, uint _Newsize, uint _Oldlen)
+    {
+        uint capacity = _Newsize | 15u;
+        if (capacity < (uint)*(int*)((nint)self + 24) * 3u / 2u) capacity = (uint)*(int*)((nint)self + 24) * 3u / 2u;
+        sbyte* text = rd((std.ai*)self, capacity + 1u);
+        po(text, aqx(self), _Oldlen);
+        if (16u <= (uint)*(int*)((nint)self + 24)) qr((std.ai*)self, aqx(self), (uint)*(int*)((nint)self + 24) + 1u);
+        *(int*)((nint)self + 4) = (int)text;
+        *(int*)((nint)self + 24) = (int)capacity;
+        qp(self, _Oldlen);
+    }
+
+    public static unsafe void rc(std.ak* self, uint _Newsize, uint _Oldlen)
+    {
+        uint capacity = _Newsize | 15u;
+        if (capacity < (uint)*(int*)((nint)self + 24) * 3u / 2u) capacity = (uint)*(int*)((nint)self + 24) * 3u / 2u;
+        sbyte* text = rd((std.ai*)self, capacity + 1u);
+        po(text, aqy(self), _Oldlen);
+        if (16u <= (uint)*(int*)((nint)self + 24)) qw((std.aj*)self, aqy(self), (uint)*(int*)((nint)self + 24) + 1u);
+        *(int*)((nint)self + 4) = (int)text;
+        *(int*)((nint)self + 24) = (int)capacity;
+        qu(self, _Oldlen);
+    }
+
+    /// <summary>
+    /// Constructs the string as the substring of _Right from _Roff, at most _Count characters.
+    /// </summary>
+    public static unsafe std.d* py(std.d* self, std.d* _Right, uint _Roff, uint _Count)
+    { qf(self, false, 0u); return qe(self, _Right, _Roff, _Count); }
+
+    public static unsafe std.ak* qa(std.ak* self)
+    { qk(self, false, 0u); return self; }
+
+    public static unsafe std.ak* qa(std.ak* self, std.ak* _Right)
+    { qk(self, false, 0u); return qj(self, _Right, 0u, fj); }
+
+    /// <summary>
+    /// Assigns _Count characters from _Ptr, which may lie inside this string's own text.
+    /// </summary>
+    public static unsafe std.d* qe(std.d* self, sbyte* _Ptr, uint _Count)
+    {
+        if (aje(self, _Ptr)) return qe(self, self, (uint)((nint)_Ptr - (nint)aqx(self)), _Count);
+        if (qq(self, _Count, false))
+        {
+            po(aqx(self), _Ptr, _Count);
+            qp(self, _Count);
+        }
+        return self;
+    }
+
+    /// <summary>
+    /// Appends _Count characters from _Ptr, which may lie inside this string's own text.
+    /// </summary>
+    public static unsafe std.d* adf(std.d* self, sbyte* _Ptr, uint _Count)
+    {
+        if (aje(self, _Ptr)) return adf(self, self, (uint)((nint)_Ptr - (nint)aqx(self)), _Count);
+        if ((uint)((int)el - *(int*)((nint)self + 20)) <= _Count) aqe((std._String_base*)self);
+        if (0u < _Count)
+        {
+            uint newSize = (uint)*(int*)((nint)self + 20) + _Count;
+            if (qq(self, newSize, false))
+            {
+                po((sbyte*)((nint)aqx(self) + *(int*)((nint)self + 20)), _Ptr, _Count);
+                qp(self, newSize);
+            }
+        }
+        return self;
+    }
+
+    // ===== Vector too long =====
+    public static unsafe void ahn(std.aq* self) => throw new OutOfMemoryException("vector<wall> too long");
+
+    public static unsafe void ahr(std.bs* self) => throw new OutOfMemoryException("vector<room> too long");
+
+    public static unsafe void ahw(std.bt* self) => throw new OutOfMemoryException("vector<feature> too long");
+
+    public static unsafe void aib(std.bu* self) => throw new OutOfMemoryException("vector<element> too long");
+
+    public static unsafe void aig(std.bn* self) => throw new OutOfMemoryException("vector<conn> too long");
+
+    // ===== Stream and locale internals =====
+    // The model reads and writes through C FILEs, so the iostream members below are never reached;
+    // each has the plain form its callers imply.
+    public static unsafe void aac(std.z._Sentry_base* self) { }
+
+    public static unsafe void ach(std.cf* self) { }
+
+    public static unsafe void acj(std.cm* self) { }
+
+    public static unsafe void zt(std.t* self) { }
+
+    public static unsafe void zy(std.z* self) { }
+
+    public static unsafe void zv(std.ao* self) => aqg((std.ios_base*)self);
+
+    public static unsafe sbyte adl(std.ao* self, int _Byte) => (sbyte)_Byte;
+
+    /// <summary>
+    /// Sets the get area: first, next, and the count left from next to last.
+    /// </summary>
+    public static unsafe void adx(std.ap* self, int _First, int _Next, int _Last)
+    { **(int**)((nint)self + 16) = _First; **(int**)((nint)self + 32) = _Next; **(int**)((nint)self + 48) = _Last - _Next; }
+
+    /// <summary>
+    /// Sets the put area: first, next (the same), and the count from first to last.
+    /// </summary>
+    public static unsafe void ajg(std.ap* self, int _First, int _Last)
+    { **(int**)((nint)self + 20) = _First; **(int**)((nint)self + 36) = _First; **(int**)((nint)self + 52) = _Last - _First; }
+
+    public static unsafe std.cu* akf(std.locale* _Loc) => (std.cu*)aqu(_Loc, 0u);
+
+    /// <summary>
+    /// A conversion that never changes bytes is not kept, as aja's 0 at offset 60.
+    /// </summary>
+    public static unsafe void agr(std.cn* self, std.cu* _Newcvt)
+        => *(int*)((nint)self + 60) = sn((std.codecvt_base*)_Newcvt) ? 0 : (int)_Newcvt;
+
+    /// <summary>
+    /// Counts one more holder of a locale implementation, whose count sits after its table pointer.
+    /// </summary>
+    public static unsafe void pu(int _Ptr) { if (_Ptr != 0) ++*(int*)((nint)_Ptr + 4); }
+
+    /// <summary>
+    /// Counts one holder less and returns the implementation once nothing holds it.
+    /// </summary>
+    public static unsafe std.locale.facet* sf(int _Ptr)
+        => --*(int*)((nint)_Ptr + 4) == 0 ? (std.locale.facet*)_Ptr : null;
+
+    public static unsafe void ajs(std.locale.facet* _Ptr) { if (_Ptr != null) delete(_Ptr); }
+
+    // ===== Vector growth: one more item at the end =====
+    // When the storage is full, the items are copied to storage half as large again and the old
+    // storage is torn down; then the new item is constructed after the last.
+    public static unsafe wall* push_wall(std.aq* self, wall* _Val)
+    {
+        if (aau(self) == aed(self))
+        {
+            uint capacity = aed(self) + aed(self) / 2u + 1u;
+            wall* storage = aho((std.au*)self, capacity);
+            wall* last = akg(self, *(wall**)((nint)self + 4), *(wall**)((nint)self + 8), storage);
+            qn(self);
+            *(int*)((nint)self + 4) = (int)storage; *(int*)((nint)self + 8) = (int)last; *(int*)((nint)self + 12) = (int)storage + (int)capacity * 24;
+        }
+        *(int*)((nint)self + 8) = (int)aeh(self, *(wall**)((nint)self + 8), 1u, _Val);
+        return (wall*)(*(int*)((nint)self + 8) - 24);
+    }
+
+    public static unsafe room* push_room(std.bs* self, room* _Val)
+    {
+        if (abc(self) == aek(self))
+        {
+            uint capacity = aek(self) + aek(self) / 2u + 1u;
+            room* storage = aht((std.ci*)self, capacity);
+            room* last = akt(self, *(room**)((nint)self + 4), *(room**)((nint)self + 8), storage);
+            aep(self);
+            *(int*)((nint)self + 4) = (int)storage; *(int*)((nint)self + 8) = (int)last; *(int*)((nint)self + 12) = (int)storage + (int)capacity * 52;
+        }
+        *(int*)((nint)self + 8) = (int)aeq(self, *(room**)((nint)self + 8), 1u, _Val);
+        return (room*)(*(int*)((nint)self + 8) - 52);
+    }
+
+    public static unsafe feature* push_feature(std.bt* self, feature* _Val)
+    {
+        if (abj(self) == aet(self))
+        {
+            uint capacity = aet(self) + aet(self) / 2u + 1u;
+            feature* storage = ahy((std.cj*)self, capacity);
+            feature* last = akx(self, *(feature**)((nint)self + 4), *(feature**)((nint)self + 8), storage);
+            aey(self);
+            *(int*)((nint)self + 4) = (int)storage; *(int*)((nint)self + 8) = (int)last; *(int*)((nint)self + 12) = (int)storage + (int)capacity * 56;
+        }
+        *(int*)((nint)self + 8) = (int)aez(self, *(feature**)((nint)self + 8), 1u, _Val);
+        return (feature*)(*(int*)((nint)self + 8) - 56);
+    }
+
+    public static unsafe element* push_element(std.bu* self, element* _Val)
+    {
+        if (abq(self) == afc(self))
+        {
+            uint capacity = afc(self) + afc(self) / 2u + 1u;
+            element* storage = aid((std.ck*)self, capacity);
+            element* last = alb(self, *(element**)((nint)self + 4), *(element**)((nint)self + 8), storage);
+            afh(self);
+            *(int*)((nint)self + 4) = (int)storage; *(int*)((nint)self + 8) = (int)last; *(int*)((nint)self + 12) = (int)storage + (int)capacity * 40;
+        }
+        *(int*)((nint)self + 8) = (int)afi(self, *(element**)((nint)self + 8), 1u, _Val);
+        return (element*)(*(int*)((nint)self + 8) - 40);
+    }
+
+    public static unsafe conn* push_conn(std.bn* self, conn* _Val)
+    {
+        if (abx(self) == afl(self))
+        {
+            uint capacity = afl(self) + afl(self) / 2u + 1u;
+            conn* storage = aii((std.cl*)self, capacity);
+            conn* last = alf(self, *(conn**)((nint)self + 4), *(conn**)((nint)self + 8), storage);
+            afq(self);
+            *(int*)((nint)self + 4) = (int)storage; *(int*)((nint)self + 8) = (int)last; *(int*)((nint)self + 12) = (int)storage + (int)capacity * 24;
+        }
+        *(int*)((nint)self + 8) = (int)afr(self, *(conn**)((nint)self + 8), 1u, _Val);
+        return (conn*)(*(int*)((nint)self + 8) - 24);
+    }
+
+    // ===== Track editing =====
+    /// <summary>
+    /// A new, empty track: no rooms, features, elements or connections, the ten start positions
+    /// for players 0 to 9 at the origin, and an empty description and background.
+    /// </summary>
+    public static unsafe manager* hr_create_manager()
+    {
+        manager* self = (manager*)@new(504u);
+        *(int*)self = 0;
+        aen((std.bs*)((nint)self + 4), 0u);
+        aew((std.bt*)((nint)self + 20), 0u);
+        aff((std.bu*)((nint)self + 36), 0u);
+        afo((std.bn*)((nint)self + 412), 0u);
+        for (int p = 0; p < 10; p++)
+            us(hr_manager_get_initpos(self, p), 0f, 0f, 0f, 0f, 0, p);
+        qf((std.d*)((nint)self + 448), false, 0u);
+        qf((std.d*)((nint)self + 476), false, 0u);
+        return self;
+    }
+
+    /// <summary>
+    /// Rooms and features share one run of ids; the next free one is one past the largest.
+    /// </summary>
+    public static unsafe uint hr_manager_next_id(manager* self)
+    {
+        uint id = 0u;
+        for (uint r = 0u; r < hr_manager_get_room_count(self); r++)
+            if (vx(hr_manager_get_room(self, r)) >= id) id = vx(hr_manager_get_room(self, r)) + 1u;
+        for (uint f = 0u; f < hr_manager_get_item_count(self); f++)
+            if (vx((room*)hr_manager_get_item(self, f)) >= id) id = vx((room*)hr_manager_get_item(self, f)) + 1u;
+        return id;
+    }
+
+    /// <summary>
+    /// Adds a room with no nodes, the next free id, a floor at 0 and a ceiling at 3.
+    /// </summary>
+    public static unsafe room* hr_manager_add_room(manager* self)
+    {
+        room r;
+        tu((selectable*)&r, 204);
+        memset((void*)((nint)(&r) + 8), 0, 16u);
+        vz(&r, 3f, 0, 0, 0f, 0, 0, (int)hr_manager_next_id(self));
+        return push_room((std.bs*)((nint)self + 4), &r);
+    }
+
+    /// <summary>
+    /// Adds a feature of the room with id parent, made as a room is.
+    /// </summary>
+    public static unsafe feature* hr_manager_add_item(manager* self, int parent)
+    {
+        feature f;
+        tu((selectable*)&f, 205);
+        memset((void*)((nint)(&f) + 8), 0, 16u);
+        vz((room*)&f, 3f, 0, 0, 0f, 0, 0, (int)hr_manager_next_id(self));
+        wc(&f, parent);
+        return push_feature((std.bt*)((nint)self + 20), &f);
+    }
+
+    public static unsafe wall* hr_room_add_node(room* self, float x, float y)
+    {
+        wall w;
+        uw(&w, x, y, 0, 0);
+        return push_wall((std.aq*)((nint)self + 8), &w);
+    }
+
+    public static unsafe element* hr_manager_add_element(manager* self, float x, float y, int roomid)
+    {
+        element e;
+        um(&e, x, y, 0f, 0f, roomid, 0, 0);
+        return hr_manager_copy_element(self, &e);
+    }
+
+    public static unsafe element* hr_manager_copy_element(manager* self, element* e)
+        => push_element((std.bu*)((nint)self + 36), e);
+
+    public static unsafe void hr_point_place(point* self, float x, float y, int roomid)
+        => ul(self, x, y, ud(self), uf(self), roomid);
+
+    /// <summary>
+    /// The id of the room whose walls enclose (x, y), or -1 when none does: a line from the point
+    /// to the right crosses the walls of the room that holds it an odd number of times.
+    /// </summary>
+    public static unsafe int hr_manager_find_room(manager* self, float x, float y)
+    {
+        for (uint r = 0u; r < hr_manager_get_room_count(self); r++)
+        {
+            room* rm = hr_manager_get_room(self, r);
+            bool inside = false;
+            int count = hr_room_get_node_count(rm);
+            for (int i = 0, j = count - 1; i < count; j = i++)
+            {
+                wall* a = hr_room_get_node(rm, i), b = hr_room_get_node(rm, j);
+                if ((hr_room_get_node_y(a) > y) != (hr_room_get_node_y(b) > y) &&
+                    x < (hr_room_get_node_x(b) - hr_room_get_node_x(a)) * (y - hr_room_get_node_y(a)) / (hr_room_get_node_y(b) - hr_room_get_node_y(a)) + hr_room_get_node_x(a))
+                    inside = !inside;
+            }
+            if (inside) return (int)vx(rm);
+        }
+        return -1;
+    }
+
+    /// <summary>
+    /// Puts in sv every node of every room and feature, every element and every start position.
+    /// </summary>
+    public static unsafe void hcu_manager_every(manager* self, selectableVector* sv)
+    {
+        for (uint r = 0u; r < hr_manager_get_room_count(self) + hr_manager_get_item_count(self); r++)
+        {
+            room* rm = r < hr_manager_get_room_count(self) ? hr_manager_get_room(self, r) : (room*)hr_manager_get_item(self, r - hr_manager_get_room_count(self));
+            for (int w = 0; w < hr_room_get_node_count(rm); w++)
+                hcu_selectable_vector_add(sv, (selectable*)hr_room_get_node(rm, w));
+        }
+        for (uint e = 0u; e < hr_manager_get_element_count(self); e++)
+            hcu_selectable_vector_add(sv, (selectable*)hr_manager_get_element(self, e));
+        for (int p = 0; p < 10; p++)
+            hcu_selectable_vector_add(sv, (selectable*)hr_manager_get_initpos(self, p));
+    }
+
+    /// <summary>
+    /// Clears sv and puts in it every selected object; with all set, every object is selected
+    /// first.
+    /// </summary>
+    public static unsafe void hcu_manager_collect(manager* self, selectableVector* sv, [MarshalAs(UnmanagedType.U1)] bool all)
+    {
+        selectableVector every;
+        aog(&every);
+        hcu_manager_every(self, &every);
+        hcu_selectable_vector_clear(sv);
+        for (int i = 0; i < hcu_selectable_vector_size(&every); i++)
+        {
+            if (all) hcu_selectable_select(hcu_selectable_vector_at(&every, i), true);
+            if (hcu_selectable_select(hcu_selectable_vector_at(&every, i))) hcu_selectable_vector_add(sv, hcu_selectable_vector_at(&every, i));
+        }
+        hcu_selectable_vector_clear(&every);
+    }
+
+    /// <summary>
+    /// The object nearest (x, y) within reach, or null when nothing is that close; with nodesOnly
+    /// set, only nodes count.
+    /// </summary>
+    public static unsafe selectable* hcu_manager_find(manager* self, float x, float y, float reach, [MarshalAs(UnmanagedType.U1)] bool nodesOnly)
+    {
+        selectableVector every;
+        selectable* nearest = null;
+        aog(&every);
+        hcu_manager_every(self, &every);
+        for (int i = 0; i < hcu_selectable_vector_size(&every); i++)
+        {
+            selectable* s = hcu_selectable_vector_at(&every, i);
+            float d = (float)Math.Sqrt(Math.Pow(hcu_selectable_x(s) - x, 2) + Math.Pow(hcu_selectable_y(s) - y, 2));
+            if (d < reach && (!nodesOnly || tt(s) == 203)) { reach = d; nearest = s; }
+        }
+        hcu_selectable_vector_clear(&every);
+        return nearest;
+    }
+
+    /// <summary>
+    /// Position of a node (type 203) or of a point.
+    /// </summary>
+    public static unsafe float hcu_selectable_x(selectable* self)
+        => tt(self) == 203 ? hr_room_get_node_x((wall*)self) : hr_point_get_x((point*)self);
+
+    public static unsafe float hcu_selectable_y(selectable* self)
+        => tt(self) == 203 ? hr_room_get_node_y((wall*)self) : hr_point_get_y((point*)self);
+
+    public static unsafe void hcu_selectable_move(selectable* self, float dx, float dy)
+    {
+        if (tt(self) == 203) { uy((wall*)self, hr_room_get_node_x((wall*)self) + dx); va((wall*)self, hr_room_get_node_y((wall*)self) + dy); }
+        else { ua((point*)self, hr_point_get_x((point*)self) + dx); uc((point*)self, hr_point_get_y((point*)self) + dy); }
+    }
+
+    // ===== Track text =====
+    /// <summary>
+    /// The track text: a header, each room and feature with its walls, the connection list (but
+    /// the placeholder connection 0), the ten start positions and the elements. Numbers follow the
+    /// current culture, as the parse helpers read them.
+    /// </summary>
+    public static unsafe string hr_write_manager(manager* self)
+    {
+        System.Text.StringBuilder text = new System.Text.StringBuilder();
+        text.AppendLine("[Header]").AppendLine("Description=" + new string(xv(self))).AppendLine("Background=" + new string(xt(self)));
+        for (uint r = 0u; r < hr_manager_get_room_count(self) + hr_manager_get_item_count(self); r++)
+        {
+            bool isRoom = r < hr_manager_get_room_count(self);
+            room* rm = isRoom ? hr_manager_get_room(self, r) : (room*)hr_manager_get_item(self, r - hr_manager_get_room_count(self));
+            text.AppendLine(isRoom ? "[Room]" : "[Feature]").AppendLine("Id=" + vx(rm));
+            if (!isRoom) text.AppendLine("Parent=" + wd((feature*)rm));
+            text.AppendLine("Floor=" + vr(rm) + ", " + vv(rm) + ", " + vt(rm)).AppendLine("Ceiling=" + vl(rm) + ", " + vp(rm) + ", " + vn(rm));
+            for (int w = 0; w < hr_room_get_node_count(rm); w++)
+                text.AppendLine("Wall=" + hr_room_get_node_x(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_y(hr_room_get_node(rm, w)) + ", " + vb(hr_room_get_node(rm, w)) + ", " + vd(hr_room_get_node(rm, w)));
+        }
+        text.AppendLine("[Connection_List]");
+        for (uint c = 1u; c < abx((std.bn*)((nint)self + 412)); c++)
+        {
+            conn* cn = aby((std.bn*)((nint)self + 412), c);
+            text.AppendLine(wf(cn) + ", " + wh(cn) + ", " + wj(cn) + ", " + wl(cn));
+        }
+        for (uint i = 0u; i < 10u + hr_manager_get_element_count(self); i++)
+        {
+            point* pt = i < 10u ? (point*)hr_manager_get_initpos(self, (int)i) : (point*)hr_manager_get_element(self, i - 10u);
+            text.AppendLine(i < 10u ? "[Initial_Position]" : "[Free_Element]").AppendLine("Section=" + uh(pt));
+            text.AppendLine("Position=" + hr_point_get_x(pt) + ", " + hr_point_get_y(pt) + ", " + ud(pt)).AppendLine("Orientation = " + uf(pt));
+            text.AppendLine(i < 10u ? "Team = " + uv((initpos*)pt) : "Element_Type=" + up((element*)pt) + ", " + hr_element_get_sprite_set((element*)pt));
+        }
+        return text.ToString();
+    }
+
+    /// <summary>
+    /// Reads a track text into a new manager; null when the lines are not a track text.
+    /// </summary>
+    public static unsafe manager* hr_read_manager(string[] lines)
+    {
+        if (lines.Length == 0 || lines[0].Trim() != "[Header]") return null;
+        manager* self = hr_create_manager();
+        room* rm = null;
+        element e;
+        initpos ip;
+        conn c;
+        point* pt = (point*)&ip;
+        try
+        {
+            foreach (string raw in lines)
+            {
+                string line = raw.TrimEnd('\r');
+                string key = line.Split('=')[0].Trim();
+                string[] values = line.Substring(line.IndexOf('=') + 1).Split(new string[] { ", " }, StringSplitOptions.None);
+                if (line == "[Room]") rm = hr_manager_add_room(self);
+                else if (line == "[Feature]") rm = (room*)hr_manager_add_item(self, 0);
+                else if (line == "[Connection_List]") { we(&c, 0u, 0, 0u, 0); push_conn((std.bn*)((nint)self + 412), &c); }
+                else if (line == "[Initial_Position]") { us(&ip); pt = (point*)&ip; }
+                else if (line == "[Free_Element]") { um(&e); pt = (point*)&e; }
+                else if (key == "Description" || key == "Background")
+                {
+                    IntPtr ansi = Marshal.StringToHGlobalAnsi(values[0]);
+                    if (key == "Description") xw(self, (sbyte*)ansi); else xu(self, (sbyte*)ansi);
+                    Marshal.FreeHGlobal(ansi);
+                }
+                else if (key == "Id") vy(rm, uint.Parse(values[0]));
+                else if (key == "Parent") zd((feature*)rm, line);
+                else if (key == "Floor") { vs(rm, float.Parse(values[0])); vw(rm, int.Parse(values[1])); vu(rm, int.Parse(values[2])); }
+                else if (key == "Ceiling") { vm(rm, float.Parse(values[0])); vq(rm, int.Parse(values[1])); vo(rm, int.Parse(values[2])); }
+                else if (key == "Wall")
+                {
+                    wall* w = hr_room_add_node(rm, float.Parse(values[0]), float.Parse(values[1]));
+                    vc(w, int.Parse(values[2])); ve(w, int.Parse(values[3]));
+                }
+                else if (key == "Section") ui(pt, int.Parse(line.Remove(0, 8)));
+                else if (key == "Position") { ua(pt, float.Parse(values[0])); uc(pt, float.Parse(values[1])); ue(pt, float.Parse(values[2])); }
+                else if (key == "Orientation" && pt == (point*)&ip) zg(&ip, line);
+                else if (key == "Orientation") zg(&e, line);
+                else if (key == "Team") { zi(&ip, line); memmove(hr_manager_get_initpos(self, uv(&ip)), &ip, 36u); }
+                else if (key == "Element_Type") { uo(&e, int.Parse(values[0])); uq(&e, int.Parse(values[1])); hr_manager_copy_element(self, &e); }
+                else if (values.Length == 4)
+                {
+                    we(&c, uint.Parse(values[0]), int.Parse(values[1]), uint.Parse(values[2]), int.Parse(values[3]));
+                    push_conn((std.bn*)((nint)self + 412), &c);
+                }
+            }
+        }
+        catch (Exception)
+        {
+            return null;
+        }
+        return self;
+    }
+
+    /// <summary>
+    /// Writes the track text to the file name through the manager's writer.
+    /// </summary>
+    public static unsafe void hr_save_manager(manager* self, sbyte* name)
+    {
+        byte[] text = System.Text.Encoding.Default.GetBytes(hr_write_manager(self));
+        byte[] mode = { (byte)'w', (byte)'b', 0 };
+        fixed (byte* m = mode) *(int*)self = (int)fopen(name, (sbyte*)m);
+        if (*(int*)self == 0) throw new System.IO.IOException("Cannot write " + new string(name));
+        fixed (byte* t = text) fwrite(t, 1u, (uint)text.Length, *(_iobuf**)self);
+        wp((hcuWriter*)self);
+    }
+
+    public static unsafe void hr_unlink_manager(manager* self) => afq((std.bn*)((nint)self + 412));
+
+    /// <summary>
+    /// Rebuilds the connection list: the placeholder connection 0, then one connection for each
+    /// wall that two rooms share, where wall i of one runs between the same two nodes as wall j of
+    /// the other, reversed.
+    /// </summary>
+    public static unsafe void hr_organize_manager(manager* self)
+    {
+        conn c;
+        we(&c, 0u, 0, 0u, 0);
+        push_conn((std.bn*)((nint)self + 412), &c);
+        for (uint a = 0u; a < hr_manager_get_room_count(self); a++)
+            for (uint b = a + 1u; b < hr_manager_get_room_count(self); b++)
+            {
+                room* ra = hr_manager_get_room(self, a), rb = hr_manager_get_room(self, b);
+                int na = hr_room_get_node_count(ra), nb = hr_room_get_node_count(rb);
+                for (int i = 0; i < na; i++)
+                    for (int j = 0; j < nb; j++)
+                        if (same_node(hr_room_get_node(ra, i), hr_room_get_node(rb, (j + 1) % nb)) && same_node(hr_room_get_node(ra, (i + 1) % na), hr_room_get_node(rb, j)))
+                        {
+                            we(&c, vx(ra), i, vx(rb), j);
+                            push_conn((std.bn*)((nint)self + 412), &c);
+                        }
+            }
+    }
+
+    private static unsafe bool same_node(wall* a, wall* b)
+        => hr_room_get_node_x(a) == hr_room_get_node_x(b) && hr_room_get_node_y(a) == hr_room_get_node_y(b);
+
+    /// <summary>
+    /// A program of the game's, by its bare file name: on Windows in this program's folder, else
+    /// found on PATH.
+    /// </summary>
+    public static string hr_program(string name)
+        => Environment.OSVersion.Platform == PlatformID.Win32NT ? System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name + ".exe") : name;
+
+    /// <summary>
+    /// Writes the track text to a temporary file, runs the game's track compiler on it and shows
+    /// what the compiler printed.
+    /// </summary>
+    public static unsafe void hr_compile_manager(manager* self, sbyte* compilename)
+    {
+        string source = System.IO.Path.GetTempFileName();
+        IntPtr ansi = Marshal.StringToHGlobalAnsi(source);
+        hr_save_manager(self, (sbyte*)ansi);
+        Marshal.FreeHGlobal(ansi);
+        System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo(hr_program("TrackCompiler"), "\"" + new string(compilename) + "\" \"" + source + "\"");
+        start.UseShellExecute = false;
+        start.RedirectStandardOutput = true;
+        start.RedirectStandardError = true;
+        start.CreateNoWindow = true;
+        string printed;
+        using (System.Diagnostics.Process compiler = System.Diagnostics.Process.Start(start))
+        {
+            printed = compiler.StandardOutput.ReadToEnd() + compiler.StandardError.ReadToEnd();
+            compiler.WaitForExit();
+        }
+        System.IO.File.Delete(source);
+        System.Windows.Forms.MessageBox.Show(printed, "Compile Track");
+    }
+
+    [STAThread]
+    public static unsafe int Main() => WinMain(null, null, null, 1);
 }

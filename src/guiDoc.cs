@@ -109,7 +109,7 @@ partial class guiDoc : Form		//Uses Form as it's base
 	{
 		try
 		{
-			Color color = Color.White;	//Set color and fill and clear the background
+			Color color = background;	//Set color and fill and clear the background
 
 			// Each call creates a new Graphics object; exceptions from drawing are swallowed so a
 			// failed paint never stops the form.
@@ -130,13 +130,24 @@ partial class guiDoc : Form		//Uses Form as it's base
 
 		// Track coordinates have the left and bottom edges subtracted, so the track's corner maps
 		// to bitmap pixel (50,50) once the border is added.
+		int oldXOffset = xOffset, oldYOffset = yOffset;
 		xOffset = (int)Module.hr_manager_get_left_edge(m);		//Now set the offsets
 		yOffset = (int)Module.hr_manager_get_bottom_edge(m);
 
 		// A negative result is expected when the bitmap is larger than the window, which puts its
-		// left or top edge off screen.
-		curX = (this.Width - b.Width)/2;	//Center the bitmap in the window
-		curY = (this.Height - b.Height)/2;
+		// left or top edge off screen. Only a new zoom centers it; otherwise the track stays where
+		// it was on screen, so what is drawn shows where it was clicked.
+		if (curZoom != curXZoom)
+		{
+			curX = (this.Width - b.Width)/2;	//Center the bitmap in the window
+			curY = (this.Height - b.Height)/2;
+			curZoom = curXZoom;
+		}
+		else
+		{
+			curX += (int)((xOffset - oldXOffset) * curXZoom);
+			curY += (int)((yOffset - oldYOffset) * curYZoom);
+		}
 
 		drawLines();	//Call the workers
 		drawNodes();
@@ -427,5 +438,289 @@ partial class guiDoc : Form		//Uses Form as it's base
 	protected override void OnPaint (PaintEventArgs p)
 	{
 		draw();
+	}
+
+	public static Color background = Color.White;	//Colour the track windows clear with
+	private string fileName;		//File the track was last saved to or opened from
+	private int nextInitpos;		//Start position the next Place Initial Position click moves
+	private float lastX;			//Track point of the last mouse event while dragging
+	private float lastY;
+	private unsafe selectable * dragged;	//Node the node editor is dragging
+	private System.Collections.Generic.Stack<string> undoText = new System.Collections.Generic.Stack<string>();	//Tracks before each change
+	private System.Collections.Generic.Stack<string> redoText = new System.Collections.Generic.Stack<string>();	//Tracks taken back by undo
+
+	/* Creates a track window holding a new, empty track
+	 * @param  parent   The main window, whose MDI child this becomes
+	 */
+	public unsafe guiDoc(hcuGui parent)
+	{
+		this.MdiParent = parent;		//Become a child of the main window
+		v = new VScrollBar();			//Make the scroll bars
+		v.Dock = DockStyle.Right;
+		v.ValueChanged += new EventHandler(VScrollClickGo);
+		h = new HScrollBar();
+		h.Dock = DockStyle.Bottom;
+		h.ValueChanged += new EventHandler(HScrollClickGo);
+		this.Controls.Add(v);
+		this.Controls.Add(h);
+		this.MouseDown += new MouseEventHandler(mouseDownGo);	//Answer the mouse
+		this.MouseMove += new MouseEventHandler(mouseMoveGo);
+		this.MouseUp += new MouseEventHandler(mouseUpGo);
+		sv = Module.aog((selectableVector *)Module.@new(16));	//Empty copy/paste storage
+		tool = (int)enumTools.TOOL_SELECT;	//Start on the select tool
+		this.Text = "Untitled";
+		setManager(Module.hr_create_manager());	//A new track
+	}
+
+	/* Gets the file the track is saved as
+	 * @return   The file name, or null when it has none
+	 */
+	public string getFileName()
+	{
+		return fileName;
+	}
+
+	/* Names the track's file and shows it as the title
+	 * @param  name   The file name
+	 */
+	public void setFileName(string name)
+	{
+		fileName = name;
+		this.Text = name;
+	}
+
+	/* Turns a mouse position into a track position
+	 * @param  e      The mouse event
+	 * @param  x, y   Set to the track point under the mouse
+	 */
+	private void trackPoint(MouseEventArgs e, out float x, out float y)
+	{
+		x = (e.X - curX - 50) / curXZoom + xOffset;
+		y = (e.Y - curY - 50) / curYZoom + yOffset;
+	}
+
+	/* Remembers the track before a change, and takes redo away
+	 */
+	private unsafe void change()
+	{
+		undoText.Push(Module.hr_write_manager(m));
+		redoText.Clear();
+		modified = true;
+	}
+
+	/* Function called when a mouse button is pressed on the track
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private unsafe void mouseDownGo(Object sender, MouseEventArgs e)
+	{
+		float x, y;
+		float reach = 5 / curXZoom;		//5 pixels in track units
+		int roomId;
+		selectable * s;
+
+		trackPoint(e, out x, out y);
+		lastX = x;
+		lastY = y;
+		if (tool == (int)enumTools.TOOL_MAKEROOM || tool == (int)enumTools.TOOL_MAKEFEATURE)
+		{
+			if (e.Button == MouseButtons.Right)	//A right click finishes the room
+			{
+				Module.hcu_selectable_vector_clear(sv);
+				drawBitmap();
+				return;
+			}
+			s = Module.hcu_manager_find(m, x, y, reach, true);	//Take the exact position of a near node
+			if (s != null)
+			{
+				x = Module.hr_room_get_node_x((wall *)s);
+				y = Module.hr_room_get_node_y((wall *)s);
+			}
+			if (Module.hcu_selectable_vector_size(sv) == 0)	//The first click starts the room
+			{
+				roomId = Module.hr_manager_find_room(m, x, y);
+				if (tool == (int)enumTools.TOOL_MAKEFEATURE && roomId < 0)	//A feature must start inside a room
+					return;
+				change();
+				if (tool == (int)enumTools.TOOL_MAKEROOM)
+					Module.hcu_selectable_vector_add(sv, (selectable *)Module.hr_manager_add_room(m));
+				else
+					Module.hcu_selectable_vector_add(sv, (selectable *)Module.hr_manager_add_item(m, roomId));
+			}
+			Module.hr_room_add_node((room *)Module.hcu_selectable_vector_at(sv, 0), x, y);
+		}
+		else if (tool == (int)enumTools.TOOL_ADDOBJECT || tool == (int)enumTools.TOOL_ADDINITIAL)
+		{
+			roomId = Module.hr_manager_find_room(m, x, y);
+			if (e.Button != MouseButtons.Left || roomId < 0)	//Only inside a room
+				return;
+			change();
+			if (tool == (int)enumTools.TOOL_ADDOBJECT)
+				Module.hr_manager_add_element(m, x, y, roomId);
+			else
+			{
+				Module.hr_point_place((point *)Module.hr_manager_get_initpos(m, nextInitpos), x, y, roomId);
+				nextInitpos = (nextInitpos + 1) % 10;	//Players 1 to 10 in turn
+			}
+		}
+		else if (tool == (int)enumTools.TOOL_SELECT && e.Button == MouseButtons.Left)
+		{
+			Module.hcu_manager_collect(m, sv, false);	//Find the old selection
+			deselectAll();
+			s = Module.hcu_manager_find(m, x, y, reach, false);
+			if (s != null)
+			{
+				Module.hcu_selectable_select(s, true);
+				Module.hcu_selectable_vector_add(sv, s);
+			}
+		}
+		else if (tool == (int)enumTools.TOOL_EDITNODE && e.Button == MouseButtons.Left)
+		{
+			dragged = Module.hcu_manager_find(m, x, y, reach, true);
+			if (dragged != null)
+				change();
+		}
+		else if (tool == (int)enumTools.TOOL_MOVESELECTION && e.Button == MouseButtons.Left)
+		{
+			Module.hcu_manager_collect(m, sv, false);	//Everything selected moves
+			change();
+		}
+		drawBitmap();
+	}
+
+	/* Function called when the mouse moves over the track: drags with the node editor or the move tool
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private unsafe void mouseMoveGo(Object sender, MouseEventArgs e)
+	{
+		float x, y;
+		int i;
+
+		if (e.Button != MouseButtons.Left)
+			return;
+		trackPoint(e, out x, out y);
+		if (tool == (int)enumTools.TOOL_EDITNODE && dragged != null)	//The node follows the mouse
+			Module.hcu_selectable_move(dragged, x - Module.hcu_selectable_x(dragged), y - Module.hcu_selectable_y(dragged));
+		else if (tool == (int)enumTools.TOOL_MOVESELECTION)		//The selection moves as far as the mouse did
+			for (i = 0; i < Module.hcu_selectable_vector_size(sv); i++)
+				Module.hcu_selectable_move(Module.hcu_selectable_vector_at(sv, i), x - lastX, y - lastY);
+		else
+			return;
+		lastX = x;
+		lastY = y;
+		drawBitmap();
+	}
+
+	/* Function called when a mouse button is let go: the node editor lets the node go
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private unsafe void mouseUpGo(Object sender, MouseEventArgs e)
+	{
+		dragged = null;
+	}
+
+	/* Puts a track in place of the current one, as undo and redo do
+	 * @param  text   The track text to put in place
+	 */
+	private unsafe void replaceTrack(string text)
+	{
+		deselectAll();
+		m = Module.hr_read_manager(text.Split('\n'));
+		modified = true;
+		drawBitmap();
+	}
+
+	/* Puts the track back as it was before its last change
+	 */
+	public unsafe void undo()
+	{
+		if (undoText.Count == 0)	//Nothing to undo
+			return;
+		redoText.Push(Module.hr_write_manager(m));
+		replaceTrack(undoText.Pop());
+	}
+
+	/* Makes again the change undo took back
+	 */
+	public unsafe void redo()
+	{
+		if (redoText.Count == 0)	//Nothing to redo
+			return;
+		undoText.Push(Module.hr_write_manager(m));
+		replaceTrack(redoText.Pop());
+	}
+
+	/* Selects every node, element and start position
+	 */
+	public unsafe void selectAll()
+	{
+		Module.hcu_manager_collect(m, sv, true);
+		drawBitmap();
+	}
+
+	/* Remembers the selected elements
+	 * @return   A copy of each selected element
+	 */
+	public unsafe System.Collections.Generic.List<byte[]> copy()
+	{
+		System.Collections.Generic.List<byte[]> copied = new System.Collections.Generic.List<byte[]>();
+		int i;
+		byte[] data;
+
+		Module.hcu_manager_collect(m, sv, false);	//Find the selection
+		for (i = 0; i < Module.hcu_selectable_vector_size(sv); i++)
+			if (*(int *)Module.hcu_selectable_vector_at(sv, i) == 201)	//Only elements are copied
+			{
+				data = new byte[sizeof(element)];
+				System.Runtime.InteropServices.Marshal.Copy((IntPtr)Module.hcu_selectable_vector_at(sv, i), data, 0, data.Length);
+				copied.Add(data);
+			}
+		return copied;
+	}
+
+	/* Remembers the selected elements and takes them out of the track
+	 * @return   A copy of each element taken out
+	 */
+	public unsafe System.Collections.Generic.List<byte[]> cut()
+	{
+		System.Collections.Generic.List<byte[]> copied = copy();
+		int i;
+
+		if (copied.Count == 0)
+			return copied;
+		change();
+		for (i = Module.hcu_selectable_vector_size(sv) - 1; i >= 0; i--)	//From the last, so the ones before stay in place
+			if (*(int *)Module.hcu_selectable_vector_at(sv, i) == 201)
+				Module.yc(m, Module.hcu_selectable_vector_at(sv, i));
+		Module.hcu_selectable_vector_clear(sv);
+		drawBitmap();
+		return copied;
+	}
+
+	/* Adds remembered elements to the track, 10 pixels off so both copies show, and selects them
+	 * @param  copied   The elements copy or cut remembered
+	 */
+	public unsafe void paste(System.Collections.Generic.List<byte[]> copied)
+	{
+		int i;
+		uint count;
+
+		if (copied == null || copied.Count == 0)
+			return;
+		change();
+		Module.hcu_manager_collect(m, sv, false);
+		deselectAll();
+		foreach (byte[] data in copied)
+			fixed (byte * p = data)
+				Module.hcu_selectable_move((selectable *)Module.hr_manager_copy_element(m, (element *)p), 10 / curXZoom, 10 / curYZoom);
+		count = Module.hr_manager_get_element_count(m);
+		for (i = 0; i < copied.Count; i++)		//Select the new ones
+		{
+			Module.hcu_selectable_select((selectable *)Module.hr_manager_get_element(m, count - (uint)copied.Count + (uint)i), true);
+			Module.hcu_selectable_vector_add(sv, (selectable *)Module.hr_manager_get_element(m, count - (uint)copied.Count + (uint)i));
+		}
+		drawBitmap();
 	}
 }

@@ -275,4 +275,238 @@ partial class hcuGui : System.Windows.Forms.Form
 		// closes on OK.
 		p.Dispose();	//Destroys the prompter
 	}
+
+	private System.Windows.Forms.ColorDialog colors;	//Picks the track windows' background
+	private System.Collections.Generic.List<byte[]> copied;	//Elements that copy or cut remembered
+
+	/* Creates the main window: an MDI container with the menu bar and the file dialogs
+	 */
+	public hcuGui()
+	{
+		this.Text = "HoverCAD Unlimited";
+		this.IsMdiContainer = true;
+		this.Size = new Size(800, 600);
+		this.Menu = makeMainMenu();
+		ofd = new OpenFileDialog();		//Opens a track text
+		ofd.Filter = "Track text (*.txt)|*.txt|All files (*.*)|*.*";
+		sfd = new SaveFileDialog();		//Saves a track text
+		sfd.Filter = ofd.Filter;
+		cfd = new SaveFileDialog();		//Names a compiled track
+		cfd.Filter = "Compiled track (*.trk)|*.trk|All files (*.*)|*.*";
+		colors = new ColorDialog();
+	}
+
+	/* Gets the active track window, or null when there is none
+	 */
+	private guiDoc activeDoc()
+	{
+		return this.ActiveMdiChild as guiDoc;
+	}
+
+	/* Saves the active track window to the save dialog's file name
+	 */
+	private unsafe void saveFile()
+	{
+		guiDoc doc = activeDoc();
+		IntPtr name = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(sfd.FileName);
+
+		doc.save((sbyte *)name);
+		System.Runtime.InteropServices.Marshal.FreeHGlobal(name);
+		doc.setFileName(sfd.FileName);	//The window keeps the name
+	}
+
+	/* Event Handler to save the active track to its own file, or as a new one when it has none
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private void click_menuFileSave(Object sender, EventArgs e)
+	{
+		if (activeDoc().getFileName() == null)	//No name yet: save as
+			click_menuFileSaveAs(sender, e);
+		else
+		{
+			sfd.FileName = activeDoc().getFileName();
+			saveFile();
+		}
+	}
+
+	/* Event Handler to open a track text in a new window
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private unsafe void click_menuFileOpen(Object sender, EventArgs e)
+	{
+		manager * read;
+		guiDoc doc;
+
+		if (ofd.ShowDialog() != DialogResult.OK)
+			return;
+		read = Module.hr_read_manager(System.IO.File.ReadAllLines(ofd.FileName));
+		if (read == null)		//Not a track
+		{
+			MessageBox.Show(ofd.FileName + " is not a track text.", "Open");
+			return;
+		}
+		doc = new guiDoc(this);
+		doc.setManager(read);
+		doc.setFileName(ofd.FileName);
+		doc.Show();
+	}
+
+	/* Asks for each modified track whether to save it
+	 * @return   False when the user cancels
+	 */
+	private bool askToSave()
+	{
+		foreach (Form child in this.MdiChildren)
+		{
+			guiDoc doc = child as guiDoc;
+			if (doc == null || !doc.isModified())
+				continue;
+			DialogResult answer = MessageBox.Show("Save the changes to " + doc.Text + "?", "Exit", MessageBoxButtons.YesNoCancel);
+			if (answer == DialogResult.Cancel)	//Stop the exit
+				return false;
+			if (answer == DialogResult.Yes)
+			{
+				doc.Activate();
+				click_menuFileSave(this, EventArgs.Empty);
+			}
+		}
+		return true;
+	}
+
+	/* Starts a program by its bare file name
+	 * @parm   name   The program
+	 * @parm   args   Its arguments
+	 */
+	private void start(string name, string args)
+	{
+		System.Diagnostics.Process.Start(name, args);
+	}
+
+	/* Event Handler to start the game
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private void click_menuFileLaunchHoverRace(Object sender, EventArgs e)
+	{
+		start(Module.hr_program("HoverRace"), "");
+	}
+
+	/* Event Handler to compile the active track: it is saved first, then compiled to the file cfd names
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private unsafe void click_menuCompileCompile(Object sender, EventArgs e)
+	{
+		guiDoc doc = activeDoc();
+		IntPtr savename, compilename;
+
+		click_menuFileSave(sender, e);
+		if (doc.getFileName() == null || cfd.ShowDialog() != DialogResult.OK)	//Not saved, or no name for the compiled track
+			return;
+		savename = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(doc.getFileName());
+		compilename = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(cfd.FileName);
+		doc.compile((sbyte *)savename, (sbyte *)compilename);
+		System.Runtime.InteropServices.Marshal.FreeHGlobal(savename);
+		System.Runtime.InteropServices.Marshal.FreeHGlobal(compilename);
+	}
+
+	/* Event Handlers for the edit menu, each working on the active track
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private void click_menuEditUndo(Object sender, EventArgs e)
+	{
+		activeDoc().undo();
+	}
+
+	private void click_menuEditRedo(Object sender, EventArgs e)
+	{
+		activeDoc().redo();
+	}
+
+	private void click_menuEditCut(Object sender, EventArgs e)
+	{
+		copied = activeDoc().cut();
+	}
+
+	private void click_menuEditCopy(Object sender, EventArgs e)
+	{
+		copied = activeDoc().copy();
+	}
+
+	private void click_menuEditPaste(Object sender, EventArgs e)
+	{
+		activeDoc().paste(copied);
+	}
+
+	private void click_menuEditSelectAll(Object sender, EventArgs e)
+	{
+		activeDoc().selectAll();
+	}
+
+	/* Event Handler to ask for a zoom percentage
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private void click_menuViewZoom(Object sender, EventArgs e)
+	{
+		prompter p = new prompter((int)enumPrompters.PROMPTER_ZOOM);
+		p.ok.Click += new EventHandler(handlePrompterResults);	//OK sets the zoom
+		p.Show(this);
+	}
+
+	/* Event Handler to pick the background colour of the track windows
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private void click_menuViewColors(Object sender, EventArgs e)
+	{
+		if (colors.ShowDialog() != DialogResult.OK)
+			return;
+		guiDoc.background = colors.Color;
+		foreach (Form child in this.MdiChildren)	//Repaint every track
+			child.Refresh();
+	}
+
+	/* Opens a web page or document with the desktop's opener
+	 * @parm   address   The address or file
+	 */
+	private void openPage(string address)
+	{
+		if (Environment.OSVersion.Platform == PlatformID.Unix)
+			start("xdg-open", "\"" + address + "\"");
+		else
+			System.Diagnostics.Process.Start(address);
+	}
+
+	/* Event Handlers for the help menu
+	 * @parm   sender   Auto populated, represents the item that called this event
+	 * @parm        e   Auto populated
+	 */
+	private void click_menuHelpIndex(Object sender, EventArgs e)
+	{
+		openPage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "help.html"));
+	}
+
+	private void click_menuHelpAbout(Object sender, EventArgs e)
+	{
+		MessageBox.Show("HoverCAD Unlimited " + Application.ProductVersion, "About HoverCAD Unlimited");
+	}
+
+	private void click_menuHelpHoverrace(Object sender, EventArgs e)
+	{
+		openPage("http://www.hoverrace.com/");
+	}
+
+	private void click_menuHelpWebsite(Object sender, EventArgs e)
+	{
+		openPage("http://www.hovercad.com/");
+	}
+
+	private void click_menuHelpReportBug(Object sender, EventArgs e)
+	{
+		openPage("http://www.hovercad.com/bugs/");
+	}
 }

@@ -29,4 +29,31 @@ class prompter : Form		//Uses Form as it's base
 	{
 		return id;
 	}
+
+/**
+ * Creates a prompter with a label, a text box and an OK button, added in the order
+ * enumZoomPrompter numbers them.
+ * @param id  The purpose of this prompter
+ */
+	public prompter(int id)
+	{
+		Label label = new Label();
+		TextBox text = new TextBox();
+
+		this.id = id;
+		numPrompts = 1;
+		this.Text = "Zoom";
+		this.FormBorderStyle = FormBorderStyle.FixedDialog;
+		this.ClientSize = new System.Drawing.Size(220, 80);
+		label.Text = "Zoom (%):";
+		label.SetBounds(10, 12, 70, 20);
+		text.SetBounds(85, 10, 120, 20);
+		ok = new Button();
+		ok.Text = "OK";
+		ok.SetBounds(130, 45, 75, 25);
+		this.Controls.Add(label);
+		this.Controls.Add(text);
+		this.Controls.Add(ok);
+		this.AcceptButton = ok;
+	}
 }

@@ -1,0 +1,89 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+
+// Drives the program as a user does: menus, mouse clicks in track coordinates, and the modal
+// dialogs and message boxes that a handler opens.
+static class Ui
+{
+    const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+    public static object Get(object o, string field) => o.GetType().GetField(field, Any).GetValue(o);
+
+    public static hcuGui NewGui()
+    {
+        hcuGui gui = new hcuGui();
+        gui.Show();
+        Application.DoEvents();
+        return gui;
+    }
+
+    /// <summary>Clicks the menu item whose caption (without & and shortcut) starts with item.</summary>
+    public static void Menu(hcuGui gui, string menu, string item)
+    {
+        foreach (MenuItem top in gui.Menu.MenuItems)
+            if (top.Text.Replace("&", "") == menu)
+                foreach (MenuItem sub in top.MenuItems)
+                    if (sub.Text.Replace("&", "").StartsWith(item)) { sub.PerformClick(); Application.DoEvents(); return; }
+        throw new ArgumentException(menu + " > " + item);
+    }
+
+    public static guiDoc Doc(hcuGui gui) => (guiDoc)gui.ActiveMdiChild;
+
+    /// <summary>Window point of a track point, by the view's own offsets and zoom.</summary>
+    public static System.Drawing.Point Pixel(guiDoc doc, float x, float y)
+        => new System.Drawing.Point(
+            (int)Math.Round((x - (int)Get(doc, "xOffset")) * (float)Get(doc, "curXZoom") + 50 + (int)Get(doc, "curX")),
+            (int)Math.Round((y - (int)Get(doc, "yOffset")) * (float)Get(doc, "curYZoom") + 50 + (int)Get(doc, "curY")));
+
+    static void Mouse(guiDoc doc, string what, MouseButtons button, System.Drawing.Point p)
+        => typeof(Control).GetMethod(what, Any).Invoke(doc, new object[] { new MouseEventArgs(button, 1, p.X, p.Y, 0) });
+
+    public static void Click(guiDoc doc, float x, float y, MouseButtons button = MouseButtons.Left)
+    {
+        System.Drawing.Point p = Pixel(doc, x, y);
+        Mouse(doc, "OnMouseDown", button, p);
+        Mouse(doc, "OnMouseUp", button, p);
+    }
+
+    public static void Drag(guiDoc doc, float x1, float y1, float x2, float y2)
+    {
+        System.Drawing.Point from = Pixel(doc, x1, y1), to = Pixel(doc, x2, y2);
+        Mouse(doc, "OnMouseDown", MouseButtons.Left, from);
+        Mouse(doc, "OnMouseMove", MouseButtons.Left, to);
+        Mouse(doc, "OnMouseUp", MouseButtons.Left, to);
+    }
+
+    /// <summary>Draws a room (or a feature) through its corners with the active tool.</summary>
+    public static void Polygon(guiDoc doc, params float[] xy)
+    {
+        for (int i = 0; i < xy.Length; i += 2) Click(doc, xy[i], xy[i + 1]);
+        Click(doc, xy[0], xy[1], MouseButtons.Right);
+    }
+
+    /// <summary>
+    /// Runs call; when it opens a modal window, answer gets it and closes it, and what the window
+    /// said is returned (a message box's text, or the window's caption).
+    /// </summary>
+    public static string Modal(Action call, Func<Form, DialogResult> answer)
+    {
+        string said = null;
+        Timer timer = new Timer { Interval = 100 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms)
+                if (f.Modal && f.Visible)
+                {
+                    timer.Stop();
+                    FieldInfo text = f.GetType().GetField("msgbox_text", Any);
+                    said = text != null ? (string)text.GetValue(f) : f.Text;
+                    f.DialogResult = answer(f);
+                    return;
+                }
+        };
+        timer.Start();
+        call();
+        timer.Dispose();
+        return said;
+    }
+}
