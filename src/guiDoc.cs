@@ -67,6 +67,7 @@ partial class guiDoc : Form		//Uses Form as it's base
 		Module.hr_save_manager(m,name);
 		Module.hr_unlink_manager(m);
 		Module.hr_organize_manager(m);
+		modified = false;		//Saved as it is
 	}
 
 	public bool isModified()
@@ -247,15 +248,14 @@ partial class guiDoc : Form		//Uses Form as it's base
 				iy = (int)((Module.hr_room_get_node_y(Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),j))-yOffset)*curYZoom);
 				if (Module.hcu_selectable_select((selectable *)Module.hr_room_get_node((room *)Module.hr_manager_get_item(m, i),j)))
 				{
-					// Feature nodes are drawn at the previous node's position, which for node zero
-					// is the last node, so every node still gets one circle.
-					drawCircleInBitmap(Color.Aqua, x, y, 3);	//Draw the circle
-					outlineCircleInBitmap(Color.Black, x, y, 3);
+					// Each feature node is drawn at its own position, as room nodes are.
+					drawCircleInBitmap(Color.Aqua, ix, iy, 3);	//Draw the circle
+					outlineCircleInBitmap(Color.Black, ix, iy, 3);
 				}
 				else
 				{
-					drawCircleInBitmap(Color.Green, x, y, 3);	//Draw the circle
-					outlineCircleInBitmap(Color.Black, x, y, 3);
+					drawCircleInBitmap(Color.Green, ix, iy, 3);	//Draw the circle
+					outlineCircleInBitmap(Color.Black, ix, iy, 3);
 				}
 				x = ix;	//Make the next line start where this one ends
 				y = iy;
@@ -377,9 +377,9 @@ partial class guiDoc : Form		//Uses Form as it's base
 	private void setZoom(float zoom)
 	{
 		curXZoom = zoom;															//Sets the zoom to the new zoom
-		// The Y zoom is derived from the bitmap's aspect ratio, and the bitmap is rebuilt straight
+		// The Y zoom equals the X zoom, so a square stays square; the bitmap is rebuilt straight
 		// after, so both must be set before drawBitmap runs.
-		curYZoom = (float)b.Height * (curXZoom / (float)b.Width);	//Sets the other zoom depending on the first one
+		curYZoom = curXZoom;	//Sets the other zoom to the same
 		drawBitmap();															//Redraws the bitmap
 	}
 

@@ -2,13 +2,21 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 
+// Windows Forms under Mono wants one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 // Drives the program as a user does: menus, mouse clicks in track coordinates, and the modal
 // dialogs and message boxes that a handler opens.
 static class Ui
 {
     const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
-    public static object Get(object o, string field) => o.GetType().GetField(field, Any).GetValue(o);
+    public static object Get(object o, string field)
+    {
+        Type t = o.GetType();
+        while (t.GetField(field, Any) == null) t = t.BaseType;
+        return t.GetField(field, Any).GetValue(o);
+    }
 
     public static hcuGui NewGui()
     {
@@ -62,28 +70,46 @@ static class Ui
     }
 
     /// <summary>
-    /// Runs call; when it opens a modal window, answer gets it and closes it, and what the window
-    /// said is returned (a message box's text, or the window's caption).
+    /// Runs call; each modal window it opens in turn is handed to the next answer, which closes it
+    /// with its result. Returns what each window said (a message box's text, else its caption).
     /// </summary>
-    public static string Modal(Action call, Func<Form, DialogResult> answer)
+    public static string[] Modal(Action call, params Func<Form, DialogResult>[] answers)
     {
-        string said = null;
+        System.Collections.Generic.List<string> said = new System.Collections.Generic.List<string>();
         Timer timer = new Timer { Interval = 100 };
         timer.Tick += (s, e) =>
         {
             foreach (Form f in Application.OpenForms)
-                if (f.Modal && f.Visible)
+                if (f.Modal && f.Visible && said.Count < answers.Length && f.DialogResult == DialogResult.None)
                 {
-                    timer.Stop();
                     FieldInfo text = f.GetType().GetField("msgbox_text", Any);
-                    said = text != null ? (string)text.GetValue(f) : f.Text;
-                    f.DialogResult = answer(f);
+                    said.Add(text != null ? (string)text.GetValue(f) : f.Text);
+                    f.DialogResult = answers[said.Count - 1](f);
                     return;
                 }
         };
         timer.Start();
         call();
         timer.Dispose();
-        return said;
+        return said.ToArray();
+    }
+
+    /// <summary>An answer that types a file name in a file dialog and presses its OK button.</summary>
+    public static Func<Form, DialogResult> File(FileDialog dialog, string name)
+        => f =>
+        {
+            ((ComboBox)Get(dialog, "fileNameComboBox")).Text = name;
+            ((Button)Get(dialog, "openSaveButton")).PerformClick();
+            return f.DialogResult;
+        };
+
+    /// <summary>The lines that the stand-ins logged, waiting up to 10 s for one that holds text.</summary>
+    public static string Logged(string text)
+    {
+        string log = Environment.GetEnvironmentVariable("STUBS_LOG");
+        for (int i = 0; i < 100; i++, System.Threading.Thread.Sleep(100))
+            if (System.IO.File.Exists(log) && System.IO.File.ReadAllText(log).Contains(text))
+                break;
+        return System.IO.File.Exists(log) ? System.IO.File.ReadAllText(log) : "";
     }
 }
