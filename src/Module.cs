@@ -3021,7 +3021,8 @@ internal partial class Module
                     wall* w = hr_room_add_node(rm, float.Parse(values[0]), float.Parse(values[1]));
                     vc(w, int.Parse(values[2])); ve(w, int.Parse(values[3]));
                 }
-                else if (key == "Section") ui(pt, int.Parse(line.Remove(0, 8)));
+                else if (key == "Section" && pt == (point*)&ip) ze(&ip, line);
+                else if (key == "Section") ze(&e, line);
                 else if (key == "Position") { ua(pt, float.Parse(values[0])); uc(pt, float.Parse(values[1])); ue(pt, float.Parse(values[2])); }
                 else if (key == "Orientation" && pt == (point*)&ip) zg(&ip, line);
                 else if (key == "Orientation") zg(&e, line);

@@ -666,15 +666,14 @@ partial class guiDoc : Form		//Uses Form as it's base
 	public unsafe System.Collections.Generic.List<byte[]> copy()
 	{
 		System.Collections.Generic.List<byte[]> copied = new System.Collections.Generic.List<byte[]>();
-		int i;
+		uint i;
 		byte[] data;
 
-		Module.hcu_manager_collect(m, sv, false);	//Find the selection
-		for (i = 0; i < Module.hcu_selectable_vector_size(sv); i++)
-			if (*(int *)Module.hcu_selectable_vector_at(sv, i) == 201)	//Only elements are copied
+		for (i = 0; i < Module.hr_manager_get_element_count(m); i++)
+			if (Module.hcu_selectable_select((selectable *)Module.hr_manager_get_element(m, i)))
 			{
 				data = new byte[sizeof(element)];
-				System.Runtime.InteropServices.Marshal.Copy((IntPtr)Module.hcu_selectable_vector_at(sv, i), data, 0, data.Length);
+				System.Runtime.InteropServices.Marshal.Copy((IntPtr)Module.hr_manager_get_element(m, i), data, 0, data.Length);
 				copied.Add(data);
 			}
 		return copied;
@@ -686,15 +685,15 @@ partial class guiDoc : Form		//Uses Form as it's base
 	public unsafe System.Collections.Generic.List<byte[]> cut()
 	{
 		System.Collections.Generic.List<byte[]> copied = copy();
-		int i;
+		uint i;
 
 		if (copied.Count == 0)
 			return copied;
 		change();
-		for (i = Module.hcu_selectable_vector_size(sv) - 1; i >= 0; i--)	//From the last, so the ones before stay in place
-			if (*(int *)Module.hcu_selectable_vector_at(sv, i) == 201)
-				Module.yc(m, Module.hcu_selectable_vector_at(sv, i));
-		Module.hcu_selectable_vector_clear(sv);
+		Module.hcu_selectable_vector_clear(sv);	//Its pointers would point at moved elements
+		for (i = Module.hr_manager_get_element_count(m); i-- > 0; )	//From the last, so the ones before stay in place
+			if (Module.hcu_selectable_select((selectable *)Module.hr_manager_get_element(m, i)))
+				Module.yc(m, (selectable *)Module.hr_manager_get_element(m, i));
 		drawBitmap();
 		return copied;
 	}
