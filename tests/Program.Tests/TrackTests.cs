@@ -80,6 +80,10 @@ public unsafe class TrackTests
         Assert.Equal(35f, Module.hr_point_get_x((point*)Module.hr_manager_get_initpos(m, 1)));
         Assert.Equal(Color.Black.ToArgb(), Drawn(doc, 25, 5).ToArgb());
         Assert.True(doc.isModified());
+        Point element = Ui.Pixel(doc, 30, 10);
+        Ui.Menu(gui, "Tools", "Make Room");
+        Ui.Polygon(doc, -30, -30, -20, -30, -20, -20);
+        Assert.Equal(element, Ui.Pixel(doc, 30, 10));
         gui.Dispose();
     }
 
