@@ -283,7 +283,7 @@ partial class hcuGui : System.Windows.Forms.Form
 	 */
 	public hcuGui()
 	{
-		this.Text = "HoverCAD Unlimited";
+		this.Text = Application.ProductName;
 		this.IsMdiContainer = true;
 		this.Size = new Size(800, 600);
 		this.Menu = makeMainMenu();
@@ -492,7 +492,7 @@ partial class hcuGui : System.Windows.Forms.Form
 
 	private void click_menuHelpAbout(Object sender, EventArgs e)
 	{
-		MessageBox.Show("HoverCAD Unlimited " + Application.ProductVersion, "About HoverCAD Unlimited");
+		MessageBox.Show(Application.ProductName + " " + Application.ProductVersion, "About " + Application.ProductName);
 	}
 
 	private void click_menuHelpHoverrace(Object sender, EventArgs e)

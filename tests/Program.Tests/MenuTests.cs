@@ -181,6 +181,6 @@ public unsafe class MenuTests : IDisposable
         Assert.Contains("xdg-open http://www.hovercad.com/\n", log);
         Assert.Contains("xdg-open http://www.hovercad.com/bugs/", log);
         string[] said = Ui.Modal(() => Ui.Menu(gui, "Help", "About"), f => DialogResult.OK);
-        Assert.StartsWith("HoverCAD Unlimited 1.0.0", said[0]);
+        Assert.StartsWith("Program 1.0.0", said[0]);
     }
 }
