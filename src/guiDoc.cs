@@ -64,6 +64,7 @@ partial class guiDoc : Form		//Uses Form as it's base
 
 	public unsafe void save(sbyte * name)
 	{
+		modified = true;		//Unsaved until it is written
 		Module.hr_save_manager(m,name);
 		Module.hr_unlink_manager(m);
 		Module.hr_organize_manager(m);
@@ -112,10 +113,13 @@ partial class guiDoc : Form		//Uses Form as it's base
 		{
 			Color color = background;	//Set color and fill and clear the background
 
-			// Each call creates a new Graphics object; exceptions from drawing are swallowed so a
-			// failed paint never stops the form.
-			CreateGraphics().Clear(color);
-			CreateGraphics().DrawImage(b, curX, curY);	//Draw the image
+			// One Graphics object is made and let go each call; exceptions from drawing are swallowed
+			// so a failed paint never stops the form.
+			using (Graphics g = CreateGraphics())
+			{
+				g.Clear(color);
+				g.DrawImage(b, curX, curY);	//Draw the image
+			}
 		}
 		catch (Exception) {}
 	}
@@ -127,6 +131,8 @@ partial class guiDoc : Form		//Uses Form as it's base
 		// The bitmap is the track's extent scaled by the zoom, plus 100 pixels so a 50 pixel
 		// border lies on every side; the draw helpers add 50 to each point. A track 400 units wide
 		// at zoom 0.5 gives a bitmap 300 pixels wide.
+		if (b != null)
+			b.Dispose();	//Let the old image go
 		b = new Bitmap((int)(Math.Abs(Module.hr_manager_get_right_edge(m) - Module.hr_manager_get_left_edge(m)) * curXZoom + 100), (int)(Math.Abs(Module.hr_manager_get_top_edge(m) - Module.hr_manager_get_bottom_edge(m)) * curYZoom + 100));	//Create a bitmap with width being the width of the track * the zoom, and height being height * zoom
 
 		// Track coordinates have the left and bottom edges subtracted, so the track's corner maps

@@ -114,7 +114,7 @@ partial class hcuGui : System.Windows.Forms.Form
 	 */
 	private void click_menuFileSaveAs(Object sender, EventArgs e)
 	{
-		if (sfd.ShowDialog() == DialogResult.OK)	//If they say save...
+		if (activeDoc() != null && sfd.ShowDialog() == DialogResult.OK)	//If there is a track and they say save...
 		{
 			saveFile();		//Do the save
 		}
@@ -141,10 +141,11 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = null;	//Inits the child
 
 		// The cast gives null if no track window is active or the active child is not a track, and
-		// the call below then throws.
+		// there is then nothing to zoom.
 		doc = this.ActiveMdiChild as guiDoc;	//Sets it to the current child
 		// Zoom divides by its multiplier, so 0.5 doubles the zoom here.
-		doc.zoom(0.5f);	//Zooms in with a multiplier of .5
+		if (doc != null)
+			doc.zoom(0.5f);	//Zooms in with a multiplier of .5
 	}
 
 	/* Event Handler to zoom the ActiveMdiChild out
@@ -157,7 +158,8 @@ partial class hcuGui : System.Windows.Forms.Form
 
 		doc = this.ActiveMdiChild as guiDoc;		//Sets it to the current child
 		// Dividing by 2 halves the zoom.
-		doc.zoom(2);	//Zooms out with a multiplier of 2
+		if (doc != null)
+			doc.zoom(2);	//Zooms out with a multiplier of 2
 	}
 
 	/* Sets the child to have a new tool
@@ -169,9 +171,10 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = null;		//Inits the child
 
 		doc = this.ActiveMdiChild as guiDoc;		//Sets it to the current child
-		// Every tool handler below works on the active child in the same way and needs a track
-		// window to be active.
-		doc.setTool((int)enumTools.TOOL_SELECT);
+		// Every tool handler below works on the active child in the same way, and does nothing
+		// when no track window is active.
+		if (doc != null)
+			doc.setTool((int)enumTools.TOOL_SELECT);
 	}
 
 	/* Sets the child to have a new tool
@@ -183,7 +186,8 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = null;		//Inits the child
 
 		doc = this.ActiveMdiChild as guiDoc;		//Sets it to the current child
-		doc.setTool((int)enumTools.TOOL_EDITNODE);
+		if (doc != null)
+			doc.setTool((int)enumTools.TOOL_EDITNODE);
 	}
 
 	/* Sets the child to have a new tool
@@ -195,7 +199,8 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = null;		//Inits the child
 
 		doc = this.ActiveMdiChild as guiDoc;		//Sets it to the current child
-		doc.setTool((int)enumTools.TOOL_MOVESELECTION);
+		if (doc != null)
+			doc.setTool((int)enumTools.TOOL_MOVESELECTION);
 	}
 
 	/* Sets the child to have a new tool
@@ -207,7 +212,8 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = null;		//Inits the child
 
 		doc = this.ActiveMdiChild as guiDoc;		//Sets it to the current child
-		doc.setTool((int)enumTools.TOOL_MAKEROOM);
+		if (doc != null)
+			doc.setTool((int)enumTools.TOOL_MAKEROOM);
 	}
 
 	/* Sets the child to have a new tool
@@ -219,7 +225,8 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = null;		//Inits the child
 
 		doc = this.ActiveMdiChild as guiDoc;		//Sets it to the current child
-		doc.setTool((int)enumTools.TOOL_MAKEFEATURE);
+		if (doc != null)
+			doc.setTool((int)enumTools.TOOL_MAKEFEATURE);
 	}
 
 	/* Sets the child to have a new tool
@@ -231,7 +238,8 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = null;		//Inits the child
 
 		doc = this.ActiveMdiChild as guiDoc;		//Sets it to the current child
-		doc.setTool((int)enumTools.TOOL_ADDOBJECT);
+		if (doc != null)
+			doc.setTool((int)enumTools.TOOL_ADDOBJECT);
 	}
 
 	/* Sets the child to have a new tool
@@ -243,7 +251,8 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = null;		//Inits the child
 
 		doc = this.ActiveMdiChild as guiDoc;		//Sets it to the current child
-		doc.setTool((int)enumTools.TOOL_ADDINITIAL);
+		if (doc != null)
+			doc.setTool((int)enumTools.TOOL_ADDINITIAL);
 	}
 
 	/* Handles the user clicking ok on the zoom dialog
@@ -256,6 +265,7 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = null;		//Nulls the doc
 		TextBox text = null;	//Nulls the textbox
 		Button button = null;	//Nulls the button
+		double percentage;		//The read in number
 
 		// This handler expects to be wired only to buttons that sit directly on a prompter.
 		button = sender as Button;	//Sets the button to the one which called this event
@@ -268,8 +278,9 @@ partial class hcuGui : System.Windows.Forms.Form
 			// which they are added must match the enum.
 			text = p.Controls[(int)enumZoomPrompter.ZOOMPROMPTER_TEXT] as TextBox;		//Gets the number in the text box
 			doc = this.ActiveMdiChild as guiDoc;	//Sets the child to the ActiveMdiChild
-			// Text that is not a number makes the parse throw before the prompter is disposed.
-			doc.zoomPercentage(double.Parse(text.Text));	//Sets the zoom to the readin number
+			// Text that is not a number, or no track window, leaves the zoom as it was.
+			if (doc != null && double.TryParse(text.Text, out percentage))
+				doc.zoomPercentage(percentage);	//Sets the zoom to the readin number
 		}
 		// The prompter is disposed whatever its purpose, so every prompter using this handler
 		// closes on OK.
@@ -310,9 +321,16 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = activeDoc();
 		IntPtr name = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(sfd.FileName);
 
-		doc.save((sbyte *)name);
+		try
+		{
+			doc.save((sbyte *)name);
+			doc.setFileName(sfd.FileName);	//The window keeps the name
+		}
+		catch (System.IO.IOException)	//Not written: the track stays modified
+		{
+			MessageBox.Show(sfd.FileName + " could not be written.", "Save");
+		}
 		System.Runtime.InteropServices.Marshal.FreeHGlobal(name);
-		doc.setFileName(sfd.FileName);	//The window keeps the name
 	}
 
 	/* Event Handler to save the active track to its own file, or as a new one when it has none
@@ -321,6 +339,8 @@ partial class hcuGui : System.Windows.Forms.Form
 	 */
 	private void click_menuFileSave(Object sender, EventArgs e)
 	{
+		if (activeDoc() == null)	//No track to save
+			return;
 		if (activeDoc().getFileName() == null)	//No name yet: save as
 			click_menuFileSaveAs(sender, e);
 		else
@@ -370,6 +390,8 @@ partial class hcuGui : System.Windows.Forms.Form
 			{
 				doc.Activate();
 				click_menuFileSave(this, EventArgs.Empty);
+				if (doc.isModified())	//The save was cancelled: stop the exit
+					return false;
 			}
 		}
 		return true;
@@ -402,8 +424,10 @@ partial class hcuGui : System.Windows.Forms.Form
 		guiDoc doc = activeDoc();
 		IntPtr savename, compilename;
 
+		if (doc == null)	//No track to compile
+			return;
 		click_menuFileSave(sender, e);
-		if (doc.getFileName() == null || cfd.ShowDialog() != DialogResult.OK)	//Not saved, or no name for the compiled track
+		if (doc.getFileName() == null || doc.isModified() || cfd.ShowDialog() != DialogResult.OK)	//Not saved, or no name for the compiled track
 			return;
 		savename = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(doc.getFileName());
 		compilename = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(cfd.FileName);
@@ -418,32 +442,38 @@ partial class hcuGui : System.Windows.Forms.Form
 	 */
 	private void click_menuEditUndo(Object sender, EventArgs e)
 	{
-		activeDoc().undo();
+		if (activeDoc() != null)	//Only with a track window
+			activeDoc().undo();
 	}
 
 	private void click_menuEditRedo(Object sender, EventArgs e)
 	{
-		activeDoc().redo();
+		if (activeDoc() != null)	//Only with a track window
+			activeDoc().redo();
 	}
 
 	private void click_menuEditCut(Object sender, EventArgs e)
 	{
-		copied = activeDoc().cut();
+		if (activeDoc() != null)	//Only with a track window
+			copied = activeDoc().cut();
 	}
 
 	private void click_menuEditCopy(Object sender, EventArgs e)
 	{
-		copied = activeDoc().copy();
+		if (activeDoc() != null)	//Only with a track window
+			copied = activeDoc().copy();
 	}
 
 	private void click_menuEditPaste(Object sender, EventArgs e)
 	{
-		activeDoc().paste(copied);
+		if (activeDoc() != null)	//Only with a track window
+			activeDoc().paste(copied);
 	}
 
 	private void click_menuEditSelectAll(Object sender, EventArgs e)
 	{
-		activeDoc().selectAll();
+		if (activeDoc() != null)	//Only with a track window
+			activeDoc().selectAll();
 	}
 
 	/* Event Handler to ask for a zoom percentage

@@ -58,6 +58,11 @@ public unsafe class MenuTests : IDisposable
         string[] said = Ui.Modal(() => Ui.Menu(gui, "File", "Open"), Ui.File(Dialog("ofd"), In("notes.txt")), f => DialogResult.OK);
         Assert.Contains("not a track", said[1]);
         Assert.Empty(gui.MdiChildren);
+        foreach (string item in new[] { "Undo", "Redo", "Cut", "Copy", "Paste", "Select All" })
+            Ui.Menu(gui, "Edit", item);
+        Ui.Menu(gui, "File", "Save");
+        Ui.Menu(gui, "Compile", "Compile Track");
+        Assert.Empty(Ui.Modal(() => Ui.Menu(gui, "File", "Save As"), f => DialogResult.Cancel));
     }
 
     [Fact]
@@ -66,6 +71,8 @@ public unsafe class MenuTests : IDisposable
         TrackTests.DrawTrack(gui);
         string[] said = Ui.Modal(() => Ui.Menu(gui, "File", "Exit"), f => DialogResult.Cancel);
         Assert.StartsWith("Save the changes", said[0]);
+        said = Ui.Modal(() => Ui.Menu(gui, "File", "Exit"), f => DialogResult.Yes, f => DialogResult.Cancel);
+        Assert.Equal("Save As", said[1]);
         Assert.True(gui.Visible);
         Assert.Single(gui.MdiChildren);
     }
@@ -74,10 +81,14 @@ public unsafe class MenuTests : IDisposable
     public void CompileWritesTheCountsOfTheTrack()
     {
         TrackTests.DrawTrack(gui);
+        Directory.CreateDirectory(In("sub"));
         string[] said = Ui.Modal(() => Ui.Menu(gui, "Compile", "Compile Track"),
-            Ui.File(Dialog("sfd"), In("c.txt")), Ui.File(Dialog("cfd"), In("c.trk")), f => DialogResult.OK);
+            Ui.File(Dialog("sfd"), In("sub/c.txt")), Ui.File(Dialog("cfd"), In("c.trk")), f => DialogResult.OK);
         Assert.Equal("rooms=2 features=1 connections=1 elements=1 positions=10", File.ReadAllText(In("c.trk")).Trim());
         Assert.Contains("rooms=2", said[2]);
+        Directory.Delete(In("sub"), true);
+        said = Ui.Modal(() => Ui.Menu(gui, "Compile", "Compile Track"), f => DialogResult.OK, Ui.File(Dialog("cfd"), In("d.trk")));
+        Assert.Contains("could not be written", Assert.Single(said));
     }
 
     [Fact]
@@ -144,6 +155,9 @@ public unsafe class MenuTests : IDisposable
     [Fact]
     public void ZoomInOutAndZoomPercentage()
     {
+        Ui.Menu(gui, "View", "Zoom In");
+        Ui.Menu(gui, "View", "Zoom Out");
+        Assert.True(Zoom("150").IsDisposed);
         Ui.Menu(gui, "File", "New");
         guiDoc doc = Ui.Doc(gui);
         float zoom = (float)Ui.Get(doc, "curXZoom");
@@ -151,12 +165,20 @@ public unsafe class MenuTests : IDisposable
         Assert.Equal(zoom * 2, (float)Ui.Get(doc, "curXZoom"), 4);
         Ui.Menu(gui, "View", "Zoom Out");
         Assert.Equal(zoom, (float)Ui.Get(doc, "curXZoom"), 4);
+        Assert.True(Zoom("150").IsDisposed);
+        Assert.Equal(1.5f, (float)Ui.Get(doc, "curXZoom"), 4);
+        Assert.True(Zoom("big").IsDisposed);
+        Assert.Equal(1.5f, (float)Ui.Get(doc, "curXZoom"), 4);
+    }
+
+    /// <summary>Types text in View > Zoom... and presses OK.</summary>
+    prompter Zoom(string text)
+    {
         Ui.Menu(gui, "View", "Zoom...");
         prompter p = (prompter)Application.OpenForms[Application.OpenForms.Count - 1];
-        p.Controls[(int)enumZoomPrompter.ZOOMPROMPTER_TEXT].Text = "150";
+        p.Controls[(int)enumZoomPrompter.ZOOMPROMPTER_TEXT].Text = text;
         p.ok.PerformClick();
-        Assert.Equal(1.5f, (float)Ui.Get(doc, "curXZoom"), 4);
-        Assert.True(p.IsDisposed);
+        return p;
     }
 
     [Fact]

@@ -91,6 +91,8 @@ public unsafe class TrackTests
     public void SelectingNodeEditorAndMoveSelection()
     {
         hcuGui gui = Ui.NewGui();
+        foreach (MenuItem tool in gui.Menu.MenuItems[4].MenuItems)	//No track window yet
+            tool.PerformClick();
         guiDoc doc = DrawTrack(gui);
         manager* m = M(doc);
         wall* n1 = Module.hr_room_get_node(Module.hr_manager_get_room(m, 0), 1), n2 = Module.hr_room_get_node(Module.hr_manager_get_room(m, 0), 2);

@@ -77,16 +77,21 @@ static class Ui
     {
         System.Collections.Generic.List<string> said = new System.Collections.Generic.List<string>();
         Timer timer = new Timer { Interval = 100 };
+        Form last = null;   // answered and maybe still closing; a file dialog shown again keeps its old result
         timer.Tick += (s, e) =>
         {
+            bool shown = false;
             foreach (Form f in Application.OpenForms)
-                if (f.Modal && f.Visible && said.Count < answers.Length && f.DialogResult == DialogResult.None)
-                {
-                    FieldInfo text = f.GetType().GetField("msgbox_text", Any);
-                    said.Add(text != null ? (string)text.GetValue(f) : f.Text);
-                    f.DialogResult = answers[said.Count - 1](f);
-                    return;
-                }
+            {
+                if (!f.Modal || !f.Visible) continue;
+                shown = true;
+                if (f == last || said.Count == answers.Length) continue;
+                FieldInfo text = f.GetType().GetField("msgbox_text", Any);
+                said.Add(text != null ? (string)text.GetValue(f) : f.Text);
+                f.DialogResult = answers[said.Count - 1](last = f);
+                return;
+            }
+            if (!shown) last = null;
         };
         timer.Start();
         call();
