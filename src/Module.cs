@@ -646,18 +646,18 @@ internal partial class Module
         => ungetc((byte)*_Byte, _File) != -1;
 
     // ===== Selectable hierarchy =====
-    public static unsafe selectable* ts(selectable* self) => self;
+    public static unsafe selectable* hcu_selectable_init(selectable* self) => self;
 
     /// <summary>
     /// Every selectable starts with a type code at offset 0 and a selected flag at offset 4. The
     /// codes seen here are 200 point, 201 element, 202 start position, 203 wall and 206 connection.
     /// </summary>
-    public static unsafe int tt(selectable* self) => *(int*)self;
+    public static unsafe int hcu_selectable_get_type(selectable* self) => *(int*)self;
 
     /// <summary>
     /// Setting the type also clears the selected flag, so a newly built object is never selected.
     /// </summary>
-    public static unsafe void tu(selectable* self, int type)
+    public static unsafe void hcu_selectable_set_type(selectable* self, int type)
     {
         *(sbyte*)((nint)self + 4) = 0;
         *(int*)self = type;
@@ -673,64 +673,64 @@ internal partial class Module
     /// A point first gets type 200; element and start position constructors overwrite it with their
     /// own code.
     /// </summary>
-    public static unsafe point* tx(point* self)
-    { ts((selectable*)self); tu((selectable*)self, 200); return self; }
+    public static unsafe point* hr_point_init(point* self)
+    { hcu_selectable_init((selectable*)self); hcu_selectable_set_type((selectable*)self, 200); return self; }
 
     /// <summary>
     /// A point reports -1 here, an element 0 and a start position 1.
     /// </summary>
-    public static unsafe int ty(point* self) => -1;
+    public static unsafe int hr_point_get_kind(point* self) => -1;
 
     public static unsafe float hr_point_get_x(point* self) => *(float*)((nint)self + 8);
 
-    public static unsafe void ua(point* self, float xp) => *(float*)((nint)self + 8) = xp;
+    public static unsafe void hr_point_set_x(point* self, float xp) => *(float*)((nint)self + 8) = xp;
 
     public static unsafe float hr_point_get_y(point* self) => *(float*)((nint)self + 12);
 
-    public static unsafe void uc(point* self, float yp) => *(float*)((nint)self + 12) = yp;
+    public static unsafe void hr_point_set_y(point* self, float yp) => *(float*)((nint)self + 12) = yp;
 
-    public static unsafe float ud(point* self) => *(float*)((nint)self + 16);
+    public static unsafe float hr_point_get_z(point* self) => *(float*)((nint)self + 16);
 
-    public static unsafe void ue(point* self, float zp) => *(float*)((nint)self + 16) = zp;
+    public static unsafe void hr_point_set_z(point* self, float zp) => *(float*)((nint)self + 16) = zp;
 
-    public static unsafe float uf(point* self) => *(float*)((nint)self + 20);
+    public static unsafe float hr_point_get_angle(point* self) => *(float*)((nint)self + 20);
 
-    public static unsafe void ug(point* self, float angle) => *(float*)((nint)self + 20) = angle;
+    public static unsafe void hr_point_set_angle(point* self, float angle) => *(float*)((nint)self + 20) = angle;
 
-    public static unsafe int uh(point* self) => *(int*)((nint)self + 24);
+    public static unsafe int hr_point_get_room_id(point* self) => *(int*)((nint)self + 24);
 
-    public static unsafe void ui(point* self, int roomID) => *(int*)((nint)self + 24) = roomID;
+    public static unsafe void hr_point_set_room_id(point* self, int roomID) => *(int*)((nint)self + 24) = roomID;
 
-    public static unsafe uint uj(point* self) => (uint)*(int*)((nint)self + 28);
+    public static unsafe uint hr_point_get_id(point* self) => (uint)*(int*)((nint)self + 28);
 
-    public static unsafe void uk(point* self, uint id) => *(int*)((nint)self + 28) = (int)id;
+    public static unsafe void hr_point_set_id(point* self, uint id) => *(int*)((nint)self + 28) = (int)id;
 
     /// <summary>
     /// Point layout: x at 8, y at 12, z at 16, angle at 20 and room id at 24. The id at 28 is not
     /// touched here.
     /// </summary>
-    public static unsafe void ul(point* self, float xp, float yp, float zp, float angle, int roomid)
+    public static unsafe void hr_point_set(point* self, float xp, float yp, float zp, float angle, int roomid)
     {
         *(float*)((nint)self + 8) = xp; *(float*)((nint)self + 12) = yp; *(float*)((nint)self + 16) = zp;
         *(float*)((nint)self + 20) = angle; *(int*)((nint)self + 24) = roomid;
     }
 
-    public static unsafe void ul(point* self)
+    public static unsafe void hr_point_set(point* self)
     {
         *(float*)((nint)self + 8) = 0f; *(float*)((nint)self + 12) = 0f; *(float*)((nint)self + 16) = 0f;
         *(float*)((nint)self + 20) = 0f; *(int*)((nint)self + 24) = 0;
     }
 
     /// <summary>
-    /// Builds a point, sets its position and then retags it as 201. Order matters: tx sets type
-    /// 200, so tu must come after it.
+    /// Builds a point, sets its position and then retags it as 201. Order matters: hr_point_init
+    /// sets type 200, so hcu_selectable_set_type must come after it.
     /// </summary>
-    public static unsafe element* um(element* self, float xp, float yp, float zp, float angle, int roomid, int dll, int type)
+    public static unsafe element* hr_element_init(element* self, float xp, float yp, float zp, float angle, int roomid, int dll, int type)
     {
         // The DLL index is stored at 32 and the type at 36, which makes an element 40 bytes.
-        tx((point*)self);
-        ul((point*)self, xp, yp, zp, angle, roomid);
-        tu((selectable*)self, 201);
+        hr_point_init((point*)self);
+        hr_point_set((point*)self, xp, yp, zp, angle, roomid);
+        hcu_selectable_set_type((selectable*)self, 201);
         *(int*)((nint)self + 32) = dll;
         *(int*)((nint)self + 36) = type;
         return self;
@@ -740,21 +740,21 @@ internal partial class Module
     /// The default element zeroes the position and room; the DLL index and type at 32 and 36 are
     /// left as they were.
     /// </summary>
-    public static unsafe element* um(element* self)
+    public static unsafe element* hr_element_init(element* self)
     {
-        tx((point*)self);
-        ul((point*)self);
-        tu((selectable*)self, 201);
+        hr_point_init((point*)self);
+        hr_point_set((point*)self);
+        hcu_selectable_set_type((selectable*)self, 201);
         return self;
     }
 
-    public static unsafe int un(element* self) => 0;
+    public static unsafe int hr_element_get_kind(element* self) => 0;
 
-    public static unsafe void uo(element* self, int dll) => *(int*)((nint)self + 32) = dll;
+    public static unsafe void hr_element_set_dll(element* self, int dll) => *(int*)((nint)self + 32) = dll;
 
-    public static unsafe int up(element* self) => *(int*)((nint)self + 32);
+    public static unsafe int hr_element_get_dll(element* self) => *(int*)((nint)self + 32);
 
-    public static unsafe void uq(element* self, int type) => *(int*)((nint)self + 36) = type;
+    public static unsafe void hr_element_set_sprite_set(element* self, int type) => *(int*)((nint)self + 36) = type;
 
     public static unsafe int hr_element_get_sprite_set(element* self) => *(int*)((nint)self + 36);
 
@@ -762,37 +762,37 @@ internal partial class Module
     /// Start position: the point layout with the player number at 32, type 202. The player number
     /// decides which of the ten slots it describes.
     /// </summary>
-    public static unsafe initpos* us(initpos* self, float xp, float yp, float zp, float angle, int roomid, int player)
+    public static unsafe initpos* hr_initpos_init(initpos* self, float xp, float yp, float zp, float angle, int roomid, int player)
     {
-        tx((point*)self);
-        ul((point*)self, xp, yp, zp, angle, roomid);
-        tu((selectable*)self, 202);
+        hr_point_init((point*)self);
+        hr_point_set((point*)self, xp, yp, zp, angle, roomid);
+        hcu_selectable_set_type((selectable*)self, 202);
         *(int*)((nint)self + 32) = player;
         return self;
     }
 
-    public static unsafe initpos* us(initpos* self)
+    public static unsafe initpos* hr_initpos_init(initpos* self)
     {
-        tx((point*)self);
-        ul((point*)self);
-        tu((selectable*)self, 202);
+        hr_point_init((point*)self);
+        hr_point_set((point*)self);
+        hcu_selectable_set_type((selectable*)self, 202);
         return self;
     }
 
-    public static unsafe int ut(initpos* self) => 1;
+    public static unsafe int hr_initpos_get_kind(initpos* self) => 1;
 
-    public static unsafe void uu(initpos* self, int player) => *(int*)((nint)self + 32) = player;
+    public static unsafe void hr_initpos_set_player(initpos* self, int player) => *(int*)((nint)self + 32) = player;
 
-    public static unsafe int uv(initpos* self) => *(int*)((nint)self + 32);
+    public static unsafe int hr_initpos_get_player(initpos* self) => *(int*)((nint)self + 32);
 
     /// <summary>
     /// Wall layout: x at 8, y at 12, DLL index at 16 and texture at 20, 24 bytes in all, matching
     /// the stride of the wall vectors.
     /// </summary>
-    public static unsafe wall* uw(wall* self, float xp, float yp, int dll, int tex)
+    public static unsafe wall* hr_room_init_node(wall* self, float xp, float yp, int dll, int tex)
     {
-        ts((selectable*)self);
-        tu((selectable*)self, 203);
+        hcu_selectable_init((selectable*)self);
+        hcu_selectable_set_type((selectable*)self, 203);
         *(float*)((nint)self + 8) = xp; *(float*)((nint)self + 12) = yp;
         *(int*)((nint)self + 16) = dll; *(int*)((nint)self + 20) = tex;
         return self;
@@ -800,17 +800,17 @@ internal partial class Module
 
     public static unsafe float hr_room_get_node_x(wall* self) => *(float*)((nint)self + 8);
 
-    public static unsafe void uy(wall* self, float xs) => *(float*)((nint)self + 8) = xs;
+    public static unsafe void hr_room_set_node_x(wall* self, float xs) => *(float*)((nint)self + 8) = xs;
 
     public static unsafe float hr_room_get_node_y(wall* self) => *(float*)((nint)self + 12);
 
-    public static unsafe void va(wall* self, float ys) => *(float*)((nint)self + 12) = ys;
+    public static unsafe void hr_room_set_node_y(wall* self, float ys) => *(float*)((nint)self + 12) = ys;
 
-    public static unsafe int vb(wall* self) => *(int*)((nint)self + 16);
+    public static unsafe int hr_room_get_node_dll(wall* self) => *(int*)((nint)self + 16);
 
-    public static unsafe void vc(wall* self, int dll) => *(int*)((nint)self + 16) = dll;
+    public static unsafe void hr_room_set_node_dll(wall* self, int dll) => *(int*)((nint)self + 16) = dll;
 
-    public static unsafe int vd(wall* self) => *(int*)((nint)self + 20);
+    public static unsafe int hr_room_get_node_texture(wall* self) => *(int*)((nint)self + 20);
 
     public static unsafe void ve(wall* self, int tex) => *(int*)((nint)self + 20) = tex;
 
@@ -880,8 +880,8 @@ internal partial class Module
     // ===== Connection =====
     public static unsafe conn* we(conn* self, uint idrooma, int walla, uint idroomb, int wallb)
     {
-        ts((selectable*)self);
-        tu((selectable*)self, 206);
+        hcu_selectable_init((selectable*)self);
+        hcu_selectable_set_type((selectable*)self, 206);
         *(int*)((nint)self + 8) = (int)idrooma;
         *(int*)((nint)self + 12) = walla;
         *(int*)((nint)self + 16) = (int)idroomb;
@@ -969,7 +969,7 @@ internal partial class Module
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         // Type codes below 201 or above 205 match no case, and nothing is removed.
-        switch (tt(s) - 201)
+        switch (hcu_selectable_get_type(s) - 201)
         {
         case 0:  // element
             for (uint e = 0u; e < abq(elements); e++)
@@ -1013,12 +1013,12 @@ internal partial class Module
         std.bs* rooms = (std.bs*)((nint)self + 4);
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
-        switch (tt(s) - 201)
+        switch (hcu_selectable_get_type(s) - 201)
         {
         case 0:
             for (uint e = 0u; e < abq(elements); e++)
                 if ((nint)abr(elements, e) == (nint)s)
-                    return uj((point*)abr(elements, e));
+                    return hr_point_get_id((point*)abr(elements, e));
             break;
         case 1:
             break;
@@ -1162,9 +1162,9 @@ internal partial class Module
         for (uint f = 0u; f < abj(features); f++)
             if (vr((room*)abk(features, f)) > extreme) extreme = vr((room*)abk(features, f));
         for (uint e = 0u; e < abq(elements); e++)
-            if (ud((point*)abr(elements, e)) > extreme) extreme = ud((point*)abr(elements, e));
+            if (hr_point_get_z((point*)abr(elements, e)) > extreme) extreme = hr_point_get_z((point*)abr(elements, e));
         for (int p = 0; p < 10; p++)
-            if (ud((point*)((nint)self + 52 + p * 36)) > extreme) extreme = ud((point*)((nint)self + 52 + p * 36));
+            if (hr_point_get_z((point*)((nint)self + 52 + p * 36)) > extreme) extreme = hr_point_get_z((point*)((nint)self + 52 + p * 36));
         return extreme;
     }
 
@@ -1182,9 +1182,9 @@ internal partial class Module
         for (uint f = 0u; f < abj(features); f++)
             if (vr((room*)abk(features, f)) < extreme) extreme = vr((room*)abk(features, f));
         for (uint e = 0u; e < abq(elements); e++)
-            if (ud((point*)abr(elements, e)) < extreme) extreme = ud((point*)abr(elements, e));
+            if (hr_point_get_z((point*)abr(elements, e)) < extreme) extreme = hr_point_get_z((point*)abr(elements, e));
         for (int p = 0; p < 10; p++)
-            if (ud((point*)((nint)self + 52 + p * 36)) < extreme) extreme = ud((point*)((nint)self + 52 + p * 36));
+            if (hr_point_get_z((point*)((nint)self + 52 + p * 36)) < extreme) extreme = hr_point_get_z((point*)((nint)self + 52 + p * 36));
         return extreme;
     }
 
@@ -1222,26 +1222,26 @@ internal partial class Module
     /// Strips an 8-character prefix and reads the room id as an integer.
     /// </summary>
     public static unsafe element* ze(element* e, string f)
-    { f = f.Remove(0, 8); ui((point*)e, int.Parse(f)); return e; }
+    { f = f.Remove(0, 8); hr_point_set_room_id((point*)e, int.Parse(f)); return e; }
 
     public static unsafe initpos* ze(initpos* i, string f)
-    { f = f.Remove(0, 8); ui((point*)i, int.Parse(f)); return i; }
+    { f = f.Remove(0, 8); hr_point_set_room_id((point*)i, int.Parse(f)); return i; }
 
     /// <summary>
     /// Strips a 13-character prefix and reads the angle. double.Parse follows the current culture,
     /// so the decimal separator must match it.
     /// </summary>
     public static unsafe element* zg(element* e, string f)
-    { f = f.Remove(0, 13); ug((point*)e, (float)double.Parse(f)); return e; }
+    { f = f.Remove(0, 13); hr_point_set_angle((point*)e, (float)double.Parse(f)); return e; }
 
     public static unsafe initpos* zg(initpos* i, string f)
-    { f = f.Remove(0, 13); ug((point*)i, (float)double.Parse(f)); return i; }
+    { f = f.Remove(0, 13); hr_point_set_angle((point*)i, (float)double.Parse(f)); return i; }
 
     /// <summary>
     /// Strips a 6-character prefix and reads the player number.
     /// </summary>
     public static unsafe initpos* zi(initpos* i, string f)
-    { f = f.Remove(0, 6); uu(i, int.Parse(f)); return i; }
+    { f = f.Remove(0, 6); hr_initpos_set_player(i, int.Parse(f)); return i; }
 
     // ===== Strings =====
     public static unsafe void zk(std.d* self) => qf(self, true, 0u);
@@ -2789,7 +2789,7 @@ internal partial class Module
         aff((std.bu*)((nint)self + 36), 0u);
         afo((std.bn*)((nint)self + 412), 0u);
         for (int p = 0; p < 10; p++)
-            us(hr_manager_get_initpos(self, p), 0f, 0f, 0f, 0f, 0, p);
+            hr_initpos_init(hr_manager_get_initpos(self, p), 0f, 0f, 0f, 0f, 0, p);
         qf((std.d*)((nint)self + 448), false, 0u);
         qf((std.d*)((nint)self + 476), false, 0u);
         return self;
@@ -2814,7 +2814,7 @@ internal partial class Module
     public static unsafe room* hr_manager_add_room(manager* self)
     {
         room r;
-        tu((selectable*)&r, 204);
+        hcu_selectable_set_type((selectable*)&r, 204);
         memset((void*)((nint)(&r) + 8), 0, 16u);
         vz(&r, 3f, 0, 0, 0f, 0, 0, (int)hr_manager_next_id(self));
         return push_room((std.bs*)((nint)self + 4), &r);
@@ -2826,7 +2826,7 @@ internal partial class Module
     public static unsafe feature* hr_manager_add_item(manager* self, int parent)
     {
         feature f;
-        tu((selectable*)&f, 205);
+        hcu_selectable_set_type((selectable*)&f, 205);
         memset((void*)((nint)(&f) + 8), 0, 16u);
         vz((room*)&f, 3f, 0, 0, 0f, 0, 0, (int)hr_manager_next_id(self));
         wc(&f, parent);
@@ -2836,14 +2836,14 @@ internal partial class Module
     public static unsafe wall* hr_room_add_node(room* self, float x, float y)
     {
         wall w;
-        uw(&w, x, y, 0, 0);
+        hr_room_init_node(&w, x, y, 0, 0);
         return push_wall((std.aq*)((nint)self + 8), &w);
     }
 
     public static unsafe element* hr_manager_add_element(manager* self, float x, float y, int roomid)
     {
         element e;
-        um(&e, x, y, 0f, 0f, roomid, 0, 0);
+        hr_element_init(&e, x, y, 0f, 0f, roomid, 0, 0);
         return hr_manager_copy_element(self, &e);
     }
 
@@ -2851,7 +2851,7 @@ internal partial class Module
         => push_element((std.bu*)((nint)self + 36), e);
 
     public static unsafe void hr_point_place(point* self, float x, float y, int roomid)
-        => ul(self, x, y, ud(self), uf(self), roomid);
+        => hr_point_set(self, x, y, hr_point_get_z(self), hr_point_get_angle(self), roomid);
 
     /// <summary>
     /// The id of the room whose walls enclose (x, y), or -1 when none does: a line from the point
@@ -2925,7 +2925,7 @@ internal partial class Module
         {
             selectable* s = hcu_selectable_vector_at(&every, i);
             float d = (float)Math.Sqrt(Math.Pow(hcu_selectable_x(s) - x, 2) + Math.Pow(hcu_selectable_y(s) - y, 2));
-            if (d < reach && (!nodesOnly || tt(s) == 203)) { reach = d; nearest = s; }
+            if (d < reach && (!nodesOnly || hcu_selectable_get_type(s) == 203)) { reach = d; nearest = s; }
         }
         hcu_selectable_vector_clear(&every);
         return nearest;
@@ -2935,15 +2935,15 @@ internal partial class Module
     /// Position of a node (type 203) or of a point.
     /// </summary>
     public static unsafe float hcu_selectable_x(selectable* self)
-        => tt(self) == 203 ? hr_room_get_node_x((wall*)self) : hr_point_get_x((point*)self);
+        => hcu_selectable_get_type(self) == 203 ? hr_room_get_node_x((wall*)self) : hr_point_get_x((point*)self);
 
     public static unsafe float hcu_selectable_y(selectable* self)
-        => tt(self) == 203 ? hr_room_get_node_y((wall*)self) : hr_point_get_y((point*)self);
+        => hcu_selectable_get_type(self) == 203 ? hr_room_get_node_y((wall*)self) : hr_point_get_y((point*)self);
 
     public static unsafe void hcu_selectable_move(selectable* self, float dx, float dy)
     {
-        if (tt(self) == 203) { uy((wall*)self, hr_room_get_node_x((wall*)self) + dx); va((wall*)self, hr_room_get_node_y((wall*)self) + dy); }
-        else { ua((point*)self, hr_point_get_x((point*)self) + dx); uc((point*)self, hr_point_get_y((point*)self) + dy); }
+        if (hcu_selectable_get_type(self) == 203) { hr_room_set_node_x((wall*)self, hr_room_get_node_x((wall*)self) + dx); hr_room_set_node_y((wall*)self, hr_room_get_node_y((wall*)self) + dy); }
+        else { hr_point_set_x((point*)self, hr_point_get_x((point*)self) + dx); hr_point_set_y((point*)self, hr_point_get_y((point*)self) + dy); }
     }
 
     // ===== Track text =====
@@ -2964,7 +2964,7 @@ internal partial class Module
             if (!isRoom) text.AppendLine("Parent=" + wd((feature*)rm));
             text.AppendLine("Floor=" + vr(rm) + ", " + vv(rm) + ", " + vt(rm)).AppendLine("Ceiling=" + vl(rm) + ", " + vp(rm) + ", " + vn(rm));
             for (int w = 0; w < hr_room_get_node_count(rm); w++)
-                text.AppendLine("Wall=" + hr_room_get_node_x(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_y(hr_room_get_node(rm, w)) + ", " + vb(hr_room_get_node(rm, w)) + ", " + vd(hr_room_get_node(rm, w)));
+                text.AppendLine("Wall=" + hr_room_get_node_x(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_y(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_dll(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_texture(hr_room_get_node(rm, w)));
         }
         text.AppendLine("[Connection_List]");
         for (uint c = 1u; c < abx((std.bn*)((nint)self + 412)); c++)
@@ -2975,9 +2975,9 @@ internal partial class Module
         for (uint i = 0u; i < 10u + hr_manager_get_element_count(self); i++)
         {
             point* pt = i < 10u ? (point*)hr_manager_get_initpos(self, (int)i) : (point*)hr_manager_get_element(self, i - 10u);
-            text.AppendLine(i < 10u ? "[Initial_Position]" : "[Free_Element]").AppendLine("Section=" + uh(pt));
-            text.AppendLine("Position=" + hr_point_get_x(pt) + ", " + hr_point_get_y(pt) + ", " + ud(pt)).AppendLine("Orientation = " + uf(pt));
-            text.AppendLine(i < 10u ? "Team = " + uv((initpos*)pt) : "Element_Type=" + up((element*)pt) + ", " + hr_element_get_sprite_set((element*)pt));
+            text.AppendLine(i < 10u ? "[Initial_Position]" : "[Free_Element]").AppendLine("Section=" + hr_point_get_room_id(pt));
+            text.AppendLine("Position=" + hr_point_get_x(pt) + ", " + hr_point_get_y(pt) + ", " + hr_point_get_z(pt)).AppendLine("Orientation = " + hr_point_get_angle(pt));
+            text.AppendLine(i < 10u ? "Team = " + hr_initpos_get_player((initpos*)pt) : "Element_Type=" + hr_element_get_dll((element*)pt) + ", " + hr_element_get_sprite_set((element*)pt));
         }
         return text.ToString();
     }
@@ -3004,8 +3004,8 @@ internal partial class Module
                 if (line == "[Room]") rm = hr_manager_add_room(self);
                 else if (line == "[Feature]") rm = (room*)hr_manager_add_item(self, 0);
                 else if (line == "[Connection_List]") { we(&c, 0u, 0, 0u, 0); push_conn((std.bn*)((nint)self + 412), &c); }
-                else if (line == "[Initial_Position]") { us(&ip); pt = (point*)&ip; }
-                else if (line == "[Free_Element]") { um(&e); pt = (point*)&e; }
+                else if (line == "[Initial_Position]") { hr_initpos_init(&ip); pt = (point*)&ip; }
+                else if (line == "[Free_Element]") { hr_element_init(&e); pt = (point*)&e; }
                 else if (key == "Description" || key == "Background")
                 {
                     IntPtr ansi = Marshal.StringToHGlobalAnsi(values[0]);
@@ -3019,15 +3019,15 @@ internal partial class Module
                 else if (key == "Wall")
                 {
                     wall* w = hr_room_add_node(rm, float.Parse(values[0]), float.Parse(values[1]));
-                    vc(w, int.Parse(values[2])); ve(w, int.Parse(values[3]));
+                    hr_room_set_node_dll(w, int.Parse(values[2])); ve(w, int.Parse(values[3]));
                 }
                 else if (key == "Section" && pt == (point*)&ip) ze(&ip, line);
                 else if (key == "Section") ze(&e, line);
-                else if (key == "Position") { ua(pt, float.Parse(values[0])); uc(pt, float.Parse(values[1])); ue(pt, float.Parse(values[2])); }
+                else if (key == "Position") { hr_point_set_x(pt, float.Parse(values[0])); hr_point_set_y(pt, float.Parse(values[1])); hr_point_set_z(pt, float.Parse(values[2])); }
                 else if (key == "Orientation" && pt == (point*)&ip) zg(&ip, line);
                 else if (key == "Orientation") zg(&e, line);
-                else if (key == "Team") { zi(&ip, line); memmove(hr_manager_get_initpos(self, uv(&ip)), &ip, 36u); }
-                else if (key == "Element_Type") { uo(&e, int.Parse(values[0])); uq(&e, int.Parse(values[1])); hr_manager_copy_element(self, &e); }
+                else if (key == "Team") { zi(&ip, line); memmove(hr_manager_get_initpos(self, hr_initpos_get_player(&ip)), &ip, 36u); }
+                else if (key == "Element_Type") { hr_element_set_dll(&e, int.Parse(values[0])); hr_element_set_sprite_set(&e, int.Parse(values[1])); hr_manager_copy_element(self, &e); }
                 else if (values.Length == 4)
                 {
                     we(&c, uint.Parse(values[0]), int.Parse(values[1]), uint.Parse(values[2]), int.Parse(values[3]));

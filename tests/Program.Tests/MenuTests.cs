@@ -131,7 +131,7 @@ public unsafe class MenuTests : IDisposable
     public void CopyPasteAndCutPasteOfAnElement()
     {
         guiDoc doc = TrackTests.DrawTrack(gui);
-        Module.um(Module.hr_manager_get_element(doc.getManager(), 0), 30, 10, 0, 45, 1, 2, 7);
+        Module.hr_element_init(Module.hr_manager_get_element(doc.getManager(), 0), 30, 10, 0, 45, 1, 2, 7);
         Ui.Menu(gui, "Tools", "Select");
         Ui.Click(doc, 30, 10);
         Ui.Menu(gui, "Edit", "Copy");
@@ -141,7 +141,7 @@ public unsafe class MenuTests : IDisposable
         element* pasted = Module.hr_manager_get_element(m, 1);
         Assert.True(Module.hr_point_get_x((point*)pasted) > 30);
         Assert.Equal(7, Module.hr_element_get_sprite_set(pasted));
-        Assert.Equal(45f, Module.uf((point*)pasted));
+        Assert.Equal(45f, Module.hr_point_get_angle((point*)pasted));
         Assert.True(Module.hcu_selectable_select((selectable*)pasted));
         Assert.False(Module.hcu_selectable_select((selectable*)Module.hr_manager_get_element(m, 0)));
 

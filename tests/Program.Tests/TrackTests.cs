@@ -47,7 +47,7 @@ public unsafe class TrackTests
         Assert.Same(gui, doc.MdiParent);
         Assert.Equal(0u, Module.hr_manager_get_room_count(M(doc)) + Module.hr_manager_get_item_count(M(doc)) + Module.hr_manager_get_element_count(M(doc)));
         for (int p = 0; p < 10; p++)
-            Assert.Equal(p, Module.uv(Module.hr_manager_get_initpos(M(doc), p)));
+            Assert.Equal(p, Module.hr_initpos_get_player(Module.hr_manager_get_initpos(M(doc), p)));
         Assert.Equal(Color.Black.ToArgb(), Drawn(doc, 0, 0).ToArgb());
         int curY = (int)Ui.Get(doc, "curY");
         VScrollBar v = (VScrollBar)Ui.Get(doc, "v");
@@ -75,7 +75,7 @@ public unsafe class TrackTests
         Assert.Equal(1u, Module.hr_manager_get_item_count(m));
         Assert.Equal((int)Module.vx(a), Module.wd(Module.hr_manager_get_item(m, 0)));
         Assert.Equal(1u, Module.hr_manager_get_element_count(m));
-        Assert.Equal((int)Module.vx(b), Module.uh((point*)Module.hr_manager_get_element(m, 0)));
+        Assert.Equal((int)Module.vx(b), Module.hr_point_get_room_id((point*)Module.hr_manager_get_element(m, 0)));
         Assert.Equal(Color.Yellow.ToArgb(), Drawn(doc, 30, 10).ToArgb());
         Assert.Equal(35f, Module.hr_point_get_x((point*)Module.hr_manager_get_initpos(m, 1)));
         Assert.Equal(Color.Black.ToArgb(), Drawn(doc, 25, 5).ToArgb());
