@@ -812,7 +812,7 @@ internal partial class Module
 
     public static unsafe int hr_room_get_node_texture(wall* self) => *(int*)((nint)self + 20);
 
-    public static unsafe void ve(wall* self, int tex) => *(int*)((nint)self + 20) = tex;
+    public static unsafe void hr_room_set_node_texture(wall* self, int tex) => *(int*)((nint)self + 20) = tex;
 
     // ===== Room =====
     public static unsafe wall* hr_room_get_node(room* self, int place)
@@ -822,45 +822,45 @@ internal partial class Module
         => (int)aau((std.aq*)((nint)self + 8));
 
     /// <summary>
-    /// A plain room reports false and a feature reports true (see wb).
+    /// A plain room reports false and a feature reports true (see hr_feature_is_feature).
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    public static unsafe bool vk(room* self) => false;
+    public static unsafe bool hr_room_is_feature(room* self) => false;
 
-    public static unsafe float vl(room* self) => *(float*)((nint)self + 24);
+    public static unsafe float hr_room_get_ceiling(room* self) => *(float*)((nint)self + 24);
 
-    public static unsafe void vm(room* self, float c) => *(float*)((nint)self + 24) = c;
+    public static unsafe void hr_room_set_ceiling(room* self, float c) => *(float*)((nint)self + 24) = c;
 
-    public static unsafe int vn(room* self) => *(int*)((nint)self + 28);
+    public static unsafe int hr_room_get_ceiling_texture(room* self) => *(int*)((nint)self + 28);
 
-    public static unsafe void vo(room* self, int ct) => *(int*)((nint)self + 28) = ct;
+    public static unsafe void hr_room_set_ceiling_texture(room* self, int ct) => *(int*)((nint)self + 28) = ct;
 
-    public static unsafe int vp(room* self) => *(int*)((nint)self + 32);
+    public static unsafe int hr_room_get_ceiling_dll(room* self) => *(int*)((nint)self + 32);
 
-    public static unsafe void vq(room* self, int ceilDLL) => *(int*)((nint)self + 32) = ceilDLL;
+    public static unsafe void hr_room_set_ceiling_dll(room* self, int ceilDLL) => *(int*)((nint)self + 32) = ceilDLL;
 
-    public static unsafe float vr(room* self) => *(float*)((nint)self + 36);
+    public static unsafe float hr_room_get_floor(room* self) => *(float*)((nint)self + 36);
 
-    public static unsafe void vs(room* self, float f) => *(float*)((nint)self + 36) = f;
+    public static unsafe void hr_room_set_floor(room* self, float f) => *(float*)((nint)self + 36) = f;
 
-    public static unsafe int vt(room* self) => *(int*)((nint)self + 40);
+    public static unsafe int hr_room_get_floor_texture(room* self) => *(int*)((nint)self + 40);
 
-    public static unsafe void vu(room* self, int ft) => *(int*)((nint)self + 40) = ft;
+    public static unsafe void hr_room_set_floor_texture(room* self, int ft) => *(int*)((nint)self + 40) = ft;
 
-    public static unsafe int vv(room* self) => *(int*)((nint)self + 44);
+    public static unsafe int hr_room_get_floor_dll(room* self) => *(int*)((nint)self + 44);
 
-    public static unsafe void vw(room* self, int floorDLL) => *(int*)((nint)self + 44) = floorDLL;
+    public static unsafe void hr_room_set_floor_dll(room* self, int floorDLL) => *(int*)((nint)self + 44) = floorDLL;
 
-    public static unsafe uint vx(room* self) => (uint)*(int*)((nint)self + 48);
+    public static unsafe uint hr_room_get_id(room* self) => (uint)*(int*)((nint)self + 48);
 
-    public static unsafe void vy(room* self, uint id) => *(int*)((nint)self + 48) = (int)id;
+    public static unsafe void hr_room_set_id(room* self, uint id) => *(int*)((nint)self + 48) = (int)id;
 
     /// <summary>
     /// Room layout after the wall vector: ceiling height 24, ceiling texture 28, ceiling DLL 32,
     /// floor height 36, floor texture 40, floor DLL 44, id 48, 52 bytes in all. The parameters
     /// arrive in a different order from their offsets.
     /// </summary>
-    public static unsafe void vz(room* self, float cei, int ceiDLL, int ceiTex, float fl, int flDLL, int flTex, int id)
+    public static unsafe void hr_room_set(room* self, float cei, int ceiDLL, int ceiTex, float fl, int flDLL, int flTex, int id)
     {
         *(float*)((nint)self + 24) = cei; *(int*)((nint)self + 32) = ceiDLL; *(int*)((nint)self + 28) = ceiTex;
         *(float*)((nint)self + 36) = fl; *(int*)((nint)self + 44) = flDLL; *(int*)((nint)self + 40) = flTex;
@@ -868,17 +868,17 @@ internal partial class Module
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    public static unsafe bool wb(feature* self) => true;
+    public static unsafe bool hr_feature_is_feature(feature* self) => true;
 
     /// <summary>
     /// A feature is a room followed by its parent room id at 52, 56 bytes in all.
     /// </summary>
-    public static unsafe void wc(feature* self, int parent) => *(int*)((nint)self + 52) = parent;
+    public static unsafe void hr_feature_set_parent(feature* self, int parent) => *(int*)((nint)self + 52) = parent;
 
-    public static unsafe int wd(feature* self) => *(int*)((nint)self + 52);
+    public static unsafe int hr_feature_get_parent(feature* self) => *(int*)((nint)self + 52);
 
     // ===== Connection =====
-    public static unsafe conn* we(conn* self, uint idrooma, int walla, uint idroomb, int wallb)
+    public static unsafe conn* hr_conn_init(conn* self, uint idrooma, int walla, uint idroomb, int wallb)
     {
         hcu_selectable_init((selectable*)self);
         hcu_selectable_set_type((selectable*)self, 206);
@@ -889,21 +889,21 @@ internal partial class Module
         return self;
     }
 
-    public static unsafe uint wf(conn* self) => (uint)*(int*)((nint)self + 8);
+    public static unsafe uint hr_conn_get_room_a(conn* self) => (uint)*(int*)((nint)self + 8);
 
-    public static unsafe void wg(conn* self, uint idrooma) => *(int*)((nint)self + 8) = (int)idrooma;
+    public static unsafe void hr_conn_set_room_a(conn* self, uint idrooma) => *(int*)((nint)self + 8) = (int)idrooma;
 
-    public static unsafe int wh(conn* self) => *(int*)((nint)self + 12);
+    public static unsafe int hr_conn_get_wall_a(conn* self) => *(int*)((nint)self + 12);
 
-    public static unsafe void wi(conn* self, int walla) => *(int*)((nint)self + 12) = walla;
+    public static unsafe void hr_conn_set_wall_a(conn* self, int walla) => *(int*)((nint)self + 12) = walla;
 
-    public static unsafe uint wj(conn* self) => (uint)*(int*)((nint)self + 16);
+    public static unsafe uint hr_conn_get_room_b(conn* self) => (uint)*(int*)((nint)self + 16);
 
-    public static unsafe void wk(conn* self, uint idroomb) => *(int*)((nint)self + 16) = (int)idroomb;
+    public static unsafe void hr_conn_set_room_b(conn* self, uint idroomb) => *(int*)((nint)self + 16) = (int)idroomb;
 
-    public static unsafe int wl(conn* self) => *(int*)((nint)self + 20);
+    public static unsafe int hr_conn_get_wall_b(conn* self) => *(int*)((nint)self + 20);
 
-    public static unsafe void wm(conn* self, int wallb) => *(int*)((nint)self + 20) = wallb;
+    public static unsafe void hr_conn_set_wall_b(conn* self, int wallb) => *(int*)((nint)self + 20) = wallb;
 
     // ===== Writer and manager =====
     public static unsafe hcuWriter* wn(hcuWriter* self) => self;
@@ -1035,12 +1035,12 @@ internal partial class Module
         case 3:
             for (uint r = 0u; r < abc(rooms); r++)
                 if ((nint)abd(rooms, r) == (nint)s)
-                    return vx(abd(rooms, r));
+                    return hr_room_get_id(abd(rooms, r));
             break;
         case 4:
             for (uint f = 0u; f < abj(features); f++)
                 if ((nint)abk(features, f) == (nint)s)
-                    return vx((room*)abk(features, f));
+                    return hr_room_get_id((room*)abk(features, f));
             break;
         }
         return 0u;
@@ -1158,9 +1158,9 @@ internal partial class Module
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
         for (uint r = 0u; r < abc(rooms); r++)
-            if (vr(abd(rooms, r)) > extreme) extreme = vr(abd(rooms, r));
+            if (hr_room_get_floor(abd(rooms, r)) > extreme) extreme = hr_room_get_floor(abd(rooms, r));
         for (uint f = 0u; f < abj(features); f++)
-            if (vr((room*)abk(features, f)) > extreme) extreme = vr((room*)abk(features, f));
+            if (hr_room_get_floor((room*)abk(features, f)) > extreme) extreme = hr_room_get_floor((room*)abk(features, f));
         for (uint e = 0u; e < abq(elements); e++)
             if (hr_point_get_z((point*)abr(elements, e)) > extreme) extreme = hr_point_get_z((point*)abr(elements, e));
         for (int p = 0; p < 10; p++)
@@ -1178,9 +1178,9 @@ internal partial class Module
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
         for (uint r = 0u; r < abc(rooms); r++)
-            if (vr(abd(rooms, r)) < extreme) extreme = vr(abd(rooms, r));
+            if (hr_room_get_floor(abd(rooms, r)) < extreme) extreme = hr_room_get_floor(abd(rooms, r));
         for (uint f = 0u; f < abj(features); f++)
-            if (vr((room*)abk(features, f)) < extreme) extreme = vr((room*)abk(features, f));
+            if (hr_room_get_floor((room*)abk(features, f)) < extreme) extreme = hr_room_get_floor((room*)abk(features, f));
         for (uint e = 0u; e < abq(elements); e++)
             if (hr_point_get_z((point*)abr(elements, e)) < extreme) extreme = hr_point_get_z((point*)abr(elements, e));
         for (int p = 0; p < 10; p++)
@@ -1199,10 +1199,10 @@ internal partial class Module
         // Starts at 1, so connection 0 is never matched. A result of 0 therefore means that none
         // was found.
         for (uint i = 1u; i < abx(connections); i++)
-            if ((wf(aby(connections, i)) == vx(abd(rooms, rooma)) &&
-                 wj(aby(connections, i)) == vx(abd(rooms, roomb))) ||
-                (wf(aby(connections, i)) == vx(abd(rooms, roomb)) &&
-                 wj(aby(connections, i)) == vx(abd(rooms, rooma))))
+            if ((hr_conn_get_room_a(aby(connections, i)) == hr_room_get_id(abd(rooms, rooma)) &&
+                 hr_conn_get_room_b(aby(connections, i)) == hr_room_get_id(abd(rooms, roomb))) ||
+                (hr_conn_get_room_a(aby(connections, i)) == hr_room_get_id(abd(rooms, roomb)) &&
+                 hr_conn_get_room_b(aby(connections, i)) == hr_room_get_id(abd(rooms, rooma))))
                 return i;
         return 0u;
     }
@@ -1216,7 +1216,7 @@ internal partial class Module
     /// on any other text, and Remove throws when the text is shorter than the prefix.
     /// </summary>
     public static unsafe feature* zd(feature* f, string g)
-    { g = g.Remove(0, 7); wc(f, int.Parse(g)); return f; }
+    { g = g.Remove(0, 7); hr_feature_set_parent(f, int.Parse(g)); return f; }
 
     /// <summary>
     /// Strips an 8-character prefix and reads the room id as an integer.
@@ -2802,9 +2802,9 @@ internal partial class Module
     {
         uint id = 0u;
         for (uint r = 0u; r < hr_manager_get_room_count(self); r++)
-            if (vx(hr_manager_get_room(self, r)) >= id) id = vx(hr_manager_get_room(self, r)) + 1u;
+            if (hr_room_get_id(hr_manager_get_room(self, r)) >= id) id = hr_room_get_id(hr_manager_get_room(self, r)) + 1u;
         for (uint f = 0u; f < hr_manager_get_item_count(self); f++)
-            if (vx((room*)hr_manager_get_item(self, f)) >= id) id = vx((room*)hr_manager_get_item(self, f)) + 1u;
+            if (hr_room_get_id((room*)hr_manager_get_item(self, f)) >= id) id = hr_room_get_id((room*)hr_manager_get_item(self, f)) + 1u;
         return id;
     }
 
@@ -2816,7 +2816,7 @@ internal partial class Module
         room r;
         hcu_selectable_set_type((selectable*)&r, 204);
         memset((void*)((nint)(&r) + 8), 0, 16u);
-        vz(&r, 3f, 0, 0, 0f, 0, 0, (int)hr_manager_next_id(self));
+        hr_room_set(&r, 3f, 0, 0, 0f, 0, 0, (int)hr_manager_next_id(self));
         return push_room((std.bs*)((nint)self + 4), &r);
     }
 
@@ -2828,8 +2828,8 @@ internal partial class Module
         feature f;
         hcu_selectable_set_type((selectable*)&f, 205);
         memset((void*)((nint)(&f) + 8), 0, 16u);
-        vz((room*)&f, 3f, 0, 0, 0f, 0, 0, (int)hr_manager_next_id(self));
-        wc(&f, parent);
+        hr_room_set((room*)&f, 3f, 0, 0, 0f, 0, 0, (int)hr_manager_next_id(self));
+        hr_feature_set_parent(&f, parent);
         return push_feature((std.bt*)((nint)self + 20), &f);
     }
 
@@ -2871,7 +2871,7 @@ internal partial class Module
                     x < (hr_room_get_node_x(b) - hr_room_get_node_x(a)) * (y - hr_room_get_node_y(a)) / (hr_room_get_node_y(b) - hr_room_get_node_y(a)) + hr_room_get_node_x(a))
                     inside = !inside;
             }
-            if (inside) return (int)vx(rm);
+            if (inside) return (int)hr_room_get_id(rm);
         }
         return -1;
     }
@@ -2960,9 +2960,9 @@ internal partial class Module
         {
             bool isRoom = r < hr_manager_get_room_count(self);
             room* rm = isRoom ? hr_manager_get_room(self, r) : (room*)hr_manager_get_item(self, r - hr_manager_get_room_count(self));
-            text.AppendLine(isRoom ? "[Room]" : "[Feature]").AppendLine("Id=" + vx(rm));
-            if (!isRoom) text.AppendLine("Parent=" + wd((feature*)rm));
-            text.AppendLine("Floor=" + vr(rm) + ", " + vv(rm) + ", " + vt(rm)).AppendLine("Ceiling=" + vl(rm) + ", " + vp(rm) + ", " + vn(rm));
+            text.AppendLine(isRoom ? "[Room]" : "[Feature]").AppendLine("Id=" + hr_room_get_id(rm));
+            if (!isRoom) text.AppendLine("Parent=" + hr_feature_get_parent((feature*)rm));
+            text.AppendLine("Floor=" + hr_room_get_floor(rm) + ", " + hr_room_get_floor_dll(rm) + ", " + hr_room_get_floor_texture(rm)).AppendLine("Ceiling=" + hr_room_get_ceiling(rm) + ", " + hr_room_get_ceiling_dll(rm) + ", " + hr_room_get_ceiling_texture(rm));
             for (int w = 0; w < hr_room_get_node_count(rm); w++)
                 text.AppendLine("Wall=" + hr_room_get_node_x(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_y(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_dll(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_texture(hr_room_get_node(rm, w)));
         }
@@ -2970,7 +2970,7 @@ internal partial class Module
         for (uint c = 1u; c < abx((std.bn*)((nint)self + 412)); c++)
         {
             conn* cn = aby((std.bn*)((nint)self + 412), c);
-            text.AppendLine(wf(cn) + ", " + wh(cn) + ", " + wj(cn) + ", " + wl(cn));
+            text.AppendLine(hr_conn_get_room_a(cn) + ", " + hr_conn_get_wall_a(cn) + ", " + hr_conn_get_room_b(cn) + ", " + hr_conn_get_wall_b(cn));
         }
         for (uint i = 0u; i < 10u + hr_manager_get_element_count(self); i++)
         {
@@ -3003,7 +3003,7 @@ internal partial class Module
                 string[] values = line.Substring(line.IndexOf('=') + 1).Split(new string[] { ", " }, StringSplitOptions.None);
                 if (line == "[Room]") rm = hr_manager_add_room(self);
                 else if (line == "[Feature]") rm = (room*)hr_manager_add_item(self, 0);
-                else if (line == "[Connection_List]") { we(&c, 0u, 0, 0u, 0); push_conn((std.bn*)((nint)self + 412), &c); }
+                else if (line == "[Connection_List]") { hr_conn_init(&c, 0u, 0, 0u, 0); push_conn((std.bn*)((nint)self + 412), &c); }
                 else if (line == "[Initial_Position]") { hr_initpos_init(&ip); pt = (point*)&ip; }
                 else if (line == "[Free_Element]") { hr_element_init(&e); pt = (point*)&e; }
                 else if (key == "Description" || key == "Background")
@@ -3012,14 +3012,14 @@ internal partial class Module
                     if (key == "Description") xw(self, (sbyte*)ansi); else xu(self, (sbyte*)ansi);
                     Marshal.FreeHGlobal(ansi);
                 }
-                else if (key == "Id") vy(rm, uint.Parse(values[0]));
+                else if (key == "Id") hr_room_set_id(rm, uint.Parse(values[0]));
                 else if (key == "Parent") zd((feature*)rm, line);
-                else if (key == "Floor") { vs(rm, float.Parse(values[0])); vw(rm, int.Parse(values[1])); vu(rm, int.Parse(values[2])); }
-                else if (key == "Ceiling") { vm(rm, float.Parse(values[0])); vq(rm, int.Parse(values[1])); vo(rm, int.Parse(values[2])); }
+                else if (key == "Floor") { hr_room_set_floor(rm, float.Parse(values[0])); hr_room_set_floor_dll(rm, int.Parse(values[1])); hr_room_set_floor_texture(rm, int.Parse(values[2])); }
+                else if (key == "Ceiling") { hr_room_set_ceiling(rm, float.Parse(values[0])); hr_room_set_ceiling_dll(rm, int.Parse(values[1])); hr_room_set_ceiling_texture(rm, int.Parse(values[2])); }
                 else if (key == "Wall")
                 {
                     wall* w = hr_room_add_node(rm, float.Parse(values[0]), float.Parse(values[1]));
-                    hr_room_set_node_dll(w, int.Parse(values[2])); ve(w, int.Parse(values[3]));
+                    hr_room_set_node_dll(w, int.Parse(values[2])); hr_room_set_node_texture(w, int.Parse(values[3]));
                 }
                 else if (key == "Section" && pt == (point*)&ip) ze(&ip, line);
                 else if (key == "Section") ze(&e, line);
@@ -3030,7 +3030,7 @@ internal partial class Module
                 else if (key == "Element_Type") { hr_element_set_dll(&e, int.Parse(values[0])); hr_element_set_sprite_set(&e, int.Parse(values[1])); hr_manager_copy_element(self, &e); }
                 else if (values.Length == 4)
                 {
-                    we(&c, uint.Parse(values[0]), int.Parse(values[1]), uint.Parse(values[2]), int.Parse(values[3]));
+                    hr_conn_init(&c, uint.Parse(values[0]), int.Parse(values[1]), uint.Parse(values[2]), int.Parse(values[3]));
                     push_conn((std.bn*)((nint)self + 412), &c);
                 }
             }
@@ -3065,7 +3065,7 @@ internal partial class Module
     public static unsafe void hr_organize_manager(manager* self)
     {
         conn c;
-        we(&c, 0u, 0, 0u, 0);
+        hr_conn_init(&c, 0u, 0, 0u, 0);
         push_conn((std.bn*)((nint)self + 412), &c);
         for (uint a = 0u; a < hr_manager_get_room_count(self); a++)
             for (uint b = a + 1u; b < hr_manager_get_room_count(self); b++)
@@ -3076,7 +3076,7 @@ internal partial class Module
                     for (int j = 0; j < nb; j++)
                         if (same_node(hr_room_get_node(ra, i), hr_room_get_node(rb, (j + 1) % nb)) && same_node(hr_room_get_node(ra, (i + 1) % na), hr_room_get_node(rb, j)))
                         {
-                            we(&c, vx(ra), i, vx(rb), j);
+                            hr_conn_init(&c, hr_room_get_id(ra), i, hr_room_get_id(rb), j);
                             push_conn((std.bn*)((nint)self + 412), &c);
                         }
             }

@@ -76,11 +76,11 @@ public unsafe class ModelTests
         manager* m = Module.hr_read_manager(lines);
         Assert.Equal("A long description of the track", new string(Module.xv(m)));
         room* r = Module.hr_manager_get_room(m, 0);
-        Assert.Equal(4u, Module.vx(r));
-        Assert.Equal(1.5f, Module.vr(r));
-        Assert.Equal(6, Module.vn(r));
+        Assert.Equal(4u, Module.hr_room_get_id(r));
+        Assert.Equal(1.5f, Module.hr_room_get_floor(r));
+        Assert.Equal(6, Module.hr_room_get_ceiling_texture(r));
         Assert.Equal(8, Module.hr_room_get_node_texture(Module.hr_room_get_node(r, 0)));
-        Assert.Equal(4, Module.wd(Module.hr_manager_get_item(m, 0)));
+        Assert.Equal(4, Module.hr_feature_get_parent(Module.hr_manager_get_item(m, 0)));
         Assert.Equal(90f, Module.hr_point_get_angle((point*)Module.hr_manager_get_initpos(m, 7)));
         Assert.Equal(12, Module.hr_element_get_sprite_set(Module.hr_manager_get_element(m, 0)));
         string written = Module.hr_write_manager(m).Replace("\r", "");

@@ -73,9 +73,9 @@ public unsafe class TrackTests
         Assert.Equal(20f, Module.hr_room_get_node_y(Module.hr_room_get_node(b, 3)));
         Assert.Equal(Color.Green.ToArgb(), Drawn(doc, 40, 20).ToArgb());
         Assert.Equal(1u, Module.hr_manager_get_item_count(m));
-        Assert.Equal((int)Module.vx(a), Module.wd(Module.hr_manager_get_item(m, 0)));
+        Assert.Equal((int)Module.hr_room_get_id(a), Module.hr_feature_get_parent(Module.hr_manager_get_item(m, 0)));
         Assert.Equal(1u, Module.hr_manager_get_element_count(m));
-        Assert.Equal((int)Module.vx(b), Module.hr_point_get_room_id((point*)Module.hr_manager_get_element(m, 0)));
+        Assert.Equal((int)Module.hr_room_get_id(b), Module.hr_point_get_room_id((point*)Module.hr_manager_get_element(m, 0)));
         Assert.Equal(Color.Yellow.ToArgb(), Drawn(doc, 30, 10).ToArgb());
         Assert.Equal(35f, Module.hr_point_get_x((point*)Module.hr_manager_get_initpos(m, 1)));
         Assert.Equal(Color.Black.ToArgb(), Drawn(doc, 25, 5).ToArgb());
