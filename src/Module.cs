@@ -906,17 +906,17 @@ internal partial class Module
     public static unsafe void hr_conn_set_wall_b(conn* self, int wallb) => *(int*)((nint)self + 20) = wallb;
 
     // ===== Writer and manager =====
-    public static unsafe hcuWriter* wn(hcuWriter* self) => self;
+    public static unsafe hcuWriter* hcu_writer_init(hcuWriter* self) => self;
 
     /// <summary>
     /// The file handle sits at offset 0 of the writer; it is closed without a null check.
     /// </summary>
-    public static unsafe void wp(hcuWriter* self) => fclose(*(_iobuf**)self);
+    public static unsafe void hcu_writer_close(hcuWriter* self) => fclose(*(_iobuf**)self);
 
     /// <summary>
     /// The manager begins with its writer, so closing the manager closes the file.
     /// </summary>
-    public static unsafe void xc(manager* self) => wp((hcuWriter*)self);
+    public static unsafe void hr_manager_close(manager* self) => hcu_writer_close((hcuWriter*)self);
 
     public static unsafe room* hr_manager_get_room(manager* self, uint id)
         => abd((std.bs*)((nint)self + 4), id);
@@ -928,11 +928,11 @@ internal partial class Module
         => abr((std.bu*)((nint)self + 36), id);
 
     /// <summary>
-    /// Looks up the connection between two rooms by their vector indices. When yu finds none it
-    /// returns 0, and connection 0 is returned.
+    /// Looks up the connection between two rooms by their vector indices. When
+    /// hr_manager_find_conn finds none it returns 0, and connection 0 is returned.
     /// </summary>
-    public static unsafe conn* xl(manager* self, uint roomaid, uint roombid)
-        => aby((std.bn*)((nint)self + 412), yu(self, roomaid, roombid));
+    public static unsafe conn* hr_manager_get_conn(manager* self, uint roomaid, uint roombid)
+        => aby((std.bn*)((nint)self + 412), hr_manager_find_conn(self, roomaid, roombid));
 
     /// <summary>
     /// The ten start positions are stored inline from offset 52 in 36-byte slots, so player is
@@ -945,13 +945,13 @@ internal partial class Module
     /// <summary>
     /// The manager's two text fields are strings at 476 and 448.
     /// </summary>
-    public static unsafe sbyte* xt(manager* self) => zo((std.d*)((nint)self + 476));
+    public static unsafe sbyte* hr_manager_get_background(manager* self) => zo((std.d*)((nint)self + 476));
 
-    public static unsafe void xu(manager* self, sbyte* bg) => zl((std.d*)((nint)self + 476), bg);
+    public static unsafe void hr_manager_set_background(manager* self, sbyte* bg) => zl((std.d*)((nint)self + 476), bg);
 
-    public static unsafe sbyte* xv(manager* self) => zo((std.d*)((nint)self + 448));
+    public static unsafe sbyte* hr_manager_get_description(manager* self) => zo((std.d*)((nint)self + 448));
 
-    public static unsafe void xw(manager* self, sbyte* desc) => zl((std.d*)((nint)self + 448), desc);
+    public static unsafe void hr_manager_set_description(manager* self, sbyte* desc) => zl((std.d*)((nint)self + 448), desc);
 
     public static unsafe uint hr_manager_get_room_count(manager* self) => abc((std.bs*)((nint)self + 4));
 
@@ -963,7 +963,7 @@ internal partial class Module
     /// Removes the object that s points at by comparing addresses, not values, so s must point into
     /// this manager's own storage. The type code, less 201, chooses which collections are searched.
     /// </summary>
-    public static unsafe void yc(manager* self, selectable* s)
+    public static unsafe void hr_manager_remove(manager* self, selectable* s)
     {
         std.bs* rooms = (std.bs*)((nint)self + 4);
         std.bt* features = (std.bt*)((nint)self + 20);
@@ -1008,7 +1008,7 @@ internal partial class Module
     /// not a stored id. Returns 0 when nothing matches, which cannot be told apart from a real id
     /// or index of 0.
     /// </summary>
-    public static unsafe uint yd(manager* self, selectable* s)
+    public static unsafe uint hr_manager_get_id(manager* self, selectable* s)
     {
         std.bs* rooms = (std.bs*)((nint)self + 4);
         std.bt* features = (std.bt*)((nint)self + 20);
@@ -1050,7 +1050,7 @@ internal partial class Module
     /// Maps an address back to one of the ten start position slots, or returns null when s is not
     /// one of them.
     /// </summary>
-    public static unsafe initpos* yh(manager* self, selectable* s)
+    public static unsafe initpos* hr_manager_find_initpos(manager* self, selectable* s)
     {
         for (int p = 0; p < 10; p++)
             if ((nint)self + 52 + p * 36 == (nint)s)
@@ -1151,7 +1151,7 @@ internal partial class Module
     /// Largest height: room and feature floor heights (offset 36) together with point z. Ceiling
     /// heights are not included.
     /// </summary>
-    public static unsafe float yr(manager* self)
+    public static unsafe float hr_manager_get_highest(manager* self)
     {
         std.bs* rooms = (std.bs*)((nint)self + 4);
         std.bt* features = (std.bt*)((nint)self + 20);
@@ -1171,7 +1171,7 @@ internal partial class Module
     /// <summary>
     /// Smallest height over floors and point z, never above 0.
     /// </summary>
-    public static unsafe float yt(manager* self)
+    public static unsafe float hr_manager_get_lowest(manager* self)
     {
         std.bs* rooms = (std.bs*)((nint)self + 4);
         std.bt* features = (std.bt*)((nint)self + 20);
@@ -1192,7 +1192,7 @@ internal partial class Module
     /// Finds the connection between two rooms in either direction, matching on room ids rather than
     /// vector indices. rooma and roomb must be valid room indices.
     /// </summary>
-    public static unsafe uint yu(manager* self, uint rooma, uint roomb)
+    public static unsafe uint hr_manager_find_conn(manager* self, uint rooma, uint roomb)
     {
         std.bs* rooms = (std.bs*)((nint)self + 4);
         std.bn* connections = (std.bn*)((nint)self + 412);
@@ -1215,32 +1215,32 @@ internal partial class Module
     /// The text is expected to have a 7-character prefix followed by an integer. int.Parse throws
     /// on any other text, and Remove throws when the text is shorter than the prefix.
     /// </summary>
-    public static unsafe feature* zd(feature* f, string g)
+    public static unsafe feature* hr_read_parent(feature* f, string g)
     { g = g.Remove(0, 7); hr_feature_set_parent(f, int.Parse(g)); return f; }
 
     /// <summary>
     /// Strips an 8-character prefix and reads the room id as an integer.
     /// </summary>
-    public static unsafe element* ze(element* e, string f)
+    public static unsafe element* hr_read_section(element* e, string f)
     { f = f.Remove(0, 8); hr_point_set_room_id((point*)e, int.Parse(f)); return e; }
 
-    public static unsafe initpos* ze(initpos* i, string f)
+    public static unsafe initpos* hr_read_section(initpos* i, string f)
     { f = f.Remove(0, 8); hr_point_set_room_id((point*)i, int.Parse(f)); return i; }
 
     /// <summary>
     /// Strips a 13-character prefix and reads the angle. double.Parse follows the current culture,
     /// so the decimal separator must match it.
     /// </summary>
-    public static unsafe element* zg(element* e, string f)
+    public static unsafe element* hr_read_orientation(element* e, string f)
     { f = f.Remove(0, 13); hr_point_set_angle((point*)e, (float)double.Parse(f)); return e; }
 
-    public static unsafe initpos* zg(initpos* i, string f)
+    public static unsafe initpos* hr_read_orientation(initpos* i, string f)
     { f = f.Remove(0, 13); hr_point_set_angle((point*)i, (float)double.Parse(f)); return i; }
 
     /// <summary>
     /// Strips a 6-character prefix and reads the player number.
     /// </summary>
-    public static unsafe initpos* zi(initpos* i, string f)
+    public static unsafe initpos* hr_read_team(initpos* i, string f)
     { f = f.Remove(0, 6); hr_initpos_set_player(i, int.Parse(f)); return i; }
 
     // ===== Strings =====
@@ -2955,7 +2955,7 @@ internal partial class Module
     public static unsafe string hr_write_manager(manager* self)
     {
         System.Text.StringBuilder text = new System.Text.StringBuilder();
-        text.AppendLine("[Header]").AppendLine("Description=" + new string(xv(self))).AppendLine("Background=" + new string(xt(self)));
+        text.AppendLine("[Header]").AppendLine("Description=" + new string(hr_manager_get_description(self))).AppendLine("Background=" + new string(hr_manager_get_background(self)));
         for (uint r = 0u; r < hr_manager_get_room_count(self) + hr_manager_get_item_count(self); r++)
         {
             bool isRoom = r < hr_manager_get_room_count(self);
@@ -3009,11 +3009,11 @@ internal partial class Module
                 else if (key == "Description" || key == "Background")
                 {
                     IntPtr ansi = Marshal.StringToHGlobalAnsi(values[0]);
-                    if (key == "Description") xw(self, (sbyte*)ansi); else xu(self, (sbyte*)ansi);
+                    if (key == "Description") hr_manager_set_description(self, (sbyte*)ansi); else hr_manager_set_background(self, (sbyte*)ansi);
                     Marshal.FreeHGlobal(ansi);
                 }
                 else if (key == "Id") hr_room_set_id(rm, uint.Parse(values[0]));
-                else if (key == "Parent") zd((feature*)rm, line);
+                else if (key == "Parent") hr_read_parent((feature*)rm, line);
                 else if (key == "Floor") { hr_room_set_floor(rm, float.Parse(values[0])); hr_room_set_floor_dll(rm, int.Parse(values[1])); hr_room_set_floor_texture(rm, int.Parse(values[2])); }
                 else if (key == "Ceiling") { hr_room_set_ceiling(rm, float.Parse(values[0])); hr_room_set_ceiling_dll(rm, int.Parse(values[1])); hr_room_set_ceiling_texture(rm, int.Parse(values[2])); }
                 else if (key == "Wall")
@@ -3021,12 +3021,12 @@ internal partial class Module
                     wall* w = hr_room_add_node(rm, float.Parse(values[0]), float.Parse(values[1]));
                     hr_room_set_node_dll(w, int.Parse(values[2])); hr_room_set_node_texture(w, int.Parse(values[3]));
                 }
-                else if (key == "Section" && pt == (point*)&ip) ze(&ip, line);
-                else if (key == "Section") ze(&e, line);
+                else if (key == "Section" && pt == (point*)&ip) hr_read_section(&ip, line);
+                else if (key == "Section") hr_read_section(&e, line);
                 else if (key == "Position") { hr_point_set_x(pt, float.Parse(values[0])); hr_point_set_y(pt, float.Parse(values[1])); hr_point_set_z(pt, float.Parse(values[2])); }
-                else if (key == "Orientation" && pt == (point*)&ip) zg(&ip, line);
-                else if (key == "Orientation") zg(&e, line);
-                else if (key == "Team") { zi(&ip, line); memmove(hr_manager_get_initpos(self, hr_initpos_get_player(&ip)), &ip, 36u); }
+                else if (key == "Orientation" && pt == (point*)&ip) hr_read_orientation(&ip, line);
+                else if (key == "Orientation") hr_read_orientation(&e, line);
+                else if (key == "Team") { hr_read_team(&ip, line); memmove(hr_manager_get_initpos(self, hr_initpos_get_player(&ip)), &ip, 36u); }
                 else if (key == "Element_Type") { hr_element_set_dll(&e, int.Parse(values[0])); hr_element_set_sprite_set(&e, int.Parse(values[1])); hr_manager_copy_element(self, &e); }
                 else if (values.Length == 4)
                 {
@@ -3052,7 +3052,7 @@ internal partial class Module
         fixed (byte* m = mode) *(int*)self = (int)fopen(name, (sbyte*)m);
         if (*(int*)self == 0) throw new System.IO.IOException("Cannot write " + new string(name));
         fixed (byte* t = text) fwrite(t, 1u, (uint)text.Length, *(_iobuf**)self);
-        wp((hcuWriter*)self);
+        hcu_writer_close((hcuWriter*)self);
     }
 
     public static unsafe void hr_unlink_manager(manager* self) => afq((std.bn*)((nint)self + 412));

@@ -699,7 +699,7 @@ partial class guiDoc : Form		//Uses Form as it's base
 		Module.hcu_selectable_vector_clear(sv);	//Its pointers would point at moved elements
 		for (i = Module.hr_manager_get_element_count(m); i-- > 0; )	//From the last, so the ones before stay in place
 			if (Module.hcu_selectable_select((selectable *)Module.hr_manager_get_element(m, i)))
-				Module.yc(m, (selectable *)Module.hr_manager_get_element(m, i));
+				Module.hr_manager_remove(m, (selectable *)Module.hr_manager_get_element(m, i));
 		drawBitmap();
 		return copied;
 	}

@@ -74,7 +74,7 @@ public unsafe class ModelTests
             "[Initial_Position]", "Section=4", "Position=2, 3, 0", "Orientation = 90", "Team = 7",
             "[Free_Element]", "Section=4", "Position=2.5, 3, 1", "Orientation = 45", "Element_Type=11, 12" };
         manager* m = Module.hr_read_manager(lines);
-        Assert.Equal("A long description of the track", new string(Module.xv(m)));
+        Assert.Equal("A long description of the track", new string(Module.hr_manager_get_description(m)));
         room* r = Module.hr_manager_get_room(m, 0);
         Assert.Equal(4u, Module.hr_room_get_id(r));
         Assert.Equal(1.5f, Module.hr_room_get_floor(r));
@@ -99,10 +99,10 @@ public unsafe class ModelTests
             for (int n = 0; n < 20; n++) Module.hr_room_add_node(r, i, n);
         }
         room* second = Module.hr_manager_get_room(m, 1);
-        Module.yc(m, (selectable*)Module.hr_room_get_node(second, 3));
+        Module.hr_manager_remove(m, (selectable*)Module.hr_room_get_node(second, 3));
         Assert.Equal(19, Module.hr_room_get_node_count(second));
         Assert.Equal(4f, Module.hr_room_get_node_y(Module.hr_room_get_node(second, 3)));
-        Module.yc(m, (selectable*)Module.hr_manager_get_room(m, 0));
+        Module.hr_manager_remove(m, (selectable*)Module.hr_manager_get_room(m, 0));
         Assert.Equal(5u, Module.hr_manager_get_room_count(m));
         Assert.Equal(19, Module.hr_room_get_node_count(Module.hr_manager_get_room(m, 0)));
         Assert.Equal(5f, Module.hr_room_get_node_x(Module.hr_room_get_node(Module.hr_manager_get_room(m, 4), 19)));
