@@ -816,10 +816,10 @@ internal partial class Module
 
     // ===== Room =====
     public static unsafe wall* hr_room_get_node(room* self, int place)
-        => aav((std.aq*)((nint)self + 8), (uint)place);
+        => hr_wall_vector_at((std.aq*)((nint)self + 8), (uint)place);
 
     public static unsafe int hr_room_get_node_count(room* self)
-        => (int)aau((std.aq*)((nint)self + 8));
+        => (int)hr_wall_vector_size((std.aq*)((nint)self + 8));
 
     /// <summary>
     /// A plain room reports false and a feature reports true (see hr_feature_is_feature).
@@ -919,20 +919,20 @@ internal partial class Module
     public static unsafe void hr_manager_close(manager* self) => hcu_writer_close((hcuWriter*)self);
 
     public static unsafe room* hr_manager_get_room(manager* self, uint id)
-        => abd((std.bs*)((nint)self + 4), id);
+        => hr_room_vector_at((std.bs*)((nint)self + 4), id);
 
     public static unsafe feature* hr_manager_get_item(manager* self, uint id)
-        => abk((std.bt*)((nint)self + 20), id);
+        => hr_feature_vector_at((std.bt*)((nint)self + 20), id);
 
     public static unsafe element* hr_manager_get_element(manager* self, uint id)
-        => abr((std.bu*)((nint)self + 36), id);
+        => hr_element_vector_at((std.bu*)((nint)self + 36), id);
 
     /// <summary>
     /// Looks up the connection between two rooms by their vector indices. When
     /// hr_manager_find_conn finds none it returns 0, and connection 0 is returned.
     /// </summary>
     public static unsafe conn* hr_manager_get_conn(manager* self, uint roomaid, uint roombid)
-        => aby((std.bn*)((nint)self + 412), hr_manager_find_conn(self, roomaid, roombid));
+        => hr_conn_vector_at((std.bn*)((nint)self + 412), hr_manager_find_conn(self, roomaid, roombid));
 
     /// <summary>
     /// The ten start positions are stored inline from offset 52 in 36-byte slots, so player is
@@ -953,11 +953,11 @@ internal partial class Module
 
     public static unsafe void hr_manager_set_description(manager* self, sbyte* desc) => zl((std.d*)((nint)self + 448), desc);
 
-    public static unsafe uint hr_manager_get_room_count(manager* self) => abc((std.bs*)((nint)self + 4));
+    public static unsafe uint hr_manager_get_room_count(manager* self) => hr_room_vector_size((std.bs*)((nint)self + 4));
 
-    public static unsafe uint hr_manager_get_item_count(manager* self) => abj((std.bt*)((nint)self + 20));
+    public static unsafe uint hr_manager_get_item_count(manager* self) => hr_feature_vector_size((std.bt*)((nint)self + 20));
 
-    public static unsafe uint hr_manager_get_element_count(manager* self) => abq((std.bu*)((nint)self + 36));
+    public static unsafe uint hr_manager_get_element_count(manager* self) => hr_element_vector_size((std.bu*)((nint)self + 36));
 
     /// <summary>
     /// Removes the object that s points at by comparing addresses, not values, so s must point into
@@ -972,33 +972,33 @@ internal partial class Module
         switch (hcu_selectable_get_type(s) - 201)
         {
         case 0:  // element
-            for (uint e = 0u; e < abq(elements); e++)
-                if ((nint)abr(elements, e) == (nint)s)
-                    xq(self, e);
+            for (uint e = 0u; e < hr_element_vector_size(elements); e++)
+                if ((nint)hr_element_vector_at(elements, e) == (nint)s)
+                    hr_manager_erase_element(self, e);
             break;
         // Start positions live in fixed slots and are not removed.
         case 1:  // start position
             break;
         // A wall can belong to a room or to a feature, so both are searched.
         case 2:  // wall
-            for (uint r = 0u; r < abc(rooms); r++)
-                for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
-                    if ((nint)hr_room_get_node(abd(rooms, r), w) == (nint)s)
-                        vi(abd(rooms, r), w);
-            for (uint f = 0u; f < abj(features); f++)
-                for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
-                    if ((nint)hr_room_get_node((room*)abk(features, f), w) == (nint)s)
-                        vi((room*)abk(features, f), w);
+            for (uint r = 0u; r < hr_room_vector_size(rooms); r++)
+                for (int w = 0; w < hr_room_get_node_count(hr_room_vector_at(rooms, r)); w++)
+                    if ((nint)hr_room_get_node(hr_room_vector_at(rooms, r), w) == (nint)s)
+                        hr_room_erase_node(hr_room_vector_at(rooms, r), w);
+            for (uint f = 0u; f < hr_feature_vector_size(features); f++)
+                for (int w = 0; w < hr_room_get_node_count((room*)hr_feature_vector_at(features, f)); w++)
+                    if ((nint)hr_room_get_node((room*)hr_feature_vector_at(features, f), w) == (nint)s)
+                        hr_room_erase_node((room*)hr_feature_vector_at(features, f), w);
             break;
         case 3:  // room
-            for (uint r = 0u; r < abc(rooms); r++)
-                if ((nint)abd(rooms, r) == (nint)s)
-                    xn(self, r);
+            for (uint r = 0u; r < hr_room_vector_size(rooms); r++)
+                if ((nint)hr_room_vector_at(rooms, r) == (nint)s)
+                    hr_manager_erase_room(self, r);
             break;
         case 4:  // feature
-            for (uint f = 0u; f < abj(features); f++)
-                if ((nint)abk(features, f) == (nint)s)
-                    xo(self, f);
+            for (uint f = 0u; f < hr_feature_vector_size(features); f++)
+                if ((nint)hr_feature_vector_at(features, f) == (nint)s)
+                    hr_manager_erase_item(self, f);
             break;
         }
     }
@@ -1016,31 +1016,31 @@ internal partial class Module
         switch (hcu_selectable_get_type(s) - 201)
         {
         case 0:
-            for (uint e = 0u; e < abq(elements); e++)
-                if ((nint)abr(elements, e) == (nint)s)
-                    return hr_point_get_id((point*)abr(elements, e));
+            for (uint e = 0u; e < hr_element_vector_size(elements); e++)
+                if ((nint)hr_element_vector_at(elements, e) == (nint)s)
+                    return hr_point_get_id((point*)hr_element_vector_at(elements, e));
             break;
         case 1:
             break;
         case 2:
-            for (uint r = 0u; r < abc(rooms); r++)
-                for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
-                    if ((nint)hr_room_get_node(abd(rooms, r), w) == (nint)s)
+            for (uint r = 0u; r < hr_room_vector_size(rooms); r++)
+                for (int w = 0; w < hr_room_get_node_count(hr_room_vector_at(rooms, r)); w++)
+                    if ((nint)hr_room_get_node(hr_room_vector_at(rooms, r), w) == (nint)s)
                         return (uint)w;
-            for (uint f = 0u; f < abj(features); f++)
-                for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
-                    if ((nint)hr_room_get_node((room*)abk(features, f), w) == (nint)s)
+            for (uint f = 0u; f < hr_feature_vector_size(features); f++)
+                for (int w = 0; w < hr_room_get_node_count((room*)hr_feature_vector_at(features, f)); w++)
+                    if ((nint)hr_room_get_node((room*)hr_feature_vector_at(features, f), w) == (nint)s)
                         return (uint)w;
             break;
         case 3:
-            for (uint r = 0u; r < abc(rooms); r++)
-                if ((nint)abd(rooms, r) == (nint)s)
-                    return hr_room_get_id(abd(rooms, r));
+            for (uint r = 0u; r < hr_room_vector_size(rooms); r++)
+                if ((nint)hr_room_vector_at(rooms, r) == (nint)s)
+                    return hr_room_get_id(hr_room_vector_at(rooms, r));
             break;
         case 4:
-            for (uint f = 0u; f < abj(features); f++)
-                if ((nint)abk(features, f) == (nint)s)
-                    return hr_room_get_id((room*)abk(features, f));
+            for (uint f = 0u; f < hr_feature_vector_size(features); f++)
+                if ((nint)hr_feature_vector_at(features, f) == (nint)s)
+                    return hr_room_get_id((room*)hr_feature_vector_at(features, f));
             break;
         }
         return 0u;
@@ -1068,14 +1068,14 @@ internal partial class Module
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
-        for (uint r = 0u; r < abc(rooms); r++)
-            for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
-                if (hr_room_get_node_x(hr_room_get_node(abd(rooms, r), w)) > extreme) extreme = hr_room_get_node_x(hr_room_get_node(abd(rooms, r), w));
-        for (uint f = 0u; f < abj(features); f++)
-            for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
-                if (hr_room_get_node_x(hr_room_get_node((room*)abk(features, f), w)) > extreme) extreme = hr_room_get_node_x(hr_room_get_node((room*)abk(features, f), w));
-        for (uint e = 0u; e < abq(elements); e++)
-            if (hr_point_get_x((point*)abr(elements, e)) > extreme) extreme = hr_point_get_x((point*)abr(elements, e));
+        for (uint r = 0u; r < hr_room_vector_size(rooms); r++)
+            for (int w = 0; w < hr_room_get_node_count(hr_room_vector_at(rooms, r)); w++)
+                if (hr_room_get_node_x(hr_room_get_node(hr_room_vector_at(rooms, r), w)) > extreme) extreme = hr_room_get_node_x(hr_room_get_node(hr_room_vector_at(rooms, r), w));
+        for (uint f = 0u; f < hr_feature_vector_size(features); f++)
+            for (int w = 0; w < hr_room_get_node_count((room*)hr_feature_vector_at(features, f)); w++)
+                if (hr_room_get_node_x(hr_room_get_node((room*)hr_feature_vector_at(features, f), w)) > extreme) extreme = hr_room_get_node_x(hr_room_get_node((room*)hr_feature_vector_at(features, f), w));
+        for (uint e = 0u; e < hr_element_vector_size(elements); e++)
+            if (hr_point_get_x((point*)hr_element_vector_at(elements, e)) > extreme) extreme = hr_point_get_x((point*)hr_element_vector_at(elements, e));
         for (int p = 0; p < 10; p++)
             if (hr_point_get_x((point*)((nint)self + 52 + p * 36)) > extreme) extreme = hr_point_get_x((point*)((nint)self + 52 + p * 36));
         return extreme;
@@ -1090,14 +1090,14 @@ internal partial class Module
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
-        for (uint r = 0u; r < abc(rooms); r++)
-            for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
-                if (hr_room_get_node_x(hr_room_get_node(abd(rooms, r), w)) < extreme) extreme = hr_room_get_node_x(hr_room_get_node(abd(rooms, r), w));
-        for (uint f = 0u; f < abj(features); f++)
-            for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
-                if (hr_room_get_node_x(hr_room_get_node((room*)abk(features, f), w)) < extreme) extreme = hr_room_get_node_x(hr_room_get_node((room*)abk(features, f), w));
-        for (uint e = 0u; e < abq(elements); e++)
-            if (hr_point_get_x((point*)abr(elements, e)) < extreme) extreme = hr_point_get_x((point*)abr(elements, e));
+        for (uint r = 0u; r < hr_room_vector_size(rooms); r++)
+            for (int w = 0; w < hr_room_get_node_count(hr_room_vector_at(rooms, r)); w++)
+                if (hr_room_get_node_x(hr_room_get_node(hr_room_vector_at(rooms, r), w)) < extreme) extreme = hr_room_get_node_x(hr_room_get_node(hr_room_vector_at(rooms, r), w));
+        for (uint f = 0u; f < hr_feature_vector_size(features); f++)
+            for (int w = 0; w < hr_room_get_node_count((room*)hr_feature_vector_at(features, f)); w++)
+                if (hr_room_get_node_x(hr_room_get_node((room*)hr_feature_vector_at(features, f), w)) < extreme) extreme = hr_room_get_node_x(hr_room_get_node((room*)hr_feature_vector_at(features, f), w));
+        for (uint e = 0u; e < hr_element_vector_size(elements); e++)
+            if (hr_point_get_x((point*)hr_element_vector_at(elements, e)) < extreme) extreme = hr_point_get_x((point*)hr_element_vector_at(elements, e));
         for (int p = 0; p < 10; p++)
             if (hr_point_get_x((point*)((nint)self + 52 + p * 36)) < extreme) extreme = hr_point_get_x((point*)((nint)self + 52 + p * 36));
         return extreme;
@@ -1112,14 +1112,14 @@ internal partial class Module
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
-        for (uint r = 0u; r < abc(rooms); r++)
-            for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
-                if (hr_room_get_node_y(hr_room_get_node(abd(rooms, r), w)) > extreme) extreme = hr_room_get_node_y(hr_room_get_node(abd(rooms, r), w));
-        for (uint f = 0u; f < abj(features); f++)
-            for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
-                if (hr_room_get_node_y(hr_room_get_node((room*)abk(features, f), w)) > extreme) extreme = hr_room_get_node_y(hr_room_get_node((room*)abk(features, f), w));
-        for (uint e = 0u; e < abq(elements); e++)
-            if (hr_point_get_y((point*)abr(elements, e)) > extreme) extreme = hr_point_get_y((point*)abr(elements, e));
+        for (uint r = 0u; r < hr_room_vector_size(rooms); r++)
+            for (int w = 0; w < hr_room_get_node_count(hr_room_vector_at(rooms, r)); w++)
+                if (hr_room_get_node_y(hr_room_get_node(hr_room_vector_at(rooms, r), w)) > extreme) extreme = hr_room_get_node_y(hr_room_get_node(hr_room_vector_at(rooms, r), w));
+        for (uint f = 0u; f < hr_feature_vector_size(features); f++)
+            for (int w = 0; w < hr_room_get_node_count((room*)hr_feature_vector_at(features, f)); w++)
+                if (hr_room_get_node_y(hr_room_get_node((room*)hr_feature_vector_at(features, f), w)) > extreme) extreme = hr_room_get_node_y(hr_room_get_node((room*)hr_feature_vector_at(features, f), w));
+        for (uint e = 0u; e < hr_element_vector_size(elements); e++)
+            if (hr_point_get_y((point*)hr_element_vector_at(elements, e)) > extreme) extreme = hr_point_get_y((point*)hr_element_vector_at(elements, e));
         for (int p = 0; p < 10; p++)
             if (hr_point_get_y((point*)((nint)self + 52 + p * 36)) > extreme) extreme = hr_point_get_y((point*)((nint)self + 52 + p * 36));
         return extreme;
@@ -1134,14 +1134,14 @@ internal partial class Module
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
-        for (uint r = 0u; r < abc(rooms); r++)
-            for (int w = 0; w < hr_room_get_node_count(abd(rooms, r)); w++)
-                if (hr_room_get_node_y(hr_room_get_node(abd(rooms, r), w)) < extreme) extreme = hr_room_get_node_y(hr_room_get_node(abd(rooms, r), w));
-        for (uint f = 0u; f < abj(features); f++)
-            for (int w = 0; w < hr_room_get_node_count((room*)abk(features, f)); w++)
-                if (hr_room_get_node_y(hr_room_get_node((room*)abk(features, f), w)) < extreme) extreme = hr_room_get_node_y(hr_room_get_node((room*)abk(features, f), w));
-        for (uint e = 0u; e < abq(elements); e++)
-            if (hr_point_get_y((point*)abr(elements, e)) < extreme) extreme = hr_point_get_y((point*)abr(elements, e));
+        for (uint r = 0u; r < hr_room_vector_size(rooms); r++)
+            for (int w = 0; w < hr_room_get_node_count(hr_room_vector_at(rooms, r)); w++)
+                if (hr_room_get_node_y(hr_room_get_node(hr_room_vector_at(rooms, r), w)) < extreme) extreme = hr_room_get_node_y(hr_room_get_node(hr_room_vector_at(rooms, r), w));
+        for (uint f = 0u; f < hr_feature_vector_size(features); f++)
+            for (int w = 0; w < hr_room_get_node_count((room*)hr_feature_vector_at(features, f)); w++)
+                if (hr_room_get_node_y(hr_room_get_node((room*)hr_feature_vector_at(features, f), w)) < extreme) extreme = hr_room_get_node_y(hr_room_get_node((room*)hr_feature_vector_at(features, f), w));
+        for (uint e = 0u; e < hr_element_vector_size(elements); e++)
+            if (hr_point_get_y((point*)hr_element_vector_at(elements, e)) < extreme) extreme = hr_point_get_y((point*)hr_element_vector_at(elements, e));
         for (int p = 0; p < 10; p++)
             if (hr_point_get_y((point*)((nint)self + 52 + p * 36)) < extreme) extreme = hr_point_get_y((point*)((nint)self + 52 + p * 36));
         return extreme;
@@ -1157,12 +1157,12 @@ internal partial class Module
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
-        for (uint r = 0u; r < abc(rooms); r++)
-            if (hr_room_get_floor(abd(rooms, r)) > extreme) extreme = hr_room_get_floor(abd(rooms, r));
-        for (uint f = 0u; f < abj(features); f++)
-            if (hr_room_get_floor((room*)abk(features, f)) > extreme) extreme = hr_room_get_floor((room*)abk(features, f));
-        for (uint e = 0u; e < abq(elements); e++)
-            if (hr_point_get_z((point*)abr(elements, e)) > extreme) extreme = hr_point_get_z((point*)abr(elements, e));
+        for (uint r = 0u; r < hr_room_vector_size(rooms); r++)
+            if (hr_room_get_floor(hr_room_vector_at(rooms, r)) > extreme) extreme = hr_room_get_floor(hr_room_vector_at(rooms, r));
+        for (uint f = 0u; f < hr_feature_vector_size(features); f++)
+            if (hr_room_get_floor((room*)hr_feature_vector_at(features, f)) > extreme) extreme = hr_room_get_floor((room*)hr_feature_vector_at(features, f));
+        for (uint e = 0u; e < hr_element_vector_size(elements); e++)
+            if (hr_point_get_z((point*)hr_element_vector_at(elements, e)) > extreme) extreme = hr_point_get_z((point*)hr_element_vector_at(elements, e));
         for (int p = 0; p < 10; p++)
             if (hr_point_get_z((point*)((nint)self + 52 + p * 36)) > extreme) extreme = hr_point_get_z((point*)((nint)self + 52 + p * 36));
         return extreme;
@@ -1177,12 +1177,12 @@ internal partial class Module
         std.bt* features = (std.bt*)((nint)self + 20);
         std.bu* elements = (std.bu*)((nint)self + 36);
         float extreme = 0f;
-        for (uint r = 0u; r < abc(rooms); r++)
-            if (hr_room_get_floor(abd(rooms, r)) < extreme) extreme = hr_room_get_floor(abd(rooms, r));
-        for (uint f = 0u; f < abj(features); f++)
-            if (hr_room_get_floor((room*)abk(features, f)) < extreme) extreme = hr_room_get_floor((room*)abk(features, f));
-        for (uint e = 0u; e < abq(elements); e++)
-            if (hr_point_get_z((point*)abr(elements, e)) < extreme) extreme = hr_point_get_z((point*)abr(elements, e));
+        for (uint r = 0u; r < hr_room_vector_size(rooms); r++)
+            if (hr_room_get_floor(hr_room_vector_at(rooms, r)) < extreme) extreme = hr_room_get_floor(hr_room_vector_at(rooms, r));
+        for (uint f = 0u; f < hr_feature_vector_size(features); f++)
+            if (hr_room_get_floor((room*)hr_feature_vector_at(features, f)) < extreme) extreme = hr_room_get_floor((room*)hr_feature_vector_at(features, f));
+        for (uint e = 0u; e < hr_element_vector_size(elements); e++)
+            if (hr_point_get_z((point*)hr_element_vector_at(elements, e)) < extreme) extreme = hr_point_get_z((point*)hr_element_vector_at(elements, e));
         for (int p = 0; p < 10; p++)
             if (hr_point_get_z((point*)((nint)self + 52 + p * 36)) < extreme) extreme = hr_point_get_z((point*)((nint)self + 52 + p * 36));
         return extreme;
@@ -1198,11 +1198,11 @@ internal partial class Module
         std.bn* connections = (std.bn*)((nint)self + 412);
         // Starts at 1, so connection 0 is never matched. A result of 0 therefore means that none
         // was found.
-        for (uint i = 1u; i < abx(connections); i++)
-            if ((hr_conn_get_room_a(aby(connections, i)) == hr_room_get_id(abd(rooms, rooma)) &&
-                 hr_conn_get_room_b(aby(connections, i)) == hr_room_get_id(abd(rooms, roomb))) ||
-                (hr_conn_get_room_a(aby(connections, i)) == hr_room_get_id(abd(rooms, roomb)) &&
-                 hr_conn_get_room_b(aby(connections, i)) == hr_room_get_id(abd(rooms, rooma))))
+        for (uint i = 1u; i < hr_conn_vector_size(connections); i++)
+            if ((hr_conn_get_room_a(hr_conn_vector_at(connections, i)) == hr_room_get_id(hr_room_vector_at(rooms, rooma)) &&
+                 hr_conn_get_room_b(hr_conn_vector_at(connections, i)) == hr_room_get_id(hr_room_vector_at(rooms, roomb))) ||
+                (hr_conn_get_room_a(hr_conn_vector_at(connections, i)) == hr_room_get_id(hr_room_vector_at(rooms, roomb)) &&
+                 hr_conn_get_room_b(hr_conn_vector_at(connections, i)) == hr_room_get_id(hr_room_vector_at(rooms, rooma))))
                 return i;
         return 0u;
     }
@@ -1303,7 +1303,7 @@ internal partial class Module
     /// Number of walls in use: last minus first over the 24-byte stride, or 0 when no storage
     /// exists.
     /// </summary>
-    public static unsafe uint aau(std.aq* self)
+    public static unsafe uint hr_wall_vector_size(std.aq* self)
         => *(int*)((nint)self + 4) == 0 ? 0u : (uint)((*(int*)((nint)self + 8) - *(int*)((nint)self + 4)) / 24);
 
     public static unsafe void aba(std.bs* self) => aep(self);
@@ -1314,7 +1314,7 @@ internal partial class Module
     /// <summary>
     /// Room count, using the 52-byte stride.
     /// </summary>
-    public static unsafe uint abc(std.bs* self)
+    public static unsafe uint hr_room_vector_size(std.bs* self)
         => *(int*)((nint)self + 4) == 0 ? 0u : (uint)((*(int*)((nint)self + 8) - *(int*)((nint)self + 4)) / 52);
 
     public static unsafe void abh(std.bt* self) => aey(self);
@@ -1325,7 +1325,7 @@ internal partial class Module
     /// <summary>
     /// Feature count, using the 56-byte stride.
     /// </summary>
-    public static unsafe uint abj(std.bt* self)
+    public static unsafe uint hr_feature_vector_size(std.bt* self)
         => *(int*)((nint)self + 4) == 0 ? 0u : (uint)((*(int*)((nint)self + 8) - *(int*)((nint)self + 4)) / 56);
 
     public static unsafe void abo(std.bu* self) => afh(self);
@@ -1336,7 +1336,7 @@ internal partial class Module
     /// <summary>
     /// Element count, using the 40-byte stride.
     /// </summary>
-    public static unsafe uint abq(std.bu* self)
+    public static unsafe uint hr_element_vector_size(std.bu* self)
         => *(int*)((nint)self + 4) == 0 ? 0u : (uint)((*(int*)((nint)self + 8) - *(int*)((nint)self + 4)) / 40);
 
     public static unsafe void abv(std.bn* self) => afq(self);
@@ -1347,7 +1347,7 @@ internal partial class Module
     /// <summary>
     /// Connection count, using the 24-byte stride.
     /// </summary>
-    public static unsafe uint abx(std.bn* self)
+    public static unsafe uint hr_conn_vector_size(std.bn* self)
         => *(int*)((nint)self + 4) == 0 ? 0u : (uint)((*(int*)((nint)self + 8) - *(int*)((nint)self + 4)) / 24);
 
     // ===== File streams =====
@@ -2157,17 +2157,17 @@ internal partial class Module
         if ((nint)self != (nint)_Right)
         {
             // An empty source simply clears the target, releasing its storage.
-            if (aau(_Right) == 0u)
+            if (hr_wall_vector_size(_Right) == 0u)
                 alq(self);
-            else if (aau(_Right) <= aau(self))
+            else if (hr_wall_vector_size(_Right) <= hr_wall_vector_size(self))
             {
                 wall* copiedEnd = ajy(*(wall**)((nint)_Right + 4), *(wall**)((nint)_Right + 8), *(wall**)((nint)self + 4));
                 qx(self, copiedEnd, *(wall**)((nint)self + 8));
-                *(int*)((nint)self + 8) = *(int*)((nint)self + 4) + (int)aau(_Right) * 24;
+                *(int*)((nint)self + 8) = *(int*)((nint)self + 4) + (int)hr_wall_vector_size(_Right) * 24;
             }
-            else if (aau(_Right) <= aed(self))
+            else if (hr_wall_vector_size(_Right) <= aed(self))
             {
-                wall* middle = (wall*)(*(int*)((nint)_Right + 4) + (int)(aau(self) * 24u));
+                wall* middle = (wall*)(*(int*)((nint)_Right + 4) + (int)(hr_wall_vector_size(self) * 24u));
                 ajy(*(wall**)((nint)_Right + 4), middle, *(wall**)((nint)self + 4));
                 *(int*)((nint)self + 8) = (int)akg(self, middle, *(wall**)((nint)_Right + 8), *(wall**)((nint)self + 8));
             }
@@ -2180,7 +2180,7 @@ internal partial class Module
                     qx(self, *(wall**)((nint)self + 4), *(wall**)((nint)self + 8));
                     qy((std.au*)self, *(wall**)((nint)self + 4), (uint)((*(int*)((nint)self + 12) - *(int*)((nint)self + 4)) / 24));
                 }
-                if (aef(self, aau(_Right)))
+                if (aef(self, hr_wall_vector_size(_Right)))
                     *(int*)((nint)self + 8) = (int)akg(self, *(wall**)((nint)_Right + 4), *(wall**)((nint)_Right + 8), *(wall**)((nint)self + 4));
             }
         }
@@ -2413,18 +2413,18 @@ internal partial class Module
     public static long _Fpz = 0L;
 
     // ===== Element access: first + index × stride =====
-    public static unsafe wall* aav(std.aq* self, uint _Pos) => (wall*)(*(int*)((nint)self + 4) + (int)_Pos * 24);
+    public static unsafe wall* hr_wall_vector_at(std.aq* self, uint _Pos) => (wall*)(*(int*)((nint)self + 4) + (int)_Pos * 24);
 
-    public static unsafe room* abd(std.bs* self, uint _Pos) => (room*)(*(int*)((nint)self + 4) + (int)_Pos * 52);
+    public static unsafe room* hr_room_vector_at(std.bs* self, uint _Pos) => (room*)(*(int*)((nint)self + 4) + (int)_Pos * 52);
 
-    public static unsafe feature* abk(std.bt* self, uint _Pos) => (feature*)(*(int*)((nint)self + 4) + (int)_Pos * 56);
+    public static unsafe feature* hr_feature_vector_at(std.bt* self, uint _Pos) => (feature*)(*(int*)((nint)self + 4) + (int)_Pos * 56);
 
-    public static unsafe element* abr(std.bu* self, uint _Pos) => (element*)(*(int*)((nint)self + 4) + (int)_Pos * 40);
+    public static unsafe element* hr_element_vector_at(std.bu* self, uint _Pos) => (element*)(*(int*)((nint)self + 4) + (int)_Pos * 40);
 
-    public static unsafe conn* aby(std.bn* self, uint _Pos) => (conn*)(*(int*)((nint)self + 4) + (int)_Pos * 24);
+    public static unsafe conn* hr_conn_vector_at(std.bn* self, uint _Pos) => (conn*)(*(int*)((nint)self + 4) + (int)_Pos * 24);
 
     // ===== Erase: later items move down one place and the last is destroyed =====
-    public static unsafe void vi(room* self, int place)
+    public static unsafe void hr_room_erase_node(room* self, int place)
     {
         std.aq* walls = (std.aq*)((nint)self + 8);
         wall* end = ajy((wall*)((nint)hr_room_get_node(self, place) + 24), *(wall**)((nint)walls + 8), hr_room_get_node(self, place));
@@ -2432,26 +2432,26 @@ internal partial class Module
         *(int*)((nint)walls + 8) = (int)end;
     }
 
-    public static unsafe void xn(manager* self, uint id)
+    public static unsafe void hr_manager_erase_room(manager* self, uint id)
     {
         std.bs* rooms = (std.bs*)((nint)self + 4);
-        room* end = alx((room*)((nint)abd(rooms, id) + 52), *(room**)((nint)rooms + 8), abd(rooms, id), new std._Nonscalar_ptr_iterator_tag());
+        room* end = alx((room*)((nint)hr_room_vector_at(rooms, id) + 52), *(room**)((nint)rooms + 8), hr_room_vector_at(rooms, id), new std._Nonscalar_ptr_iterator_tag());
         aeo(rooms, end, *(room**)((nint)rooms + 8));
         *(int*)((nint)rooms + 8) = (int)end;
     }
 
-    public static unsafe void xo(manager* self, uint id)
+    public static unsafe void hr_manager_erase_item(manager* self, uint id)
     {
         std.bt* features = (std.bt*)((nint)self + 20);
-        feature* end = alz((feature*)((nint)abk(features, id) + 56), *(feature**)((nint)features + 8), abk(features, id), new std._Nonscalar_ptr_iterator_tag());
+        feature* end = alz((feature*)((nint)hr_feature_vector_at(features, id) + 56), *(feature**)((nint)features + 8), hr_feature_vector_at(features, id), new std._Nonscalar_ptr_iterator_tag());
         aex(features, end, *(feature**)((nint)features + 8));
         *(int*)((nint)features + 8) = (int)end;
     }
 
-    public static unsafe void xq(manager* self, uint id)
+    public static unsafe void hr_manager_erase_element(manager* self, uint id)
     {
         std.bu* elements = (std.bu*)((nint)self + 36);
-        element* first = abr(elements, id);
+        element* first = hr_element_vector_at(elements, id);
         memmove(first, (void*)((nint)first + 40), (uint)(*(int*)((nint)elements + 8) - (int)first - 40));
         *(int*)((nint)elements + 8) -= 40;
         afg(elements, *(element**)((nint)elements + 8), (element*)(*(int*)((nint)elements + 8) + 40));
@@ -2707,7 +2707,7 @@ internal partial class Module
     // storage is torn down; then the new item is constructed after the last.
     public static unsafe wall* push_wall(std.aq* self, wall* _Val)
     {
-        if (aau(self) == aed(self))
+        if (hr_wall_vector_size(self) == aed(self))
         {
             uint capacity = aed(self) + aed(self) / 2u + 1u;
             wall* storage = aho((std.au*)self, capacity);
@@ -2721,7 +2721,7 @@ internal partial class Module
 
     public static unsafe room* push_room(std.bs* self, room* _Val)
     {
-        if (abc(self) == aek(self))
+        if (hr_room_vector_size(self) == aek(self))
         {
             uint capacity = aek(self) + aek(self) / 2u + 1u;
             room* storage = aht((std.ci*)self, capacity);
@@ -2735,7 +2735,7 @@ internal partial class Module
 
     public static unsafe feature* push_feature(std.bt* self, feature* _Val)
     {
-        if (abj(self) == aet(self))
+        if (hr_feature_vector_size(self) == aet(self))
         {
             uint capacity = aet(self) + aet(self) / 2u + 1u;
             feature* storage = ahy((std.cj*)self, capacity);
@@ -2749,7 +2749,7 @@ internal partial class Module
 
     public static unsafe element* push_element(std.bu* self, element* _Val)
     {
-        if (abq(self) == afc(self))
+        if (hr_element_vector_size(self) == afc(self))
         {
             uint capacity = afc(self) + afc(self) / 2u + 1u;
             element* storage = aid((std.ck*)self, capacity);
@@ -2763,7 +2763,7 @@ internal partial class Module
 
     public static unsafe conn* push_conn(std.bn* self, conn* _Val)
     {
-        if (abx(self) == afl(self))
+        if (hr_conn_vector_size(self) == afl(self))
         {
             uint capacity = afl(self) + afl(self) / 2u + 1u;
             conn* storage = aii((std.cl*)self, capacity);
@@ -2967,9 +2967,9 @@ internal partial class Module
                 text.AppendLine("Wall=" + hr_room_get_node_x(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_y(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_dll(hr_room_get_node(rm, w)) + ", " + hr_room_get_node_texture(hr_room_get_node(rm, w)));
         }
         text.AppendLine("[Connection_List]");
-        for (uint c = 1u; c < abx((std.bn*)((nint)self + 412)); c++)
+        for (uint c = 1u; c < hr_conn_vector_size((std.bn*)((nint)self + 412)); c++)
         {
-            conn* cn = aby((std.bn*)((nint)self + 412), c);
+            conn* cn = hr_conn_vector_at((std.bn*)((nint)self + 412), c);
             text.AppendLine(hr_conn_get_room_a(cn) + ", " + hr_conn_get_wall_a(cn) + ", " + hr_conn_get_room_b(cn) + ", " + hr_conn_get_wall_b(cn));
         }
         for (uint i = 0u; i < 10u + hr_manager_get_element_count(self); i++)
