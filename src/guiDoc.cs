@@ -435,8 +435,7 @@ partial class guiDoc : Form		//Uses Form as it's base
 	private Color getColor(int elementTypeId)
 	{
 		// Every element gets the same colour whatever its type.
-		Color i = Color.Yellow;
-		return i;
+		return Color.Yellow;
 	}
 
 	/* Draws everything when stuff is needed to be redrawn
