@@ -7,7 +7,7 @@ internal unsafe partial class Module
     /// A vector of pointers to selectable objects. It does not own them, so clearing it never
     /// destroys the objects.
     /// </summary>
-    public static selectableVector* aog(selectableVector* self)
+    public static selectableVector* hcu_selectable_vector_init(selectableVector* self)
     {
         aol((std.ds*)self);
         return self;

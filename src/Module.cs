@@ -2900,7 +2900,7 @@ internal partial class Module
     public static unsafe void hcu_manager_collect(manager* self, selectableVector* sv, [MarshalAs(UnmanagedType.U1)] bool all)
     {
         selectableVector every;
-        aog(&every);
+        hcu_selectable_vector_init(&every);
         hcu_manager_every(self, &every);
         hcu_selectable_vector_clear(sv);
         for (int i = 0; i < hcu_selectable_vector_size(&every); i++)
@@ -2919,7 +2919,7 @@ internal partial class Module
     {
         selectableVector every;
         selectable* nearest = null;
-        aog(&every);
+        hcu_selectable_vector_init(&every);
         hcu_manager_every(self, &every);
         for (int i = 0; i < hcu_selectable_vector_size(&every); i++)
         {

@@ -471,7 +471,7 @@ partial class guiDoc : Form		//Uses Form as it's base
 		this.MouseDown += new MouseEventHandler(mouseDownGo);	//Answer the mouse
 		this.MouseMove += new MouseEventHandler(mouseMoveGo);
 		this.MouseUp += new MouseEventHandler(mouseUpGo);
-		sv = Module.aog((selectableVector *)Module.@new(16));	//Empty copy/paste storage
+		sv = Module.hcu_selectable_vector_init((selectableVector *)Module.@new(16));	//Empty copy/paste storage
 		tool = (int)enumTools.TOOL_SELECT;	//Start on the select tool
 		this.Text = "Untitled";
 		setManager(Module.hr_create_manager());	//A new track
